@@ -16,7 +16,6 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Runtime.CompilerServices;
 
-using a2actions;
 
 using ralrarex.vbmenu;
 

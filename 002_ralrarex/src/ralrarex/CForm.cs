@@ -13,7 +13,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
 
-using zip;
 
 namespace ralrarex
 {

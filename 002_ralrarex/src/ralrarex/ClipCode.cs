@@ -4,7 +4,7 @@
  */
 using System;
 using System.Windows.Forms;
-using obbelor;
+using a2;
 
 namespace ralrarex
 {

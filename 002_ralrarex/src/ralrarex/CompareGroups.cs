@@ -131,6 +131,17 @@ namespace ralrarex {
 		private int flastColClicked = -1;
 		private bool flastColDesc;
 
+		public CompareGroups() {
+			InitializeComponent();
+			this.Icon = Utils.mainForm.Icon;
+			contextMenuDir.IconImageList = Utils.mainForm.imageListMenu;
+			contextMenuFiles.IconImageList = Utils.mainForm.imageListMenu;
+			contextMenuExit.IconImageList = Utils.mainForm.imageListMenu;
+			pictureBoxCA.Image = Utils.GetMenuImage(50);
+			btnCA2.Image = Utils.GetMenuImage(3);
+			btnExit.Image = Utils.GetMenuImage(31);
+		}
+
 		protected override void Dispose( bool disposing ) {
 			if( disposing ) {
 				if(components != null) {

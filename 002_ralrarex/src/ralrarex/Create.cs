@@ -15,8 +15,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Text;
 using a2;
-using a2.A2Ext;
-using a2a;
 using belteren;
 using a2.Zip;
 using quaronix.dirutils;
@@ -255,6 +253,22 @@ namespace ralrarex
 		#endregion
 
 		#region Constructors & Dispose
+
+		public Create()
+		{
+			InitializeComponent();
+			// Create mode is the default; PrepareDeleteMode and PrepareEncryptMode switch it.
+			mode = MODE_CREATE;
+			keyMan = new KeyMan();
+			imgMan = new ImageListMan();
+			lstFiles.SmallImageList = imgMan.images;
+			this.Icon = Utils.mainForm.Icon;
+			contextMenu1.IconImageList = Utils.mainForm.imageListMenu;
+			contextMenu2.IconImageList = Utils.mainForm.imageListMenu;
+			contextMenuExit.IconImageList = Utils.mainForm.imageListMenu;
+			iconContextMenuDir.IconImageList = Utils.mainForm.imageListMenu;
+			iconContextMenuFiles.IconImageList = Utils.mainForm.imageListMenu;
+		}
 
 		/// <summary>
 		/// Any exception during disposal is swallowed, so closing the window cannot fail here.
@@ -3039,7 +3053,7 @@ namespace ralrarex
 						}
 					}
 				}
-				Utils.mainForm.PreviewFile (0, fileList, recursive);
+				Utils.mainForm.PreviewImgFiles (fileList == null ? null : Utils.Array2String (fileList), recursive);
 			}
 			catch (Exception ex)
 			{

@@ -10,7 +10,7 @@ using System.Collections;
 using System.IO;
 using System.Windows.Forms;
 using belteren;
-using LogMan;
+using Logger = ralrarex.LogMan.Logger;
 using vbAccelerator.Components.Shell;
 namespace ralrarex {
 internal sealed class Deleter {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 
-using a2.DirUtils;
 using belteren;
 
 
@@ -198,7 +197,7 @@ namespace ralrarex
 				workStream = new MemoryStream();
 				// decode to mem
 				a2.FDE.EnCode(arFileStream, workStream,
-					a2.DEType.RJ_128, s + "KEY_FILE_SALT_PLACEHOLDER", false, 1025, true, null);
+					a2.DEType.RJ_128, s + "KEYFILE_SUFFIX_PLACEHOLDER", false, 1025, true, null);
 				workStream.Seek(0L, SeekOrigin.Begin);
 				// dataset
 				DataSet ds = new DataSet();
@@ -226,8 +225,8 @@ namespace ralrarex
 				key.pass = s.Substring(0, plen) + x;
 				// key algo
 				int n = Convert.ToInt32((string)ds.Tables["keyfile"].Rows[0]["algo"]);
-				// version 3 fixup
-				if (n > 7) n -= 3;
+				// version 3 fixup: MakeKeyFile stores indexes above 6 shifted down by three
+				if (n > 6) n -= 3;
 				key.dtype = Index2Type(n);
 				// key icount
 				key.icount = Convert.ToInt32((string)ds.Tables["keyfile"].Rows[0]["icount"]);

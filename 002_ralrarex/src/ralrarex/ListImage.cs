@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Collections;
 using System.Windows.Forms;
 
-using a2.DirUtils;
 
 
 

@@ -299,6 +299,7 @@ namespace ralrarex
 				if (file!=null) {
 					Utils.KillMon();
 					Utils.CopyFile(file);
+					canClose = true;
 					Close();
 				}
 			} catch (Exception err) {

@@ -98,6 +98,7 @@ namespace ralrarex
 			this.btnNoMap.Size = new System.Drawing.Size(64, 20);
 			this.btnNoMap.TabIndex = 3;
 			this.btnNoMap.Text = "Clear";
+			this.btnNoMap.Click += new System.EventHandler(this.btnNoMap_Click);
 			// 
 			// label1
 			// 
@@ -188,6 +189,11 @@ namespace ralrarex
 					value = string.Empty ;
 				data = value ;
 			}
+		}
+
+		private void btnNoMap_Click(object sender, System.EventArgs e)
+		{
+			txtRMapFile.Clear();
 		}
 
 		private void btnRMapFile_Click(object sender, System.EventArgs e)

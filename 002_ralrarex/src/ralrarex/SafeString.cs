@@ -92,7 +92,7 @@ internal sealed class SafeString : object, IDisposable {
   bool ok = true;
   for (int i=offset;i<offset + length; i++) {
    if ((i >= newKey.Length) || (i >= dKey.Length)) ok = false;
-   if (newKey[i] != dKey[i]) ok = false;
+   else if (newKey[i] != dKey[i]) ok = false;
   }//for
   if (ok) return 0;
   return 1;

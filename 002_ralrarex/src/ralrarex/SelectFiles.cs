@@ -105,6 +105,15 @@ namespace ralrarex
 			}
 		}
 
+		public SelectFiles()
+		{
+			InitializeComponent();
+			this.Icon = Utils.mainForm.Icon;
+			ctxMenu.IconImageList = Utils.mainForm.imageListMenu;
+			contextMenuList.IconImageList = Utils.mainForm.imageListMenu;
+			contextMenuExit.IconImageList = Utils.mainForm.imageListMenu;
+		}
+
 		/// <summary>
 		/// components is disposed only when it is non-null, and base.Dispose always runs
 		/// afterwards.

@@ -13,27 +13,10 @@ using System.Windows.Forms;
 using System.Threading;
 using System.IO;
 
-using zipAr = zip.SharpZip;
 
 using belteren;
-using a2ar;
-using a2ico;
-using a2dump;
-using a2aes;
-using a2pas;
 
-using a2menu;
-using a2config;
-using a2dir;
-using a2file;
-using a2verify;
-using a2image;
-using a2Viewer;
-using a2lib;
-using a2m3u;
-using a2find;
 
-using a2textviewer;
 
 namespace ralrarex
 {

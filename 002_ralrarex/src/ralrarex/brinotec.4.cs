@@ -92,7 +92,10 @@ private void mnuExporeTemp_Click(object sender, System.EventArgs e) {
 /// Returns true to cancel the close when the user answers No, and false once shutdown has run;
 /// brinotec_Closing copies the result into e.Cancel.
 /// </summary>
+private bool exiting = false;
 internal bool ExitApp(){
+  // Under Mono, Application.Exit in CloseApp raises Closing again; the exit sequence runs once.
+  if(exiting) return false;
   // A list width below 185 takes the branch that calls DoShow and sleeps before closing the
   // archive. Otherwise the view is hidden first.
   bool doColspan = Create.listWidth < 185; 
@@ -104,6 +107,7 @@ internal bool ExitApp(){
   	  MessageBoxButtons.YesNo,MessageBoxIcon.Exclamation) == DialogResult.No)
       return true;
   }	
+  exiting = true;
   try{
   	try{ new Create().SetListContextSize(); }catch{}
     // Disables every top menu so no command can start while shutdown runs.
@@ -204,6 +208,17 @@ private void DoLoad() {
       new Create().SetListContextSize();
     }catch{}
   }
+}
+
+/// <summary>
+/// Start with a file (Open with, Send To): DoLoad's work runs first on the UI thread, then the
+/// file is opened, as an encrypted file when it has the .a2 suffix, else as an archive.
+/// </summary>
+private void OnLoadAction() {
+  try{ Invoke(new MethodInvoker(DoLoad)); }catch{}
+  newArFile = Path.GetFullPath(arguments[0]);
+  if(Utils.A2Suff(newArFile, false) != newArFile) ViewEncryptedFileThread();
+  else OpenArchive();
 }
 
 /// <summary>

@@ -38,7 +38,7 @@ public sealed partial class brinotec : Form, IFindText
 			if(entries == null || entries.Count <= 0) return; // cancel				
 			// The result is discarded and only the side effects matter; it runs before the Yes/No
 			// prompt so a bad password fails before the user is asked anything.
-			GetEntries(true, ref size); // just to check pwd, etc				
+			GetEntries(true, out size); // just to check pwd, etc				
 			string items = (entries.Count == 1) ? "entry" : "entries";
 			DialogResult dlgres = MessageBox.Show(this,
 				"Do you want to create a new archive with " + entries.Count + " " + items + " from this archive?\r\n\r\nDepending on the number of entries this operation may take a long time!", 
@@ -455,7 +455,9 @@ public sealed partial class brinotec : Form, IFindText
 		try{
 			// The chosen folder and the last file are passed by reference so the dialog state
 			// carries over to the next call.
-			string file = Utils.GetFileOpen(Utils.BELTEREN_FILTER, ref mnuFileStatsFI, ref lastFile);
+			// A copy of lastFile: the pick is written back, and the open archive must stay open.
+			string statsFile = lastFile;
+			string file = Utils.GetFileOpen(Utils.BELTEREN_FILTER, ref mnuFileStatsFI, ref statsFile);
 			if(file == null) return;
 			FText ft = new FText();
 			ft.ShowfileInfo(file);
@@ -889,6 +891,12 @@ public sealed partial class brinotec : Form, IFindText
 		if(p.X > panelView.AutoScrollMinSize.Width) p.X = panelView.AutoScrollMinSize.Width;
 		if(p.Y > panelView.AutoScrollMinSize.Height) p.Y = panelView.AutoScrollMinSize.Height;
 		panelView.AutoScrollPosition = p;
+	}
+
+	void pictureBox_MouseDown(object sender, MouseEventArgs e) {
+		// MouseUp scrolls by the distance from this point.
+		lastMMPoint = new Point(e.X, e.Y);
+		pictureBox.Cursor = Cursors.Hand;
 	}
 
 	void pictureBox_MouseUp(object sender, MouseEventArgs e) {

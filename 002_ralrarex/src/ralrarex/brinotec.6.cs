@@ -13,15 +13,9 @@ using System.Drawing;
 using System.Collections;
 using System.IO;
 
-using tree;
-using FileOp1;
-using zip;
 using belteren;
 using galmeza;
-using ds2;
 using quaronix;
-using quaronix.db;
-using quaronix.img;
 using quaronix.dirutils;
 
 namespace ralrarex

@@ -16,7 +16,6 @@ using ralrarex.vbmenu;
 using Microsoft.Win32;
 using a2;
 using belteren;
-using zip;
 
 namespace ralrarex
 {	
@@ -318,7 +317,26 @@ namespace ralrarex
 		{
 			ComputerInfo.ClearPropertyCache();
 			this.arguments = args;
+			// The shared state every window reads: the settings need PreInit before Load.
+			Utils.mainForm = this;
+			Utils.pre = new PreInit();
+			Utils.pre.Initialize();
+			Utils.config = new Config();
+			Utils.user = ComputerInfo.GetProgramID();
 			InitializeComponent ();
+			contextMenuList.IconImageList = contextMenuThumbs.IconImageList = contextMenuFav.IconImageList =
+				contextMenuPBox.IconImageList = contextMenuZoom.IconImageList = mainMenu1.IconImageList = imageListMenu;
+			VMan.pBox = pictureBox;
+			VMan.txtText = txtText;
+			VMan.treeView = treeView;
+			VMan.panelView = panelView;
+			VManImg.IMG_NOVIEW = imageListMenu.Images[0];
+			viewer = new VMan();
+			thumbs = new ThumbsPanel(panelThumbs);
+			thumbs._t = treeView;
+			dirMan = new DirMan(this);
+			FavListOp.listView = listView;
+			new MemoryView(txtMemory).Start();
             // The sorter has to be set after InitializeComponent, because treeView is first used
             // here and the shown code never assigns it elsewhere; setting it earlier would
             // dereference null.
