@@ -85,6 +85,14 @@ namespace quaronix.dirutils
 
 		public InfoAction()
 		{
+			times = new Hashtable();
+			mTimes = new Hashtable();
+			map = new Hashtable();
+			lmap = new Hashtable();
+			sclass = new int[12];
+			zeroFilesPath = new ArrayList();
+			emptyDirsNames = new ArrayList();
+			mOldest = DateTime.MaxValue;
 		}
 
 		public override void ValidateData()
