@@ -43,9 +43,9 @@ namespace ralrarex
 			txtStatus = ts;
 			this.logger = logger;
 			this.odir = odir;
-			// The trailing backslash lets ProcessPath append the zip's base name directly.
-			if (!this.odir.EndsWith("\\"))
-				this.odir+="\\";
+			// The trailing separator lets ProcessPath append the zip's base name directly.
+			if (!this.odir.EndsWith(Path.DirectorySeparatorChar.ToString()))
+				this.odir+=Path.DirectorySeparatorChar;
 			this.makeOutDirs = makeOutDirs;
 			this.pBar = pBar;
 			this.zipTotal = zipTotal;
@@ -172,7 +172,7 @@ namespace ralrarex
 			string p = Path.GetFullPath(path).TrimEnd('\\', '/');
 			if (p.Equals(b, StringComparison.OrdinalIgnoreCase))
 				return true;
-			return p.StartsWith(b + "\\", StringComparison.OrdinalIgnoreCase);
+			return p.StartsWith(b + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
 		}
 
 		/// <summary>
@@ -204,7 +204,7 @@ namespace ralrarex
 		{
 			if (d==null || d.Length==0)
 				return oodir;
-			d = d.Replace('/','\\');
+			d = d.Replace('/',Path.DirectorySeparatorChar);
 			string dir = Path.Combine(oodir, d);
 			if (!IsInsideDir(oodir, dir))
 				throw new IOException("Entry folder is outside the output folder: " + d);
