@@ -982,14 +982,14 @@ namespace ralrarex
 				return;
 			}
 			
-			if(!dir.EndsWith(@"\"))
+			if(!dir.EndsWith(Path.DirectorySeparatorChar.ToString()))
 			{
-				dir = dir + @"\";
+				dir = dir + Path.DirectorySeparatorChar;
 			}
 
-			if(!targetDir.EndsWith(@"\"))
+			if(!targetDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
 			{
-				targetDir = targetDir + @"\";
+				targetDir = targetDir + Path.DirectorySeparatorChar;
 			}		
 			
 			// The comparison ignores case, so a differently cased spelling of the target folder is
@@ -1061,9 +1061,9 @@ namespace ralrarex
 		/// </summary>
 		private void ProcessDir(string dir, bool preview)
 		{
-			if(!dir.EndsWith(@"\"))
+			if(!dir.EndsWith(Path.DirectorySeparatorChar.ToString()))
 			{
-				dir = dir + @"\";
+				dir = dir + Path.DirectorySeparatorChar;
 			}
 
 			if(preview)
@@ -1616,7 +1616,8 @@ namespace ralrarex
 				{
 					return ret;
 				}
-				curGroup.Add(System.IO.Path.GetFileName(sorted[i]));
+				// NumericSort gives '/' back as '\'
+				curGroup.Add(System.IO.Path.GetFileName(sorted[i].Replace('\\', Path.DirectorySeparatorChar)));
 				if(curGroup.Count == count)
 				{
 					ret.Add(curGroup);

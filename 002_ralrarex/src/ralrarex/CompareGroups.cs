@@ -1163,6 +1163,10 @@ namespace ralrarex {
 				nSort.Add((string)allFiles[i]);
 			}
 			string[] sortedList = nSort.GetSorted();
+			// NumericSort gives '/' back as '\'
+			for (int i=0; i < sortedList.Length; i++) {
+				sortedList[i] = sortedList[i].Replace('\\', Path.DirectorySeparatorChar);
+			}
 			allFiles.Clear(); allFiles = null;
 			return GetDirs(sortedList);
 		}
