@@ -1594,6 +1594,8 @@ namespace ralrarex
 				string fullEntry=ZipOp.EncodeEntryName(zipFile,zipEntry);
 				if (ShouldSkipFile(fullEntry))
 				{
+					// ProcessZipFile already counted this entry as compared; it moves to skipped.
+					fileCount-=1;
 					skippedCount+=1;
 					Log("# Skipped: ZIP:" + fullEntry);
 					try {UpdateCounts();} catch {}
