@@ -35,7 +35,7 @@ namespace quaronix.dirutils
 		/// <summary>
 		/// An empty outDir means writing into the input directory. When the subdirectory check
 		/// throws, the run continues only if input and output are the same directory, compared
-		/// case-insensitively without trailing backslashes. The trailing backslash added at the end
+		/// case-insensitively without trailing separators. The trailing separator added at the end
 		/// is needed by GetNewFileName, which appends a relative path directly.
 		/// </summary>
 		public override void ValidateData()
@@ -43,7 +43,7 @@ namespace quaronix.dirutils
 			// set paths and make dirs
 			string inDir = Path.GetFullPath(ParentForm.txtDir.Text.Trim());
 			if (outDir.Trim().Equals(string.Empty)) outDir = inDir;
-			if (inDir.EndsWith("\\")) inDir = inDir.Substring(0, inDir.Length-1);
+			if (inDir.EndsWith(Path.DirectorySeparatorChar.ToString())) inDir = inDir.Substring(0, inDir.Length-1);
 			outDir = Path.GetFullPath(outDir);
 			Log("Output directory: " + outDir);
 
@@ -51,12 +51,12 @@ namespace quaronix.dirutils
 			try{ralrarex.Create.IsSubDir(inDir, outDir);}
 			catch
 			{
-				if (outDir.EndsWith("\\")) outDir = outDir.Substring(0, outDir.Length-1);
+				if (outDir.EndsWith(Path.DirectorySeparatorChar.ToString())) outDir = outDir.Substring(0, outDir.Length-1);
 				if (!inDir.ToLower().Equals(outDir.ToLower()))
 					throw new Exception("Output directory cannot be a subdirectory of the input directory!");
 			}
 
-			if (!outDir.EndsWith("\\")) outDir+="\\";
+			if (!outDir.EndsWith(Path.DirectorySeparatorChar.ToString())) outDir+=Path.DirectorySeparatorChar;
 			// Format -1 leaves ici null, and ProcessResize then saves each bitmap with its own
 			// RawFormat instead.
 			if (format >= 0) ici = GetEncoderInfo((format == 0) ? "image/jpeg" : "image/gif");
@@ -79,13 +79,13 @@ namespace quaronix.dirutils
 
 		/// <summary>
 		/// Assumes the file lies under ProcessAction.startDir and cuts that prefix plus a leading
-		/// backslash. With startDir C:\in, outDir D:\out\ and file C:\in\sub\a.png, the result is
+		/// separator. With startDir C:\in, outDir D:\out\ and file C:\in\sub\a.png, the result is
 		/// D:\out\sub\a.png.
 		/// </summary>
 		private string GetNewFileName(string of)
 		{
 			string f = of.Substring(ProcessAction.startDir.Length, of.Length - ProcessAction.startDir.Length);
-			if (f.StartsWith("\\")) f = f.Substring(1, f.Length-1);
+			if (f.StartsWith(Path.DirectorySeparatorChar.ToString())) f = f.Substring(1, f.Length-1);
 			return outDir + f;
 		}
 
