@@ -73,6 +73,12 @@ namespace ralrarex
 		{
 			// delete some info
 			try {
+				// a worker thread posts the line to the box's own thread; posting, not waiting,
+				// so a Stop that joins the worker from that thread cannot deadlock
+				if (txtLog.InvokeRequired) {
+					txtLog.BeginInvoke(new MethodInvoker(delegate { LogText(txtLog, s, useColor); }));
+					return;
+				}
 				lock(txtLog) {
 					if (txtLog.Text.Length + s.Length + 4 > 50000) {
 						string p = "..." + Environment.NewLine;
