@@ -230,5 +230,9 @@ public class FileUtilityTests : IDisposable
 		Assert.True(game.CanUndo());
 		game.Undo();
 		Assert.Equal(before, tiles.Select(t => t.Image).ToArray());
+
+		// a new game closes this one: its tiles go with their bitmaps, so no late paint reaches them
+		game.Close();
+		Assert.All(tiles, t => Assert.True(t.IsDisposed));
 	}
 }

@@ -65,7 +65,18 @@ namespace galmeza
             // touch the parent control
             panel.Controls.Clear(); // buttons
 
-            // release buttons
+            // release buttons: disposed, so no paint or mouse message still queued for them runs
+            // against the tile bitmaps the game frees next
+            if (buttons != null)
+            {
+                foreach (Button b in buttons)
+                {
+                    if (b != null)
+                    {
+                        b.Dispose();
+                    }
+                }
+            }
             buttons = null;
 
             // clear swap manager
