@@ -177,6 +177,20 @@ public class FileUtilityTests : IDisposable
 	}
 
 	[Fact]
+	public void RepeatedFilesAreGroupedByTheirRealFolder()
+	{
+		string a1 = Put("a/f1.txt", "x"), b2 = Put("b/f2.txt", "x"), a3 = Put("a/f3.txt", "x");
+		string z = ZipOp.EncodeEntryName(Path.Combine(dir, "z.zip"), "in/f4.txt");
+
+		ArrayList groups = (ArrayList)TestApp.Call(new CompareGroups(), "ProcessRepeatedDirs", new ArrayList { a1, b2, a3, z });
+
+		string[][] files = groups.Cast<ArrayList>().Where(g => g != null)
+			.Select(g => g.Cast<CompareGroups.FileEntry>().Select(fe => fe.file).ToArray())
+			.OrderBy(g => g[0], StringComparer.Ordinal).ToArray();
+		Assert.Equal(new[] { new[] { a1, a3 }, new[] { b2 }, new[] { z } }.OrderBy(g => g[0], StringComparer.Ordinal), files);
+	}
+
+	[Fact]
 	public void InformationReportsTheCounts()
 	{
 		Put("info/a.txt", "12345");
