@@ -36,6 +36,10 @@ namespace ralrarex
 		{
 			try {
 				if (listView == null || listView.Items == null) return;
+				if (listView.InvokeRequired) {
+					listView.Invoke(new MethodInvoker(delegate { Log(listView, s, isError); }));
+					return;
+				}
 				if (s == null) s = "?";
 				if (isError) s = "# Error: " + s;
 				if (s.StartsWith("# Error: ")) isError = true;
