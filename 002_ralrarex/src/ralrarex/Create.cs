@@ -231,7 +231,7 @@ namespace ralrarex
 			get {return baseDir;}
 			set
 			{
-				if (value.EndsWith ("\\"))
+				if (value.EndsWith (Path.DirectorySeparatorChar.ToString()))
 					value = value.Substring (0, value.Length - 1);
 				int start = value.LastIndexOf (Path.DirectorySeparatorChar);
 				if (start > 0)
