@@ -11,11 +11,12 @@ internal sealed class DirUtils {
  private DirUtils() {}
  private static Random trnd = new Random((int)DateTime.Now.Ticks);
  /// <summary>
- /// Turns every '/' into '\' and makes sure the result ends with '\'.
+ /// Turns every '/' into the platform's separator ('\' on Windows) and makes sure the result ends
+ /// with it.
  /// </summary>
  internal static string AddDirEndSep(string dir) {
-  dir = dir.Replace('/','\\');
-  if ( ! dir.EndsWith("\\") ) return dir + "\\";
+  dir = dir.Replace('/',Path.DirectorySeparatorChar);
+  if ( ! dir.EndsWith(Path.DirectorySeparatorChar.ToString()) ) return dir + Path.DirectorySeparatorChar;
   return dir;
  }
  internal static void SetFileTime(string file) {

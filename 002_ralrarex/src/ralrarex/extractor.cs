@@ -121,7 +121,7 @@ namespace ralrarex {
 			FileStream ofs = null;
 
 			try {
-				string o = baseDir + '\\' + e.Name.Replace('/', '\\');
+				string o = baseDir + Path.DirectorySeparatorChar + e.Name.Replace('/', Path.DirectorySeparatorChar);
 				// The trailing separator stops a sibling such as "D:\out\photos2" from passing the
 				// prefix test against "D:\out\photos". An entry such as "a/b.jpg" maps to
 				// "D:\out\photos\a\b.jpg"; a name resolving outside the base raises IOException,
