@@ -53,6 +53,7 @@ public sealed partial class brinotec : Form, IFindText
 			
 			string initDir = string.Empty;
 			string arFile = Utils.GetFileSave(Utils.BELTEREN_FILTER, ref initDir);
+			if(arFile == null) return; // cancel
 			// Reads the entries from lastFile with the open archive's key and writes them to
 			// arFile with the possibly different new key.
 			PartialCreator.Create(lastFile, entriesKeyMan.key, entries, arFile, newCreateKeyMan.key);
