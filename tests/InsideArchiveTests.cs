@@ -1,0 +1,240 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using belteren;
+using ralrarex;
+using Xunit;
+
+// Jobs inside an open archive (issue 7): extract, new archive from entries, delete, verify,
+// favorites, paths and the viewer, each through the program's own classes. DES keys only.
+public class InsideArchiveTests : IDisposable
+{
+	readonly string dir = TestApp.TempDir();
+
+	public void Dispose() { try { Directory.Delete(dir, true); } catch { } }
+
+	static BELTERENKey Key(string pass)
+	{
+		BELTERENKey k = new BELTERENKey(pass);
+		k.dtype = a2.DEType.DES;
+		k.icount = 10;
+		return k;
+	}
+
+	static readonly byte[] TextA = Encoding.ASCII.GetBytes("first text\r\n");
+	static readonly byte[] TextB = Encoding.ASCII.GetBytes("deep text in a folder");
+
+	// a.txt, pic.png and sub/b.txt under the key "pw"
+	string MakeArchive()
+	{
+		string src = Path.Combine(dir, "src");
+		Directory.CreateDirectory(src);
+		File.WriteAllBytes(Path.Combine(src, "a.txt"), TextA);
+		File.WriteAllBytes(Path.Combine(src, "b.txt"), TextB);
+		using (Bitmap b = new Bitmap(120, 90))
+		{
+			using (Graphics g = Graphics.FromImage(b)) g.Clear(Color.OrangeRed);
+			b.Save(Path.Combine(src, "pic.png"), ImageFormat.Png);
+		}
+		string ar = Path.Combine(dir, "t.belteren");
+		BELTERENWriter w = new BELTERENWriter(Key("pw"));
+		w.Add(Path.Combine(src, "a.txt"), "a.txt");
+		w.Add(Path.Combine(src, "pic.png"), "pic.png");
+		w.Add(Path.Combine(src, "b.txt"), "sub\\b.txt");
+		ArrayList errors = new ArrayList();
+		w.StoreTo(ar, ref errors, true);
+		Assert.Empty(errors);
+		return ar;
+	}
+
+	static ArrayList Entries(string ar, BELTERENKey key)
+	{
+		string comment;
+		return Archive.GetEntries(key, ar, out comment);
+	}
+
+	static BELTERENEntry Find(ArrayList entries, string name)
+	{
+		foreach (BELTERENEntry e in entries)
+			if (e.Name == name) return e;
+		return null;
+	}
+
+	// the progress window of a job; FText takes its icon from the main window
+	static FText JobWindow()
+	{
+		TestApp.Main.GetType();
+		return FText.ShowThread("test", true, true);
+	}
+
+	static void WaitFor(Func<bool> done)
+	{
+		for (int i = 0; i < 200 && !done(); i++)
+		{
+			Application.DoEvents();
+			Thread.Sleep(50);
+		}
+		Assert.True(done());
+	}
+
+	[Fact]
+	public void ExtractGivesBackBytesAndSubFolders()
+	{
+		string ar = MakeArchive();
+		string outDir = Path.Combine(dir, "out");
+		Directory.CreateDirectory(outDir);
+		TestApp.Main.GetType();
+		Extractor.Extract(ar, Key("pw"), Entries(ar, Key("pw")), outDir, true);
+		FText ft = null;
+		foreach (Form f in Application.OpenForms)
+			if (f is FText && f.Text.StartsWith("Extract - ")) ft = (FText)f;
+		WaitFor(() => TestApp.Get(ft, "extractThread") == null);
+		ft.Close();
+		string baseDir = Path.Combine(outDir, "t");
+		Assert.Equal(TextA, File.ReadAllBytes(Path.Combine(baseDir, "a.txt")));
+		Assert.Equal(TextB, File.ReadAllBytes(Path.Combine(baseDir, "sub", "b.txt")));
+	}
+
+	[Fact]
+	public void ExtractWithoutDecryptGivesStoredBytes()
+	{
+		string ar = MakeArchive();
+		BELTERENEntry e = Find(Entries(ar, Key("pw")), "sub/b.txt");
+		Extractor x = new Extractor(new LogMan.Logger((s, err) => { }));
+		TestApp.Set(x, "ft", JobWindow());
+		TestApp.Set(x, "arFile", ar);
+		TestApp.Set(x, "key", Key("pw"));
+		TestApp.Set(x, "entries", new ArrayList(new object[] { e }));
+		TestApp.Set(x, "outDir", dir);
+		TestApp.Set(x, "decodeEntries", false);
+		Assert.Empty(x.DoExtract());
+		byte[] stored = new byte[e.Length];
+		Array.Copy(File.ReadAllBytes(ar), e.GetOffset(), stored, 0, e.Length);
+		byte[] got = File.ReadAllBytes(Path.Combine(dir, "t", "sub", "b.txt.a2"));
+		Assert.Equal(stored, got);
+		Assert.NotEqual(TextB, got);
+	}
+
+	[Fact]
+	public void NewArchiveFromEntriesOpensUnderNewKey()
+	{
+		string ar = MakeArchive();
+		string ofile = Path.Combine(dir, "new.belteren");
+		PartialCreator pc = new PartialCreator(new LogMan.Logger((s, err) => { }));
+		TestApp.Set(pc, "ft", JobWindow());
+		TestApp.Set(pc, "arFile", ar);
+		TestApp.Set(pc, "key", Key("pw"));
+		TestApp.Set(pc, "entries", new ArrayList(new object[] { Find(Entries(ar, Key("pw")), "sub/b.txt") }));
+		TestApp.Set(pc, "ofile", ofile);
+		TestApp.Set(pc, "newKey", Key("other"));
+		TestApp.Call(pc, "DoWork");
+		ArrayList entries = Entries(ofile, Key("other"));
+		Assert.Single(entries);
+		BELTERENReaderCtx ctx = new BELTERENReaderCtx(ofile, Key("other"));
+		try { Assert.Equal(TextB, BELTERENReader.GetMemoryStream(ctx, (BELTERENEntry)entries[0], null).ToArray()); }
+		finally { ctx.Close(); }
+		Assert.ThrowsAny<Exception>(() => Entries(ofile, Key("pw")));
+	}
+
+	[Fact]
+	public void DeleteKeepsTheOtherEntries()
+	{
+		string ar = MakeArchive();
+		Deleter d = new Deleter(new LogMan.Logger((s, err) => { }));
+		TestApp.Set(d, "ft", JobWindow());
+		TestApp.Set(d, "arFile", ar);
+		TestApp.Set(d, "key", Key("pw"));
+		TestApp.Set(d, "entries", new ArrayList(new object[] { Find(Entries(ar, Key("pw")), "pic.png") }));
+		TestApp.Call(d, "DoWork");
+		ArrayList left = Entries(ar, Key("pw"));
+		Assert.Equal(new[] { "a.txt", "sub/b.txt" }, new[] { ((BELTERENEntry)left[0]).Name, ((BELTERENEntry)left[1]).Name });
+		BELTERENReaderCtx ctx = new BELTERENReaderCtx(ar, Key("pw"));
+		try { Assert.Equal(TextB, BELTERENReader.GetMemoryStream(ctx, (BELTERENEntry)left[1], null).ToArray()); }
+		finally { ctx.Close(); }
+	}
+
+	[Fact]
+	public void VerifyMarksOnlyTheDamagedEntry()
+	{
+		string ar = MakeArchive();
+		ArrayList entries = Entries(ar, Key("pw"));
+		BELTERENEntry bad = Find(entries, "a.txt");
+		byte[] data = File.ReadAllBytes(ar);
+		data[bad.GetOffset() + 2] ^= 0x10;
+		File.WriteAllBytes(ar, data);
+		TreeNode root = TreeOp.CreateTree(entries);
+		using (VerifyCRC crc = new VerifyCRC(ar, Key("pw"), null))
+		{
+			crc.Verify(root.Nodes);
+			Assert.Equal(1, crc.Errors);
+		}
+		TreeNode badNode = null, goodNode = null;
+		TreeOp.ApplyEntryVisitor(root.Nodes, n => { if (n.Tag == bad) badNode = n; else goodNode = n; });
+		Assert.Equal(Color.Red, badNode.ForeColor);
+		Assert.NotEqual(Color.Red, goodNode.ForeColor);
+	}
+
+	// the main window with the archive loaded as _OpenArchive leaves it (tree, keys, lastFile)
+	brinotec Open(string ar)
+	{
+		brinotec m = TestApp.Main;
+		if (!m.Visible) m.Show();
+		TestApp.Call(m, "ClearData");
+		KeyMan km = (KeyMan)TestApp.Get(m, "keyMan");
+		km.key = Key("pw");
+		TestApp.Set(m, "entriesKeyMan", km.GetCopy());
+		TestApp.Set(m, "root", TreeOp.CreateTree(Entries(ar, Key("pw"))));
+		TestApp.Call(m, "SetTree");
+		TestApp.Set(m, "lastFile", ar);
+		return m;
+	}
+
+	[Fact]
+	public void FavoritesAndPathsListTheChosenEntries()
+	{
+		brinotec m = Open(MakeArchive());
+		TreeView tv = m.treeView;
+		Assert.True(TreeOp.GoToPath(tv, "sub/b.txt"));
+		TestApp.Call(m, "AddToFavorites");
+		TestApp.Call(m, "AddToFavorites"); // a second add of the same entry is ignored
+		Assert.True(TreeOp.GoToPath(tv, "a.txt"));
+		TestApp.Call(m, "AddToFavorites");
+		FavListOp.SelectAll();
+		ArrayList fav = FavListOp.GetEntries(true);
+		Assert.Equal(new[] { "sub/b.txt", "a.txt" }, new[] { ((BELTERENEntry)fav[0]).Name, ((BELTERENEntry)fav[1]).Name });
+
+		TestApp.Call(m, "CopyPaths", true);
+		Assert.Equal("a.txt", InterClip.GetText());
+		tv.SelectedNode = tv.Nodes[0]; // the "sub" folder
+		ArrayList sel = (ArrayList)TestApp.Call(m, "GetEntries", false, 0L);
+		Assert.Single(sel);
+		Assert.Equal("sub/b.txt", ((BELTERENEntry)sel[0]).Name);
+	}
+
+	[Fact]
+	public void ViewerShowsImageAndTextEntries()
+	{
+		string ar = MakeArchive();
+		brinotec m = Open(ar);
+		TestApp.Call(m, "ShowView", true);
+		PictureBox pb = (PictureBox)TestApp.Get(m, "pictureBox");
+		RichTextBox txt = (RichTextBox)TestApp.Get(m, "txtText");
+		VMan viewer = (VMan)TestApp.Get(m, "viewer");
+		ArrayList entries = Entries(ar, Key("pw"));
+
+		TestApp.Call(m, "SwitchView", true);
+		viewer.ShowCurrent(ar, Key("pw"), Find(entries, "pic.png"));
+		WaitFor(() => pb.Image != null && pb.Image != VManImg.IMG_NOVIEW);
+		Assert.Equal("120x90", VManImg.lastWidth);
+
+		TestApp.Call(m, "SwitchView", false);
+		viewer.ShowCurrent(ar, Key("pw"), Find(entries, "a.txt"));
+		WaitFor(() => txt.Text.StartsWith("first text"));
+		TestApp.Call(m, "ShowView", false);
+	}
+}
