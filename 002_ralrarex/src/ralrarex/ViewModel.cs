@@ -298,9 +298,48 @@ namespace ralrarex
             {
                 try
                 {
+                    Exception err = null;
                     try
                     {
                         this.PrepareShowData();
+                    }
+                    catch (Exception ex)
+                    {
+                        err = ex;
+                    }
+
+                    // The controls are set on the window's thread: a scroll change made from this
+                    // thread can hang Mono's X11 driver. Start joins this thread, so it posts
+                    // rather than waits.
+                    VMan.panelView.BeginInvoke(new ShowDataDelegate(this.ShowData),
+                        new object[] { this.request, m, text, setText, err });
+                    m = null;
+                }
+                catch { }
+                finally
+                {
+                    this.showDataThread = null;
+                }
+            }
+
+            private delegate void ShowDataDelegate(ViewRequest request, Image m, string text, bool setText, Exception err);
+
+            private void ShowData(ViewRequest request, Image m, string text, bool setText, Exception err)
+            {
+                // A newer request has taken over the controls since this one was posted.
+                if (request != this.request)
+                {
+                    if (m != null && m != VManImg.IMG_NOVIEW)
+                        m.Dispose();
+                    return;
+                }
+
+                try
+                {
+                    try
+                    {
+                        if (err != null)
+                            throw err;
 
                         if (request.image != null)
                         {
@@ -355,10 +394,6 @@ namespace ralrarex
                     }
                 }
                 catch { }
-                finally
-                {
-                    this.showDataThread = null;
-                }
             }
 
             private void PrepareShowData()
