@@ -601,10 +601,9 @@ public sealed partial class brinotec : Form, IFindText
 			fullScreenOn = true;
 		}else{
 			// The size and menu are restored only when the form is actually borderless, so a
-			// second call is harmless; the border comes back as FixedSingle whatever it was
-			// before.
+			// second call is harmless; the border comes back as the designer's resizable one.
 			if(FormBorderStyle.Equals(FormBorderStyle.None)){
-				FormBorderStyle = FormBorderStyle.FixedSingle;
+				FormBorderStyle = FormBorderStyle.Sizable;
 				WindowState = FormWindowState.Normal;
 				Size = fullScreenSize;
 				Menu = mainMenu1;
