@@ -288,7 +288,7 @@ namespace ralrarex
 		/// </summary>
 		internal static string GetNameMap(string file) {
 
-			string nfile = Utils.A2Suff(file.Replace('/', '\\'), false); 
+			string nfile = Utils.A2Suff(file.Replace('/', Path.DirectorySeparatorChar), false); 
 
 			if (map == null)
 				return nfile;
@@ -393,8 +393,8 @@ namespace ralrarex
 		/// One fixed folder under local application data, shared by every launch.
 		/// </summary>
 		internal static string GetTempFolderName() {
-			return Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + 
-				"\\A2_{7FDB681E-4A98-4222-8F39-AA94F525B337}" ;
+			return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), 
+				"A2_{7FDB681E-4A98-4222-8F39-AA94F525B337}") ;
 		}
 
 		internal static bool ExistTempFolder() {
