@@ -227,14 +227,50 @@ public class InsideArchiveTests : IDisposable
 		VMan viewer = (VMan)TestApp.Get(m, "viewer");
 		ArrayList entries = Entries(ar, Key("pw"));
 
-		TestApp.Call(m, "SwitchView", true);
+		// image mode at first: the picture box shows without a switch
 		viewer.ShowCurrent(ar, Key("pw"), Find(entries, "pic.png"));
 		WaitFor(() => pb.Image != null && pb.Image != VManImg.IMG_NOVIEW);
+		Assert.True(pb.Visible);
 		Assert.Equal("120x90", VManImg.lastWidth);
 
 		TestApp.Call(m, "SwitchView", false);
 		viewer.ShowCurrent(ar, Key("pw"), Find(entries, "a.txt"));
 		WaitFor(() => txt.Text.StartsWith("first text"));
 		TestApp.Call(m, "ShowView", false);
+	}
+
+	[Fact]
+	public void FullScreenLeavesTheWindowResizable()
+	{
+		brinotec m = TestApp.Main;
+		m.FullScreen(true);
+		Assert.Equal(FormBorderStyle.None, m.FormBorderStyle);
+		m.FullScreen(false);
+		Assert.Equal(FormBorderStyle.Sizable, m.FormBorderStyle);
+	}
+
+	[Fact]
+	public void RunUsesTheTempFolderAndTheEfsSetting()
+	{
+		string ar = MakeArchive();
+		ShellRun r = new ShellRun(ar, Key("pw"), Find(Entries(ar, Key("pw")), "sub/b.txt"));
+		bool efs = Utils.config.GetBool(Config.CHK_EFS, true);
+		string data = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+		Environment.SetEnvironmentVariable("XDG_DATA_HOME", dir); // the temp folder goes under the test's folder
+		try
+		{
+			// the stand-in answers that EFS is not supported: required EFS stops the run
+			Utils.config.SetBool(Config.CHK_EFS, true);
+			Assert.ThrowsAny<Exception>(() => TestApp.Call(r, "GetTempFileName", "sub/b.txt", false));
+			Utils.config.SetBool(Config.CHK_EFS, false);
+			string t = (string)TestApp.Call(r, "GetTempFileName", "sub/b.txt", false);
+			Assert.Equal(Path.Combine(dir, "A2_{7FDB681E-4A98-4222-8F39-AA94F525B337}", "b.txt"), t);
+			Assert.True(Directory.Exists(Path.GetDirectoryName(t)));
+		}
+		finally
+		{
+			Utils.config.SetBool(Config.CHK_EFS, efs);
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
+		}
 	}
 }
