@@ -266,10 +266,14 @@ public class InsideArchiveTests : IDisposable
 			string t = (string)TestApp.Call(r, "GetTempFileName", "sub/b.txt", false);
 			Assert.Equal(Path.Combine(dir, "A2_{7FDB681E-4A98-4222-8F39-AA94F525B337}", "b.txt"), t);
 			Assert.True(Directory.Exists(Path.GetDirectoryName(t)));
+			// the suffix map (File > Options > Change Suffix Map) adds the mapped suffix
+			ShellRun.map = SMap.InitMapSuffix(".txt > .log", false);
+			Assert.Equal("b.txt.log", ShellRun.GetNameMap("sub/b.txt"));
 		}
 		finally
 		{
 			Utils.config.SetBool(Config.CHK_EFS, efs);
+			ShellRun.map = null;
 			Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
 		}
 	}
