@@ -179,12 +179,13 @@ private int fileCount     = 0;
  }
  /// <summary>
  /// Example: "C:\x\old\" is trimmed to "C:\x\old", the last separator is at index 4, and the result
- /// is "C:\x\" plus GetNewName(4). A path with no separator after index 0 comes back unchanged.
+ /// is "C:\x\" plus GetNewName(4) (the system's separator, '/' on Linux). A path with no separator
+ /// after index 0 comes back unchanged.
  /// </summary>
  private static string DelDirName(string d) {
   string s = d;
-  if (d.EndsWith("\\")) d = d.Substring(0, d.Length-1);
-  int index = d.LastIndexOf('\\');
+  if (d.EndsWith(Path.DirectorySeparatorChar.ToString())) d = d.Substring(0, d.Length-1);
+  int index = d.LastIndexOf(Path.DirectorySeparatorChar);
   if (index > 0) {
    s = d.Substring(0, index + 1);
    s += GetNewName(index);

@@ -36,6 +36,11 @@ namespace ralrarex
 		{
 			try {
 				if (listView == null || listView.Items == null) return;
+				// a worker thread hands the line to the list's own thread
+				if (listView.InvokeRequired) {
+					listView.Invoke(new MethodInvoker(delegate { Log(listView, s, isError); }));
+					return;
+				}
 				if (s == null) s = "?";
 				if (isError) s = "# Error: " + s;
 				if (s.StartsWith("# Error: ")) isError = true;

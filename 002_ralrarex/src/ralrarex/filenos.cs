@@ -393,8 +393,8 @@ namespace ralrarex
 		/// One fixed folder under local application data, shared by every launch.
 		/// </summary>
 		internal static string GetTempFolderName() {
-			return Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + 
-				"\\A2_{7FDB681E-4A98-4222-8F39-AA94F525B337}" ;
+			return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), 
+				"A2_{7FDB681E-4A98-4222-8F39-AA94F525B337}") ;
 		}
 
 		internal static bool ExistTempFolder() {
