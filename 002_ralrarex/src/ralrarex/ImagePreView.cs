@@ -105,7 +105,8 @@ public class ImagePreView : System.Windows.Forms.Form
 		private IconMenuItem mnuEB64C2;
 		private ImageListMan imgMan = null;
 		/// <summary>
-		/// Created on the first base64 decode or encode and reused after that.
+		/// Made again for each base64 decode or encode: it uses the key only while the view
+		/// decrypts (CanDecrypt), like the files.
 		/// </summary>
 		private Base64Enc base64code = null;
 		//------------------------------------
@@ -865,6 +866,8 @@ public class ImagePreView : System.Windows.Forms.Form
 				NumericSort	n = new NumericSort(this.files.Length);
 				n.Add(files);
 				files = n.GetSorted();
+				// NumericSort gives '/' back as '\'
+				for (int i=0; i < files.Length; i++) files[i] = files[i].Replace('\\', Path.DirectorySeparatorChar);
 			}
 			catch {}
 		}
@@ -1677,7 +1680,7 @@ public class ImagePreView : System.Windows.Forms.Form
 		private Stream Base64Decode(string text)
 		{
 			if(text == null) return null;
-			if (this.base64code == null) this.base64code = new Base64Enc(this,this.runFileKey2);
+			this.base64code = new Base64Enc(this,CanDecrypt()? this.runFileKey2: null);
 			return this.base64code.DecodeStream(text);
 		}
 
@@ -1732,7 +1735,7 @@ public class ImagePreView : System.Windows.Forms.Form
 			try
 			{	
 				if (files == null || files.Length <= 0) throw new Exception("not a file or no files");
-				if (this.base64code == null) this.base64code = new Base64Enc(this,this.runFileKey2);
+				this.base64code = new Base64Enc(this,CanDecrypt()? this.runFileKey2: null);
 				s = GetCurrentFileAsStream();
 				// An empty result counts as an error, as does a null one from a failed zip read or
 				// a key without a password.
