@@ -1415,7 +1415,7 @@ public class ImagePreView : System.Windows.Forms.Form
 				string file = GetCurrentDiskFile();
 				if (file == null) return;
 				// For a zip entry this opens the whole archive with its shell association.
-				System.Diagnostics.Process.Start(file);
+				Utils.ShellOpen(file);
 				return;
 			}
 			catch (Exception x)

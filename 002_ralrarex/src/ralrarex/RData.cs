@@ -271,7 +271,7 @@ namespace ralrarex
 
         private void linkLabel1_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e) {
 			try {
-				Process.Start("mailto:sales@vendor.example");
+				Utils.ShellOpen("mailto:sales@vendor.example");
 			} catch (Exception err) {
 				Utils.ShowError(err.Message);
 			}
@@ -346,7 +346,7 @@ namespace ralrarex
 		/// </summary>
 		internal static void ShowBuy() {
 			try {
-				Process.Start(BuyNow.GetBuyUrl());
+				Utils.ShellOpen(BuyNow.GetBuyUrl());
 			} catch (Exception err) {
 				Utils.ShowError(err.Message);
 			}

@@ -1563,7 +1563,7 @@ namespace ralrarex
 				if( !System.IO.File.Exists( file ) )
 					throw new Exception( "File not found: " + file );
 									
-				Process ps = Process.Start( file );
+				Process ps = Utils.ShellOpen( file );
 				if( ps != null )
 					ps.Close();
 			}

@@ -142,6 +142,24 @@ namespace ralrarex
 		}
 
 		/// <summary>
+		/// Opens a document or link with the desktop's handler, as Process.Start does on Windows.
+		/// Mono 6 on Linux does not fall back to the desktop opener for a document or URL, so
+		/// there the opener (xdg-open) is started with it; the verb has no meaning there.
+		/// </summary>
+		internal static Process ShellOpen(ProcessStartInfo psi)
+		{
+			if (Environment.OSVersion.Platform != PlatformID.Unix) {
+				return Process.Start(psi);
+			}
+			return Process.Start(new ProcessStartInfo("xdg-open", "\"" + psi.FileName + "\""));
+		}
+
+		internal static Process ShellOpen(string target)
+		{
+			return ShellOpen(new ProcessStartInfo(target));
+		}
+
+		/// <summary>
 		/// Asks first when CFM_LINK is on (the default).
 		/// </summary>
 		internal static void ShowLink(IWin32Window owner, string link)
@@ -153,7 +171,7 @@ namespace ralrarex
 						return;
 					}
 				}
-				Process p = Process.Start(link);
+				Process p = ShellOpen(link);
 				if (p != null) {
 					p.Close();
 				}

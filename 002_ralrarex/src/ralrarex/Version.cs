@@ -69,7 +69,7 @@ namespace ralrarex
                     // Process.Start with a URL opens it in the default handler and may return null
                     // when no new process is started, hence the null check; Close only releases
                     // the handle.
-                    Process p = Process.Start(downUrl);
+                    Process p = Utils.ShellOpen(downUrl);
 
                     if (p != null)
                         p.Close();
@@ -102,7 +102,7 @@ namespace ralrarex
                     "Check for Updates - " + brinotec.APP_NAME,
                     MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                 {
-                    Process p = Process.Start(downUrl);
+                    Process p = Utils.ShellOpen(downUrl);
 
                     if (p != null)
                         p.Close();

@@ -723,7 +723,7 @@ private string GetFilePath() {
 private void mnuHelpContents_Click(object sender, System.EventArgs e) {
   // call HTML Help
   try{
-    Process p = Process.Start(this.GetFilePath());
+    Process p = Utils.ShellOpen(this.GetFilePath());
     if(p != null) p.Close();
   }catch(Exception ex) {
     Utils.ShowError(ex.Message);

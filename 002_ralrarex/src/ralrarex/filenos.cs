@@ -328,7 +328,7 @@ namespace ralrarex
 
 					procInfo.ErrorDialog = true ;
 					procInfo.ErrorDialogParentHandle = Utils.mainForm.Handle ;
-					Process.Start(procInfo);
+					Utils.ShellOpen(procInfo);
 				}
 			} catch(Exception ex) {
 				throw ex ;
