@@ -793,7 +793,8 @@ namespace ralrarex
 				while (true) {
 					if (GetDelta () >= limitTicks) {
 						try {
-							Utils.mainForm.ExitApp ();
+							// The exit path shows dialogs, so it runs on the window's thread.
+							Utils.mainForm.Invoke (new System.Windows.Forms.MethodInvoker (delegate { Utils.mainForm.ExitApp (); }));
 						} catch {
 							Utils.mainForm.CloseApp ();
 						}
