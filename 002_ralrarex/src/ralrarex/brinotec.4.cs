@@ -713,11 +713,8 @@ private void mnuHelp_Popup(object sender, System.EventArgs e) {
 private string GetFilePath() {
   // check for help file in the same dir
   String s = Path.GetDirectoryName(Application.ExecutablePath);
-  // GetDirectoryName returns a trailing backslash only for a root, so for an executable at
-  // C:\app.exe the result is C:\a2rhelp.chm without a doubled separator.
-  if(!s.EndsWith("\\")) s += "\\";
-  s += "a2rhelp.chm";
-  return s;
+  // Combined with the system's separator: the path is also handed to the opener.
+  return Path.Combine(s, "a2rhelp.chm");
 }
 
 private void mnuHelpContents_Click(object sender, System.EventArgs e) {
