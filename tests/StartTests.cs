@@ -80,6 +80,33 @@ public class StartTests : IDisposable
 	static T Field<T>(object o, string name) { return (T)TestApp.Get(o, name); }
 
 	[Fact]
+	public void PlainStartAppliesTheSettingsAndLoadsTheRegistrationFile()
+	{
+		brinotec main = TestApp.Main;
+		File.WriteAllText(Config.FileName(), "<belteren>" +
+			"<config><id>timerActive</id><value>true</value></config>" +
+			"<config><id>checkUpdate</id><value>false</value></config>" +
+			"<config><id>viewerBGColor</id><value>-65536</value></config></belteren>");
+		File.WriteAllBytes(Utils.GetFile(), new byte[] {1, 2, 3});
+		int listWidth = Create.listWidth;
+		try {
+			TestApp.Call(main, "brinotec_Load", main, EventArgs.Empty);
+			Assert.True(main.timmer.IsActive());
+			Assert.Equal(System.Drawing.Color.Red.ToArgb(), Field<Control>(main, "pictureBox").BackColor.ToArgb());
+			Assert.Equal(Utils.user.Value, Field<RData>(main, "register").txtPID.Text);
+			Assert.Equal(new byte[] {1, 2, 3}, main.data);
+		} finally {
+			// Later tests must not meet the nag window (modal) or a computed licence width.
+			main.StopTimmer();
+			Field<RData>(main, "register").Dispose();
+			TestApp.Set(main, "register", null);
+			main.data = null;
+			Create.listWidth = listWidth;
+			Utils.config = new Config();
+		}
+	}
+
+	[Fact]
 	public void SettingsAreSavedAndReadBackAtTheNextStart()
 	{
 		brinotec main = TestApp.Main;
