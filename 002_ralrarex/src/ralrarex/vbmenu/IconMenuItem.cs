@@ -97,6 +97,11 @@ namespace ralrarex.vbmenu
 
 		private void Measure(object sender, MeasureItemEventArgs e)
 		{
+			// Mono measures and draws hidden items too: they take no room
+			if(!Visible){
+				e.ItemWidth = e.ItemHeight = 0;
+				return;
+			}
 			if(IsSeparator){
 				e.ItemWidth = COLUMN;
 				e.ItemHeight = 8;
@@ -119,6 +124,7 @@ namespace ralrarex.vbmenu
 
 		protected override void OnDrawItem(DrawItemEventArgs e)
 		{
+			if(!Visible) return;
 			Graphics g = e.Graphics;
 			Rectangle r = e.Bounds;
 			bool selected = (e.State & DrawItemState.Selected) != 0 || (e.State & DrawItemState.HotLight) != 0;
