@@ -65,7 +65,10 @@ namespace ralrarex
 		{
 			if(this.observer == null)
 				return;
-			this.observer.Text = current + "MB";
+			// the box belongs to the window's thread (a write from this thread races X11 on Mono)
+			try {
+				observer.BeginInvoke(new MethodInvoker(delegate { observer.Text = current + "MB"; }));
+			} catch {}
 		}
 	}
 }

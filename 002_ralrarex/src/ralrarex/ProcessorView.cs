@@ -82,7 +82,12 @@ namespace ralrarex
         {
             if (this.observer == null)
                 return;
-            this.observer.Text = "CPU " + current + "%";
+            // the label belongs to the window's thread (a write from this thread races X11 on Mono)
+            try
+            {
+                observer.BeginInvoke(new System.Windows.Forms.MethodInvoker(delegate { observer.Text = "CPU " + current + "%"; }));
+            }
+            catch { }
         }
 
         #region IDisposable Members

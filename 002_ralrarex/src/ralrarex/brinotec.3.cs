@@ -224,8 +224,8 @@ namespace ralrarex
 		}
 
 		/// <summary>
-		/// Runs _OpenArchive on a background thread, so the key prompt and entry reading do not
-		/// block the message loop, and the program can exit while it runs. openThread is the guard:
+		/// Starts _OpenArchive from a background thread, which hands the key prompt and the entry
+		/// reading to the window's thread. openThread is the guard:
 		/// a request made while a load is running is ignored, not queued, until the finally block
 		/// in _OpenArchive clears it.
 		/// </summary>
@@ -257,14 +257,16 @@ namespace ralrarex
 			openThread.Start();
 		}
 
+		// The key dialog and the form's controls belong to the window's thread: on Mono a worker
+		// touching them races X11 and can end the process.
 		private void _OpenArchive()
 		{
-			_OpenArchive(false);
+			Invoke(new MethodInvoker(delegate { _OpenArchive(false); }));
 		}
 
 		private void _ReopenArchive()
 		{
-			_OpenArchive(true);
+			Invoke(new MethodInvoker(delegate { _OpenArchive(true); }));
 		}
 
 		/// <summary>

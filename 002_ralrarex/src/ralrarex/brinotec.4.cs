@@ -217,8 +217,9 @@ private void DoLoad() {
 private void OnLoadAction() {
   try{ Invoke(new MethodInvoker(DoLoad)); }catch{}
   newArFile = Path.GetFullPath(arguments[0]);
-  if(Utils.A2Suff(newArFile, false) != newArFile) ViewEncryptedFileThread();
-  else OpenArchive();
+  // Started from the window's thread, as the menus start them.
+  if(Utils.A2Suff(newArFile, false) != newArFile) Invoke(new MethodInvoker(ViewEncryptedFileThread));
+  else Invoke(new MethodInvoker(OpenArchive));
 }
 
 /// <summary>
