@@ -183,7 +183,15 @@ public class InsideArchiveTests : IDisposable
 	brinotec Open(string ar)
 	{
 		brinotec m = TestApp.Main;
-		if (!m.Visible) m.Show();
+		if (!m.Visible)
+		{
+			// the first Show runs brinotec_Load, whose DoLoad makes the nag window (modal, it cancels
+			// every close): later tests must not meet it when a save calls DoShow
+			m.Show();
+			Form nag = (Form)TestApp.Get(m, "register");
+			if (nag != null) nag.Dispose();
+			TestApp.Set(m, "register", null);
+		}
 		TestApp.Call(m, "ClearData");
 		KeyMan km = (KeyMan)TestApp.Get(m, "keyMan");
 		km.key = Key("pw");
