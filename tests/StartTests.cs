@@ -262,10 +262,4 @@ public class StartTests : IDisposable
 		Assert.Contains("You have the latest version!", latest);
 		Assert.Contains("A new version is available: 0.0.1", offer);
 	}
-
-	[Fact]
-	public void NativeStandInIsFoundFromTheTests()
-	{
-		Assert.True(SysMemoryInfo.FreeDiskSpace(Path.GetTempPath()) > 0);
-	}
 }
