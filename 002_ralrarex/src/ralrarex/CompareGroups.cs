@@ -1467,7 +1467,7 @@ namespace ralrarex {
 		private void contextMenuDir_Popup(object sender, System.EventArgs e) {
 			try {
 				bool anyItems = lstDirs.Items != null && lstDirs.Items.Count > 0;
-				mnuFCount.Enabled = mnuInvSel.Enabled = mnuDSelAll.Enabled = anyItems;
+				mnuDCount.Enabled = mnuInvSel.Enabled = mnuDSelAll.Enabled = anyItems;
 				ListViewItem li = GetClickedItem();
 				mnuDCopy.Enabled = mnuExplore.Enabled = (anyItems && li != null);
 				bool enabled = anyItems && lstDirs.SelectedItems != null && lstDirs.SelectedItems.Count > 0;
@@ -1531,10 +1531,10 @@ namespace ralrarex {
 				if(l.SelectedItems != null) {
 					selCount = l.SelectedItems.Count;
 				}
-				if (lstFiles.CheckedItems != null) {
+				if (l.CheckedItems != null) {
 					checkedCount = l.CheckedItems.Count;
 				}
-				if (lstFiles.Items != null) {
+				if (l.Items != null) {
 					allCount = l.Items.Count;
 				}
 				string tot = string.Empty;

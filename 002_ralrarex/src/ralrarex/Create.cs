@@ -2427,7 +2427,7 @@ namespace ralrarex
 					s = parent.FullName;
 					lstFiles.Items.Remove (item);
 					int n = Add (s);
-					if (n > 0)
+					if (n >= 0)
 						lstFiles.Items[n].Selected = true;
 				}
 			}

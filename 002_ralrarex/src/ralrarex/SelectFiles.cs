@@ -242,6 +242,7 @@ namespace ralrarex
 			this.mnuExit.OwnerDraw = true;
 			this.mnuExit.Tag       = "";
 			this.mnuExit.Text      = "Exit Kestrel Packer";
+			this.mnuExit.Click    += new System.EventHandler( this.mnuExit_Click );
 			// 
 			// panel1
 			// 
@@ -1173,13 +1174,18 @@ namespace ralrarex
 		/// Enables the menu items by the same rules as contextMenuList_Popup; Raw Preview needs a
 		/// row under the last click point.
 		/// </summary>
+		private void mnuExit_Click(object sender, System.EventArgs e)
+		{
+			Utils.mainForm.ExitApp();
+		}
+
 		private void ctxMenu_Popup(object sender, System.EventArgs e)
 		{
 			bool selOn = ( ( lstFiles.SelectedItems != null )  &&
 						   ( lstFiles.SelectedItems.Count > 0 ) );
 
-			mnuCheckSel.Enabled    = selOn;
-			mnuUnCheckSel.Enabled  = selOn;
+			mnuCheck.Enabled    = selOn;
+			mnuUncheck.Enabled  = selOn;
 
 			ListViewItem lvi = GetLastItem();
 			bool clickOn = ( lvi != null );
@@ -1791,7 +1797,7 @@ namespace ralrarex
 					{
 						belteren.BELTERENEntry fe = ( belteren.BELTERENEntry )lvi.Tag;
 
-						if( e == null )
+						if( fe == null )
 							return;
 
 						System.IO.MemoryStream ms = null;

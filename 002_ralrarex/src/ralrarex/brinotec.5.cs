@@ -529,7 +529,7 @@ public sealed partial class brinotec : Form, IFindText
 				if(Utils.config.GetBool(Config.CFM_SLIDE, true)){
 					AskSlideShow f = new AskSlideShow();
 					f.numTime.Value = slideshow.Interval / 1000;
-					if(f.ShowDialog(this) == DialogResult.Cancel) return; // cancel
+					if(f.ShowDialog(this) == DialogResult.Cancel){ mnuSlideShow.Checked = false; return; } // cancel: nothing runs
 					slideshow.Interval = ((int)f.numTime.Value) * 1000;
 				}				
 				EnableSlideShow(true);
