@@ -359,10 +359,10 @@ namespace galmeza
                     random.Next();
 
                     // counterpart
-                    int cr = random.Next(0, data.GetUpperBound(0));
+                    int cr = random.Next(0, data.GetUpperBound(0) + 1);
 
                     random.Next();
-                    int cc = random.Next(0, data.GetUpperBound(1));
+                    int cc = random.Next(0, data.GetUpperBound(1) + 1);
 
                     // swap items original with counterpart
                     Bitmap temp = data[r, c];

@@ -1228,7 +1228,7 @@ namespace ralrarex
 					return true;
 				if (MessageBox.Show(this,"Cannot change finger print method because index is not empty!" 
 					+"\r\n"+"Current index finger print method is: "+FPrint.HA2String(hashType)
-					+"\r\n\r\n"+"Do you want to continue using the existing finger print method?","Warning"+brinotec.APP_NAME,
+					+"\r\n\r\n"+"Do you want to continue using the existing finger print method?","Warning - "+brinotec.APP_NAME,
 					MessageBoxButtons.YesNo,MessageBoxIcon.Warning) == DialogResult.Yes)
 				{
 					cmbFingerPrint.Text=FPrint.HA2String(hashType);
@@ -3128,7 +3128,7 @@ namespace ralrarex
 				try 
 				{
 					oDlg.InitialDirectory=DirMan.GetCD();
-					oDlg.Filter="All files (*.*)|*.*|A2 Files (*.a2)|*.ar|A2 Archive Files (*.belteren)|*.belteren";
+					oDlg.Filter="All files (*.*)|*.*|A2 Files (*.a2)|*.a2|A2 Archive Files (*.belteren)|*.belteren";
 					oDlg.FilterIndex=btnAddFileFI;
 					oDlg.Multiselect=true;
 					if (oDlg.ShowDialog()==DialogResult.OK)

@@ -413,7 +413,7 @@ namespace quaronix.dirutils
 			// 
 			// dateAccess
 			// 
-			this.dateAccess.CustomFormat = "yyyy-MM-dd hh:mm:ss";
+			this.dateAccess.CustomFormat = "yyyy-MM-dd HH:mm:ss";
 			this.dateAccess.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
 			this.dateAccess.Location = new System.Drawing.Point(64, 72);
 			this.dateAccess.Name = "dateAccess";
@@ -423,7 +423,7 @@ namespace quaronix.dirutils
 			// 
 			// dateMod
 			// 
-			this.dateMod.CustomFormat = "yyyy-MM-dd hh:mm:ss";
+			this.dateMod.CustomFormat = "yyyy-MM-dd HH:mm:ss";
 			this.dateMod.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
 			this.dateMod.Location = new System.Drawing.Point(64, 48);
 			this.dateMod.Name = "dateMod";
@@ -433,7 +433,7 @@ namespace quaronix.dirutils
 			// 
 			// dateCreated
 			// 
-			this.dateCreated.CustomFormat = "yyyy-MM-dd hh:mm:ss";
+			this.dateCreated.CustomFormat = "yyyy-MM-dd HH:mm:ss";
 			this.dateCreated.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
 			this.dateCreated.Location = new System.Drawing.Point(64, 24);
 			this.dateCreated.Name = "dateCreated";
@@ -554,7 +554,7 @@ namespace quaronix.dirutils
 			this.label13.Name = "label13";
 			this.label13.Size = new System.Drawing.Size(120, 16);
 			this.label13.TabIndex = 1;
-			this.label13.Text = "yyyy-MM-dd hh:mm:ss";
+			this.label13.Text = "yyyy-MM-dd HH:mm:ss";
 			// 
 			// label12
 			// 

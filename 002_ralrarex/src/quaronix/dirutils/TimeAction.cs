@@ -18,7 +18,7 @@ namespace quaronix.dirutils
 	/// </summary>
 	internal sealed class TimeAction : DAction
 	{
-		public static readonly string DATE_FORMAT="yyyy-MM-dd hh:mm:ss";
+		public static readonly string DATE_FORMAT="yyyy-MM-dd HH:mm:ss";
 		internal bool applyDir=true;		// apply to dirs
 		internal DateTime cTime=DateTime.Now;	// creation time
 		internal DateTime mTime=DateTime.Now;	// modified time
