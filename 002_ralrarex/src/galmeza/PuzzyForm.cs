@@ -102,6 +102,9 @@ namespace galmeza
 			// Required for Windows Form Designer support
 			//
 			InitializeComponent();
+			// icon and menu images from the main window, as every other window takes them
+			this.Icon = Utils.mainForm.Icon;
+			mainMenu1.IconImageList = Utils.mainForm.imageListMenu;
 		}
 
 		/// <summary>
