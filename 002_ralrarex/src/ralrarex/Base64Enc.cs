@@ -28,12 +28,9 @@ namespace ralrarex
 		internal string EncodeStream(Stream s)
 		{
 			MemoryStream ms = new MemoryStream();
-			belteren.BELTERENKey key = GetKey();
-			if (key != null)
-				a2.FDE.EnCode(s, ms, key.dtype, key.pass, true, key.icount, key.useZip, null);
-			else
-				belteren.BELTERENUtil.WriteStream(s, ms);
-			return Convert.ToBase64String(ms.ToArray(), Base64FormattingOptions.InsertLineBreaks);
+			belteren.BELTERENUtil.WriteStream(s, ms);
+			byte[] data = Code(ms.ToArray(), true);
+			return Convert.ToBase64String(data, Base64FormattingOptions.InsertLineBreaks);
 		}
 
 		/// <summary>
@@ -43,21 +40,16 @@ namespace ralrarex
 		{
 			if (text == null || text.Trim().Length == 0)
 				return null;
-			MemoryStream ms = new MemoryStream(Convert.FromBase64String(text.Trim()));
+			return new MemoryStream(Code(Convert.FromBase64String(text.Trim()), false));
+		}
+
+		// the bytes through a2.FDE when there is a key, else as they are
+		private byte[] Code(byte[] data, bool encode)
+		{
 			belteren.BELTERENKey key = GetKey();
 			if (key == null)
-				return ms;
-			MemoryStream ds = new MemoryStream();
-			try
-			{
-				a2.FDE.EnCode(ms, ds, key.dtype, key.pass, false, key.icount, key.useZip, null);
-			}
-			finally
-			{
-				ms.Close();
-			}
-			ds.Seek(0, SeekOrigin.Begin);
-			return ds;
+				return data;
+			return a2.CEncode.EncodeData(data, key.dtype, key.pass, encode, key.icount, key.useZip);
 		}
 	}
 }

@@ -35,8 +35,6 @@ namespace ralrarex
 		// parent of the listed path; output names are relative to it
 		private string baseDir = null;
 
-		private const string A2 = ".a2";
-
 		internal FileEncrypt(BELTERENKey key, LogMan.Logger logger, string outDir, ArrayList errors, bool stopOnError)
 		{
 			this.key = key;
@@ -65,10 +63,7 @@ namespace ralrarex
 		/// </summary>
 		internal static string GetOutFileName(string file, bool encode)
 		{
-			bool has = file.ToLower().EndsWith(A2);
-			if (encode)
-				return has ? file : file + A2;
-			return has ? file.Substring(0, file.Length - A2.Length) : file;
+			return Utils.A2Suff(file, encode);
 		}
 
 		/// <summary>
@@ -180,10 +175,7 @@ namespace ralrarex
 				Log("[ " + count + " of " + total + " ] " + src + " -> " + o, false);
 				Directory.CreateDirectory(Path.GetDirectoryName(o));
 
-				if (entry != null)
-					ins = ZipOp.GetEntryStream(file, entry);
-				else
-					ins = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read, BELTERENUtil.BuffSize);
+				ins = BELTERENFileResolver.Resolve(src);
 				if (oldKey != null)
 				{
 					// recode: decode with the old key first

@@ -66,7 +66,6 @@ namespace ralrarex
 		/// </summary>
 		const string REG_SUFF = ".a2data";
 		const string A2_SUFF = ".a2";
-		const string ABORT_MSG = "Thread was being aborted.";
 		const int RAW_HEAD = 512;
 
 		static readonly string[] ALGOS = new string[] {
@@ -106,7 +105,7 @@ namespace ralrarex
 		/// </summary>
 		internal static bool IsAbortMsg(string msg)
 		{
-			return msg != null && msg.Equals(ABORT_MSG);
+			return msg != null && msg.Equals(belteren.BELTERENUtil.ABORT_MSG);
 		}
 
 		/// <summary>

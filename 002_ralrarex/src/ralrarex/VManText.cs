@@ -52,9 +52,7 @@ namespace ralrarex
 			if(original == null) return;
 			if(original.CanSeek) original.Seek(0, SeekOrigin.Begin);
 			MemoryStream ms = new MemoryStream();
-			byte[] buff = new byte[8192];
-			int n;
-			while((n = original.Read(buff, 0, buff.Length)) > 0) ms.Write(buff, 0, n);
+			belteren.BELTERENUtil.WriteStream(original, ms);
 			if(type == RichTextBoxStreamType.TextTextOleObjs){
 				text = RawEncode(ms.ToArray());
 				return;
