@@ -233,6 +233,8 @@ private void brinotec_Load(object sender, System.EventArgs e) {
   // The configuration must be loaded first so the load paths below see the saved settings and the
   // background colour.
   InitConfig();
+  // The memory box is updated through the window's handle, which exists from here on.
+  new MemoryView(txtMemory).Start();
 	// With arguments, OnLoadAction runs on a background thread so the form can finish loading, and
 	// IsBackground keeps that thread from holding the process open. DoLoad is skipped in that
 	// case.

@@ -336,7 +336,6 @@ namespace ralrarex
 			thumbs._t = treeView;
 			dirMan = new DirMan(this);
 			FavListOp.listView = listView;
-			new MemoryView(txtMemory).Start();
             // The sorter has to be set after InitializeComponent, because treeView is first used
             // here and the shown code never assigns it elsewhere; setting it earlier would
             // dereference null.
