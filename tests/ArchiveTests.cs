@@ -106,20 +106,6 @@ public class ArchiveTests : IDisposable
 			yield return f;
 	}
 
-	static T Find<T>(Control c, Predicate<T> match) where T : Control
-	{
-		foreach (Control x in c.Controls)
-		{
-			T t = x as T;
-			if (t != null && match(t))
-				return t;
-			t = Find<T>(x, match);
-			if (t != null)
-				return t;
-		}
-		return null;
-	}
-
 	// the Key dialog: password and algorithm index (DES 0, RC2-64 1), then its OK button
 	static Action<Form> KeyAnswer(string pass, int algo)
 	{
@@ -193,7 +179,7 @@ public class ArchiveTests : IDisposable
 			((DateTimePicker)TestApp.Get(mk, "dateTimePicker")).Value = DateTime.Now.AddDays(30);
 		DirMan.SetCD(dir);
 		WithDialogs(() => TestApp.Call(mk, "btnMake_Click", null, EventArgs.Empty),
-			f => Find<Button>(f, b => b.Text == "Save").PerformClick());
+			f => TestApp.Find<Button>(f, b => b.Text == "Save").PerformClick());
 		Assert.True(File.Exists(Path.Combine(dir, "keyfile.a2k")));
 		return ((TextBox)TestApp.Get(mk, "txtLog")).Text;
 	}
@@ -208,7 +194,7 @@ public class ArchiveTests : IDisposable
 		{
 			WithDialogs(() => got = km.GetKey(null),
 				f => { ((ralrarex.Key)f).keyFile = Path.Combine(dir, "keyfile.a2k"); f.DialogResult = DialogResult.OK; },
-				f => { Find<TextBox>(f, t => true).Text = password; f.DialogResult = DialogResult.OK; });
+				f => { TestApp.Find<TextBox>(f, t => true).Text = password; f.DialogResult = DialogResult.OK; });
 		}
 		finally
 		{

@@ -8,9 +8,7 @@ using Xunit;
 // Archive format rules; DES keys only, so FDE's licence gate never reads Utils.mainForm.
 public class BelterenFormatTests : IDisposable
 {
-	readonly string dir = Path.Combine(Path.GetTempPath(), "belteren_" + Guid.NewGuid().ToString("N"));
-
-	public BelterenFormatTests() { Directory.CreateDirectory(dir); }
+	readonly string dir = TestApp.TempDir();
 
 	public void Dispose() { Directory.Delete(dir, true); }
 
@@ -44,11 +42,8 @@ public class BelterenFormatTests : IDisposable
 
 	static ArrayList Entries(string ar, BELTERENKey key)
 	{
-		ArrayList entries = null;
-		BELTERENReaderCtx ctx = new BELTERENReaderCtx(ar, key);
-		try { BELTERENReader.GetEntries(ctx, ref entries); }
-		finally { ctx.Close(); }
-		return entries;
+		string comment;
+		return ralrarex.Archive.GetEntries(key, ar, out comment);
 	}
 
 	static string Text(string ar, BELTERENEntry e)

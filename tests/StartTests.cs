@@ -56,16 +56,6 @@ public class StartTests : IDisposable
 		}
 	}
 
-	static Control Find(Control c, Func<Control, bool> match)
-	{
-		if (match(c)) return c;
-		foreach (Control k in c.Controls) {
-			Control m = Find(k, match);
-			if (m != null) return m;
-		}
-		return null;
-	}
-
 	static string Text(Control c)
 	{
 		string s = c.Text;
@@ -218,8 +208,8 @@ public class StartTests : IDisposable
 		r.Show();
 		try {
 			Answer(f => {
-				Find(f, c => c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown).Text = key;
-				((Button)Find(f, c => c is Button && c.Text.Replace("&", "") == "Open")).PerformClick();
+				TestApp.Find<ComboBox>(f, c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = key;
+				TestApp.Find<Button>(f, c => c.Text.Replace("&", "") == "Open").PerformClick();
 			}, () => TestApp.Call(r, "btnReg_Click", null, EventArgs.Empty), () => true);
 		} finally {
 			if (!r.IsDisposed) { TestApp.Set(r, "canClose", true); r.Close(); }

@@ -50,6 +50,21 @@ static class TestApp
 		t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target is Type ? null : target, value);
 	}
 
+	// the first control below c of type T that match accepts
+	internal static T Find<T>(System.Windows.Forms.Control c, Predicate<T> match) where T : System.Windows.Forms.Control
+	{
+		foreach (System.Windows.Forms.Control x in c.Controls)
+		{
+			T t = x as T;
+			if (t != null && match(t))
+				return t;
+			t = Find<T>(x, match);
+			if (t != null)
+				return t;
+		}
+		return null;
+	}
+
 	internal static string TempDir()
 	{
 		string d = Path.Combine(Path.GetTempPath(), "ralrarex-test-" + Guid.NewGuid().ToString("N"));
