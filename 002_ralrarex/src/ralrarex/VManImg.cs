@@ -186,13 +186,22 @@ namespace ralrarex
                         DrawData(orignalBMP);
                 }
 
-                // The rotation is applied to the cache in place and therefore adds up: two
-                // 90-degree requests leave it at 180. ResetRotate clears the shared setting so the
-                // next reuse does not rotate again.
+                // The rotated copy replaces the cache and therefore adds up: two 90-degree
+                // requests leave it at 180. A copy is rotated, not the cache in place: libgdiplus
+                // crashes rotating a bitmap that has been drawn on and leaves a drawn-on one
+                // unflipped; Clone drops the property items, so they are copied for the date.
+                // ResetRotate clears the shared setting so the next reuse does not rotate again.
                 if (rType != RotateFlipType.RotateNoneFlipNone)
                 {
                     if (orignalBMP != null)
+                    {
+                        Bitmap rotated = orignalBMP.Clone(new Rectangle(0, 0, orignalBMP.Width, orignalBMP.Height), orignalBMP.PixelFormat);
+                        foreach (System.Drawing.Imaging.PropertyItem p in orignalBMP.PropertyItems)
+                            rotated.SetPropertyItem(p);
+                        orignalBMP.Dispose();
+                        orignalBMP = rotated;
                         orignalBMP.RotateFlip(rType);
+                    }
 
                     ResetRotate();
                 }
