@@ -160,9 +160,10 @@ namespace ralrarex
 		private FindText findText = null;
 		private TextEncoder textEncoder = new TextEncoder();
 		/// <summary>
-		/// Path handed from ShowfileInfo to the statistics thread, which reads it after starting.
+		/// Path and key handed from ShowfileInfo to the statistics thread, which reads them after starting.
 		/// </summary>
 		private string _fileInfoF=string.Empty;
+		private BELTERENKey _fileInfoKey=null;
 		private Thread _fileThread=null;
 
 		/// <summary>
@@ -2229,11 +2230,12 @@ namespace ralrarex
 
 		/// <summary>
 		/// Shows file statistics in this window; a null path does nothing, and a fixed-width font
-		/// keeps columns aligned.
+		/// keeps columns aligned. The key reads the archive's head; a null key ends the report there.
 		/// </summary>
-		internal void ShowfileInfo(string f)
+		internal void ShowfileInfo(string f, BELTERENKey key)
 		{
 			if(f==null) return;
+			_fileInfoKey = key;
 			this.Text = "File Statistics - "+f;
 
 			txtText.Font = new Font("Courier New", 9);
@@ -2265,7 +2267,7 @@ namespace ralrarex
 				// message replaces the text.
 				FileStats fs = new FileStats();
 				fs.txtLog = txtText;
-				fs.Stats(_fileInfoF);
+				fs.Stats(_fileInfoF, _fileInfoKey);
 			}
 			catch(Exception e)
 			{

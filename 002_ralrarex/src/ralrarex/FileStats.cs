@@ -1,8 +1,8 @@
 /*
  * Writes a short report on an archive file into txtLog: its size and dates, where the head
  * starts, and from the head the comment, the number of entries and folders and the stored
- * bytes. The head is read without a key, so for an archive whose head is encrypted the report
- * stops at the head offset with the error. FText runs Stats on a background thread.
+ * bytes. The head is read with the archive's key; with a wrong or no key the report stops at the
+ * head offset with the error. FText runs Stats on a background thread.
  */
 using System;
 using System.Collections;
@@ -16,7 +16,7 @@ namespace ralrarex
 	{
 		internal RichTextBox txtLog = null;
 
-		internal void Stats(string path)
+		internal void Stats(string path, BELTERENKey key)
 		{
 			FileInfo fi = new FileInfo(path);
 			Log("File:      " + fi.FullName);
@@ -24,7 +24,7 @@ namespace ralrarex
 			Log("Created:   " + fi.CreationTime.ToString("yyyy-MM-dd HH:mm:ss"));
 			Log("Modified:  " + fi.LastWriteTime.ToString("yyyy-MM-dd HH:mm:ss"));
 
-			BELTERENReaderCtx ctx = new BELTERENReaderCtx(path, null);
+			BELTERENReaderCtx ctx = new BELTERENReaderCtx(path, key);
 			try{
 				long head = BELTERENReader.GetHeadEntry(ctx).GetOffset();
 				Log("Head:      at " + head + ", " + Length(fi.Length - head));

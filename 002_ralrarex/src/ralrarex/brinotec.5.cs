@@ -460,8 +460,11 @@ public sealed partial class brinotec : Form, IFindText
 			string statsFile = lastFile;
 			string file = Utils.GetFileOpen(Utils.BELTEREN_FILTER, ref mnuFileStatsFI, ref statsFile);
 			if(file == null) return;
+			// The head is coded with the archive's key: the open archive's, otherwise one asked for.
+			BELTERENKey key = (file == lastFile && keyMan.key != null) ? keyMan.key.GetCopy()
+				: new KeyMan().GetKey(this, false);
 			FText ft = new FText();
-			ft.ShowfileInfo(file);
+			ft.ShowfileInfo(file, key);
 		}catch(Exception er){
 			Utils.ShowError(er.Message);
 		}
