@@ -460,13 +460,20 @@ namespace ralrarex {
 
 		internal static readonly string DSET_TABLE_NAME = "Preview";
 
+		/// <summary>
+		/// The fill thread posts the text to the window's thread; posting, not waiting, so the
+		/// Closing handler that aborts the thread cannot deadlock, and a closed window is ignored.
+		/// </summary>
 		private void SetStatus(string s) {
 			if (s != null)
-				this.txtStatus.Text = s;
+				try {
+					this.BeginInvoke(new MethodInvoker(delegate { this.txtStatus.Text = s; }));
+				} catch {
+				}
 		}
 
 		private void SetFinalStatus() {
-			this.txtStatus.Text = "Double click a folder's thumbnail to go to the corresponding folder";
+			this.SetStatus("Double click a folder's thumbnail to go to the corresponding folder");
 		}
 
 		private void ResetData() {
