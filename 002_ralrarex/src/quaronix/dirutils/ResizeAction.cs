@@ -116,6 +116,8 @@ namespace quaronix.dirutils
 		private void ProcessResize(Bitmap b, string dir, string file)
 		{
 			Bitmap nb = b;
+			// the resized bitmap is an in-memory one, so "the same" format is read from the source
+			ImageFormat rawFormat = b.RawFormat;
 			try
 			{
 				if (scale != 100)
@@ -147,7 +149,7 @@ namespace quaronix.dirutils
 				{
 					n = ProcessAction.GetUniqueName(dir, n);
 					Log("   -> " + n);
-					nb.Save(n, nb.RawFormat);
+					nb.Save(n, rawFormat);
 				}
 			}
 			finally
