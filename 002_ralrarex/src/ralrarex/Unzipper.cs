@@ -117,6 +117,8 @@ namespace ralrarex
 				this.Log(string.Empty);
 				this.Log("    Processed "+i+" entries");
 				this.Log(string.Empty);
+				// the status is updated before each entry, so the last entry's counts come in here
+				UpdateStatus();
 			}
 			catch(Exception e)
 			{
