@@ -190,6 +190,17 @@ public class FileUtilityTests : IDisposable
 		Assert.Equal(new[] { new[] { a1, a3 }, new[] { b2 }, new[] { z } }.OrderBy(g => g[0], StringComparer.Ordinal), files);
 	}
 
+	// Directory Information's start, as Start sets the runner up, run on the test's thread
+	static void Run(DirTools dt)
+	{
+		ProcessAction pa = new ProcessAction(dt);
+		TestApp.Set(dt, "process", pa);
+		TestApp.Call(dt, "ValidateData");
+		TestApp.Call(dt, "SetProcessData");
+		pa.Action = (DAction)TestApp.Call(dt, "GetAction");
+		TestApp.Call(pa, "DoWork");
+	}
+
 	[Fact]
 	public void InformationReportsTheCounts()
 	{
@@ -200,13 +211,8 @@ public class FileUtilityTests : IDisposable
 		IntPtr handle = dt.Handle;
 		Ctl<CheckBox>(dt, "chkInfoList").Checked = false;
 		Ctl<TextBox>(dt, "txtDir").Text = Path.Combine(dir, "info");
-		ProcessAction pa = new ProcessAction(dt);
-		TestApp.Set(dt, "process", pa);
-		TestApp.Call(dt, "ValidateData");
-		TestApp.Call(dt, "SetProcessData");
-		pa.Action = (DAction)TestApp.Call(dt, "GetAction");
 
-		TestApp.Call(pa, "DoWork");
+		Run(dt);
 
 		string log = Ctl<RichTextBox>(dt, "txtLog").Text;
 		Assert.DoesNotContain("# Error", log);
@@ -215,6 +221,50 @@ public class FileUtilityTests : IDisposable
 		Assert.Matches(@"\| Empty files\s+:\s+1\b", log);
 		Assert.Matches(@"\.txt\s+=\s+2", log);
 		Assert.Contains("END", log);
+	}
+
+	[Fact]
+	public void ResizeAtHalfKeepsEachImagesOwnFormat()
+	{
+		string inDir = Path.Combine(dir, "img"), outDir = Path.Combine(dir, "small");
+		Directory.CreateDirectory(inDir);
+		using (Bitmap b = new Bitmap(80, 60))
+		{
+			b.Save(Path.Combine(inDir, "a.jpg"), System.Drawing.Imaging.ImageFormat.Jpeg);
+			b.Save(Path.Combine(inDir, "b.png"), System.Drawing.Imaging.ImageFormat.Png);
+		}
+		DirTools dt = new DirTools();
+		IntPtr handle = dt.Handle;
+		Ctl<TextBox>(dt, "txtDir").Text = inDir;
+		Ctl<TabControl>(dt, "tabControl").SelectedIndex = 2; // Resize Images
+		Ctl<RadioButton>(dt, "radioResizeTheSame").Checked = true;
+		Ctl<NumericUpDown>(dt, "resizePercent").Value = 50;
+		Ctl<TextBox>(dt, "txtResOutDir").Text = outDir;
+
+		Run(dt);
+
+		byte[] jpg = File.ReadAllBytes(Path.Combine(outDir, "a.jpg"));
+		byte[] png = File.ReadAllBytes(Path.Combine(outDir, "b.png"));
+		Assert.Equal(new byte[] { 0xFF, 0xD8 }, jpg.Take(2));
+		Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.Take(4));
+		using (Image small = Image.FromFile(Path.Combine(outDir, "a.jpg")))
+			Assert.Equal(new Size(40, 30), small.Size);
+	}
+
+	[Fact]
+	public void UnzipStatusCountsEveryRenamedEntry()
+	{
+		string z = Zip("pair.zip", "a.txt", "alpha", "b.txt", "beta");
+		string outDir = Path.Combine(dir, "out");
+		Directory.CreateDirectory(outDir);
+		JoinUnzip ju = JoinUnzipFor(true, outDir, z);
+		Ctl<CheckBox>(ju, "chkSkip").Checked = false;
+
+		TestApp.Call(ju, "DoWork");
+		TestApp.Call(ju, "DoWork"); // both exist now: each is written under a new name
+
+		Assert.True(File.Exists(Path.Combine(outDir, "pair", "b-uz-1.txt")));
+		Assert.Contains("[Renamed: 2]", Ctl<TextBox>(ju, "txtStatus").Text);
 	}
 
 	[Fact]

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -245,6 +246,130 @@ public class InsideArchiveTests : IDisposable
 		viewer.ShowCurrent(ar, Key("pw"), Find(entries, "a.txt"));
 		WaitFor(() => txt.Text.StartsWith("first text"));
 		TestApp.Call(m, "ShowView", false);
+	}
+
+	// an archive of the given files, each under its own name
+	string Store(string name, BELTERENKey key, string comment, params string[] files)
+	{
+		string ar = Path.Combine(dir, name);
+		BELTERENWriter w = new BELTERENWriter(key);
+		w.SetComment(comment);
+		foreach (string f in files)
+			w.Add(f, Path.GetFileName(f));
+		ArrayList errors = new ArrayList();
+		w.StoreTo(ar, ref errors, true);
+		Assert.Empty(errors);
+		return ar;
+	}
+
+	[Fact]
+	public void RotateTurnsTheShownImageAndAddsUp()
+	{
+		// a JPEG with a yellow top left corner: rotating its cache in place crashed libgdiplus
+		string jpg = Path.Combine(dir, "photo.jpg");
+		using (Bitmap b = new Bitmap(120, 90))
+		{
+			using (Graphics g = Graphics.FromImage(b))
+			{
+				g.Clear(Color.Navy);
+				g.FillRectangle(Brushes.Yellow, 0, 0, 30, 30);
+			}
+			b.Save(jpg, ImageFormat.Jpeg);
+		}
+		string ar = Store("photo.belteren", Key("pw"), null, jpg);
+		brinotec m = Open(ar);
+		new Create().SetListContextSize(); // unregistered: the preview mark is drawn on the cache
+		TestApp.Call(m, "ShowView", true);
+		TestApp.Call(m, "SwitchView", true);
+		VMan viewer = (VMan)TestApp.Get(m, "viewer");
+		viewer.ShowCurrent(ar, Key("pw"), Find(Entries(ar, Key("pw")), "photo.jpg"));
+		WaitFor(() => Yellow(viewer) == "top left" && viewer.HasPreviewImage());
+
+		// each item adds to the last, clicked once the picture is shown: Right, Horizontal (flips X), Left, Vertical (180)
+		string[] items = { "mnuRotate90_Click", "mnuRotateVertical_Click", "mnuRotate270_Click", "mnuRotate180_Click" };
+		string[] corners = { "top right", "top left", "bottom left", "top right" };
+		string[] sizes = { "90x120", "90x120", "120x90", "120x90" };
+		for (int i = 0; i < items.Length; i++)
+		{
+			TestApp.Call(m, items[i], null, EventArgs.Empty);
+			WaitFor(() => Yellow(viewer) == corners[i] && VManImg.lastWidth == sizes[i] && viewer.HasPreviewImage());
+		}
+		TestApp.Call(m, "ShowView", false);
+	}
+
+	// the corner of the viewer's cached bitmap that is yellow
+	static string Yellow(VMan viewer)
+	{
+		try
+		{
+			Bitmap b = (Bitmap)TestApp.Get(TestApp.Get(viewer, "model"), "originalBMP");
+			Func<int, int, bool> y = (x, z) => { Color c = b.GetPixel(x, z); return c.R > 200 && c.G > 200 && c.B < 100; };
+			int r = b.Width - 5, d = b.Height - 5;
+			return y(5, 5) ? "top left" : y(r, 5) ? "top right" : y(5, d) ? "bottom left" : y(r, d) ? "bottom right" : null;
+		}
+		catch
+		{
+			return null; // not decoded yet, or being replaced
+		}
+	}
+
+	// Tools > File Utilities > Statistics: the report on the archive chosen in the file dialog
+	string Stats(brinotec m, string ar, params Func<Form, bool>[] answers)
+	{
+		using (new Answers(new[] { Answers.File(ar) }.Concat(answers).ToArray()))
+			TestApp.Call(m, "mnuFileStats_Click", null, EventArgs.Empty);
+		FText ft = null;
+		foreach (Form f in Application.OpenForms)
+			if (f is FText && f.Text == "File Statistics - " + ar) ft = (FText)f;
+		WaitFor(() => ft.txtText.Text.Contains("Comment:") || ft.txtText.Text.Contains("# Error"));
+		string text = ft.txtText.Text;
+		ft.Close();
+		return text;
+	}
+
+	[Fact]
+	public void StatisticsReadTheHeadWithTheOpenArchivesKeyOrTheOneAsked()
+	{
+		string ar = MakeArchive();
+		brinotec m = Open(ar);
+		string report = Stats(m, ar);
+		Assert.Matches(@"Entries:\s+3\b", report);
+		Assert.Matches(@"Folders:\s+1\b", report);
+
+		// another archive: its key is asked for; a wrong one ends the report at the head line
+		BELTERENKey asked = Key("pw");
+		asked.icount = new BELTERENKey().icount; // as the Key dialog leaves it
+		string other = Store("other.belteren", asked, "a comment", Path.Combine(dir, "src", "a.txt"));
+		report = Stats(m, other, Answers.Key("pw", false));
+		Assert.Matches(@"Entries:\s+1\b", report);
+		Assert.Contains("Comment:   9 characters", report);
+		report = Stats(m, other, Answers.Key("wrong", false));
+		Assert.Contains("Head:", report);
+		Assert.Contains("# Error", report);
+		Assert.DoesNotContain("Entries:", report);
+	}
+
+	[Fact]
+	public void FoldersPreviewFillsTheGridAndSaysSo()
+	{
+		string ar = MakeArchive();
+		brinotec m = Open(ar);
+		// a worker writing a control throws here, as it broke Mono's drawing
+		Control.CheckForIllegalCrossThreadCalls = true;
+		try
+		{
+			TestApp.Call(m, "mnuFolderPreview_Click", null, EventArgs.Empty);
+			FavForm fv = (FavForm)TestApp.Get(m, "fv");
+			TextBox status = (TextBox)TestApp.Get(fv, "txtStatus");
+			DataGrid grid = (DataGrid)TestApp.Get(fv, "dataGrid");
+			WaitFor(() => status.Text.StartsWith("Double click") && grid.DataSource != null);
+			Assert.Equal(1, ((System.Data.DataSet)TestApp.Get(fv, "dataSet")).Tables[FavForm.DSET_TABLE_NAME].Rows.Count); // the "sub" folder
+			fv.Close();
+		}
+		finally
+		{
+			Control.CheckForIllegalCrossThreadCalls = false;
+		}
 	}
 
 	[Fact]
