@@ -43,7 +43,7 @@ namespace a2
             if (s == null)
                 return null;
 
-            Encoding encoding = Encoding.ASCII;
+            Encoding encoding = Encoding.UTF8;
             byte[] data = encoding.GetBytes(s);
 
             if (!encode)   // DECODE
@@ -62,7 +62,7 @@ namespace a2
                 s = TEncoder.FilterEncodeBytes(data);
             else
             {
-                Encoding encoding = Encoding.ASCII;
+                Encoding encoding = Encoding.UTF8;
                 s = encoding.GetString(data);
             }
             if (s == null)
