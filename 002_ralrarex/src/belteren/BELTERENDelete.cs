@@ -181,6 +181,16 @@ namespace belteren
                     if (!canDeleteTempFile)
                     {
                         Log("Rolling back ...");
+                        try
+                        {
+                            if (!File.Exists(arFile) && File.Exists(tempFile2))
+                                File.Move(tempFile2, arFile);
+                        }
+                        catch (Exception e3)
+                        {
+                            Log("# Error: " + e3.Message);
+                            ReportEntryError(e3.Message);
+                        }
                         QuickDelete(tempFile);
                         Log("Done!");
                     }
