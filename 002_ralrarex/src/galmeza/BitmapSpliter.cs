@@ -217,12 +217,12 @@ namespace galmeza
                 if (rm > 0 || bm > 0)
                 {
                     // get right margin line positions
-                    int rmpos = zBitmap.Width - rm + 1;
-                    // For 805 wide and rm 5, the vertical line is drawn at x 801, near where
-                    // Split's last column ends. When only one remainder is nonzero, the other
-                    // position is width + 1 or height + 1, outside the bitmap, so that line shows
+                    int rmpos = zBitmap.Width - rm;
+                    // For 805 wide and rm 5, the vertical line is drawn at x 800, where Split's
+                    // leftover margin begins. When only one remainder is nonzero, the other
+                    // position is width or height, outside the bitmap, so that line shows
                     // nothing.
-                    int bmpos = zBitmap.Height - bm + 1;
+                    int bmpos = zBitmap.Height - bm;
 
 
                     // make the graphics object to operate inside this bitmap
