@@ -779,12 +779,19 @@ namespace galmeza
 				while(true)
 				{
 					if(delta<0)
-						txtTime.Text=Create.GetEndTime(startTime,false);
+						this.BeginInvoke(new MethodInvoker(UpdateTimeText));
 					Thread.Sleep(500);
 				}
 			}
 			catch{}
 			
+		}
+
+		// runs on the UI thread, posted by DoTimeWork
+		private void UpdateTimeText()
+		{
+			if(delta<0 && timeThread!=null)
+				txtTime.Text=Create.GetEndTime(startTime,false);
 		}
 
 		/// <summary>
