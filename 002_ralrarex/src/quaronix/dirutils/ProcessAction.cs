@@ -87,6 +87,8 @@ namespace quaronix.dirutils
 				Log("# User requested abort! Please wait ...");
 				shouldStop=true;
 				currentAction.shouldStop=true;							
+				if((workThread.ThreadState & System.Threading.ThreadState.Suspended)!=0)
+					workThread.Resume();
 				workThread.Join();			
 			}
 			catch{}
@@ -211,8 +213,8 @@ namespace quaronix.dirutils
 		}
 
 		/// <summary>
-		/// TimeSpan.Hours excludes whole days, and milliseconds are not zero-padded, so 65,042 ms
-		/// gives 00:01:05.42.
+		/// TimeSpan.Hours excludes whole days, and milliseconds are zero-padded to three digits, so
+		/// 65,042 ms gives 00:01:05.042.
 		/// </summary>
 		internal static string MakeTime(long dtime)
 		{
@@ -233,7 +235,7 @@ namespace quaronix.dirutils
 			if(ts.Seconds<10)
 					ret+="0";
 			ret+=ts.Seconds.ToString();
-			ret+="."+ts.Milliseconds;
+			ret+="."+ts.Milliseconds.ToString("000");
 
 			return ret;
 		}	
@@ -287,7 +289,16 @@ namespace quaronix.dirutils
 			}
 
 			FileInfo[] files=null;
-			files=dir.GetFiles(filePattern);
+			try
+			{
+				files=dir.GetFiles(filePattern);
+			}
+			catch(Exception ex)
+			{
+				// a folder that cannot be listed is reported and skipped, not taken for an empty one
+				HandleError(dir.FullName,ex.Message);
+				return;
+			}
 				
 			try
 			{
@@ -347,7 +358,16 @@ namespace quaronix.dirutils
 				if(shouldStop)
 					return;
 
-				DirectoryInfo[] dirs=dir.GetDirectories();
+				DirectoryInfo[] dirs=null;
+				try
+				{
+					dirs=dir.GetDirectories();
+				}
+				catch(Exception ex)
+				{
+					HandleError(dir.FullName,ex.Message);
+					processSubDir=false;
+				}
 
 				try
 				{
