@@ -176,6 +176,7 @@ namespace ralrarex
 		/// </summary>
 		bool shouldStop = false;
 		Thread workThread = null;
+		System.Windows.Forms.Button [] fillButtons = null;
 
 		internal ThumbsPanel (System.Windows.Forms.Panel _this)
 		{
@@ -217,6 +218,8 @@ namespace ralrarex
 					Clear ();
 					ReDraw ();
 				}
+				if (thumbs != null) SetThumbDataForAllButtons ();
+				fillButtons = thumbs;
 				workThread = new Thread (new ThreadStart (FillThumbs));
 				// As a background thread, the worker does not keep the process alive on exit.
 				workThread.IsBackground = true;
@@ -259,7 +262,7 @@ namespace ralrarex
 		}
 
 		/// <summary>
-		/// Opens one reader context on the archive, attaches ThumbData to the buttons, then loads
+		/// Opens one reader context on the archive, then loads
 		/// images in button order, checking stop before each button. A failure on one button gives
 		/// that button the no-view image and the loop goes on. The finally block closes the context
 		/// and clears workThread, so IsFilling returns false once the fill ends.
@@ -267,21 +270,21 @@ namespace ralrarex
 		private void FillThumbs ()
 		{
 			belteren.BELTERENReaderCtx ctx = null;
+			System.Windows.Forms.Button [] tb = fillButtons;
 			try {
-				if (thumbs == null) return;
+				if (tb == null) return;
 				if (entries == null || entries.Count <= 0) return;
 				if (arFile == null || key == null) return;
 				ctx = new belteren.BELTERENReaderCtx (arFile, key);
-				SetThumbDataForAllButtons ();
-				for (int i = 0; i < thumbs.Length; ++i) {
+				for (int i = 0; i < tb.Length; ++i) {
 					try {
 						if (stop ()) break;
-						SetButtonImage (thumbs [i], ctx);
+						SetButtonImage (tb [i], ctx);
 					} catch {
-						thumbs [i].Image = VManImg.IMG_NOVIEW;
+						SetImageOnUI (i, tb [i].Tag, VManImg.IMG_NOVIEW);
 					}
 				}
-				FocusSelected ();
+				_this.BeginInvoke (new MethodInvoker (FocusSelected));
 			} catch {
 			} finally {
 				if (ctx != null) ctx.Close ();
@@ -363,7 +366,15 @@ namespace ralrarex
 					ms = null;
 				}
 			}
-			b.Image = o.b;
+			SetImageOnUI (o.index, o, o.b);
+		}
+
+		private void SetImageOnUI (int i, object tag, System.Drawing.Image img)
+		{
+			_this.BeginInvoke (new MethodInvoker (delegate {
+				if (thumbs != null && i >= 0 && i < thumbs.Length && thumbs [i] != null && thumbs [i].Tag == tag)
+					thumbs [i].Image = img;
+			}));
 		}
 
 		internal static System.Drawing.Bitmap MakeThumbImage (System.Drawing.Bitmap b, int tw, int th)
@@ -439,9 +450,19 @@ namespace ralrarex
 		/// </summary>
 		private void ClearView ()
 		{
+			System.Windows.Forms.Button [] old = thumbs;
 			_this.Controls.Clear ();
 			_this.AutoScrollMinSize = new Size (0, 0);
 			thumbs = null;
+			if (old != null) {
+				for (int i = 0; i < old.Length; ++i) {
+					if (old [i] != null) {
+						System.Drawing.Font f = old [i].Font;
+						old [i].Dispose ();
+						if (f != null) f.Dispose ();
+					}
+				}
+			}
 		}
 		
 		/// <summary>
@@ -813,7 +834,7 @@ namespace ralrarex
 			} catch {
 			} finally {
 				btn.BackColor = SystemColors.Control;
-				thread = null;
+				if (thread == System.Threading.Thread.CurrentThread) thread = null;
 			}
 		}
 	}
