@@ -127,6 +127,11 @@ namespace ralrarex
 		/// </summary>
 		private bool textChanged = false;
 		/// <summary>
+		/// Set when the user answers No to the unencrypted-save warning, so AskSave lets the
+		/// changes be discarded as that message says.
+		/// </summary>
+		private bool saveDeclined = false;
+		/// <summary>
 		/// Worker of a job window; while it is non-null the Stop button and Closing go through
 		/// Create.CanStop, and OnEndThread sets it back to null.
 		/// </summary>
@@ -1333,9 +1338,9 @@ namespace ralrarex
 			f.StartPosition = FormStartPosition.CenterParent;
 			f.ShowDialog(w);
 
-			// The form is read after ShowDialog returns; it is not disposed here, so its text is
-			// still available.
+			// The form is read after ShowDialog returns and disposed once its text is taken.
 			string t = f.txtText.Text.Trim();
+			f.Dispose();
 			if(t.Length<=0)
 				return null;
 			else
@@ -1385,6 +1390,7 @@ namespace ralrarex
 			f.txtText.WordWrap = wrap;
 			f.StartPosition = FormStartPosition.CenterParent;
 			f.ShowDialog(w);
+			f.Dispose();
 			try{if(font!=null) font.Dispose();}catch{}
 		}
 		/// <summary>
@@ -1410,7 +1416,9 @@ namespace ralrarex
 			f.ShowInTaskbar = false;
 			f.txtText.WordWrap = false;
 			f.StartPosition = FormStartPosition.CenterParent;
-			return f.ShowDialog(w);
+			DialogResult r = f.ShowDialog(w);
+			f.Dispose();
+			return r;
 		}
 
 		internal static FText ShowThread(string title, bool showList)
@@ -1477,20 +1485,20 @@ namespace ralrarex
 						}
 						sb.Append("Done!");
 
-						// In list mode the report replaces the text and the view switch is
-						// marshalled to the UI thread with Invoke; in text mode it is appended
-						// after a blank line.
+						// In list mode the report replaces the text and the view switches; in
+						// text mode it is appended after a blank line. Both run on the UI thread
+						// through Invoke.
+						string report = sb.ToString();
 						if(listView.Visible)
 						{
-							txtText.Text = sb.ToString();
-							this.Invoke(new MethodInvoker(SetTextVisible));
+							this.Invoke(new MethodInvoker(delegate { txtText.Text = report; SetTextVisible(); }));
 						}
 						else
-							txtText.AppendText("\r\n\r\n"+sb.ToString());
+							this.Invoke(new MethodInvoker(delegate { txtText.AppendText("\r\n\r\n"+report); }));
 					}
 				}
 			}catch{}
-			finally{this.btnClose.Text = "Close"; extractThread = null;}
+			finally{try{this.Invoke(new MethodInvoker(delegate { btnClose.Text = "Close"; }));}catch{} extractThread = null;}
 		}
 
 		/// <summary>
@@ -1547,7 +1555,8 @@ namespace ralrarex
 				bool ch = false;
 				if(!Create.CanStop(this, extractThread, ref ch)) e.Cancel=true;
 			}
-			// AskSave returns true only when the user picks Cancel, which keeps the editor open.
+			// AskSave returns true when the user picks Cancel or a chosen save did not complete,
+			// which keeps the editor open.
 			if((editorMode) && AskSave()) e.Cancel = true;
 			if(findText!=null) try{findText.Close();findText=null;}catch{}
 			// The statistics thread is aborted and forgotten so it stops writing into the text box
@@ -1825,7 +1834,10 @@ namespace ralrarex
 					"[Note: If you are closing the editor window, selecting 'No' here will discard the changes!]"+
 					"\r\n\r\nContinue?", brinotec.APP_NAME, MessageBoxButtons.YesNo, 
 					MessageBoxIcon.Warning)==DialogResult.No)
-					return;
+					{
+						saveDeclined = true;
+						return;
+					}
 					this.txtText.SaveFile(path, this.currentFileType);
 				}
 				else
@@ -1902,7 +1914,8 @@ namespace ralrarex
 
 		/// <summary>
 		/// Prompts only in editor mode when the text is not blank and has changed; returns true
-		/// only for Cancel, telling callers to stop what they were doing.
+		/// for Cancel or when a chosen save did not complete, telling callers to stop what they
+		/// were doing.
 		/// </summary>
 		private bool AskSave()
 		{
@@ -1916,7 +1929,9 @@ namespace ralrarex
 					case DialogResult.No :
 						break;
 					case  DialogResult.Yes :
+						saveDeclined = false;
 						SaveFile(true);
+						if(textChanged && !saveDeclined) return true;
 						break;
 					case DialogResult.Cancel :
 						return true;
