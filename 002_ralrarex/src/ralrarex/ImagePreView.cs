@@ -1136,7 +1136,8 @@ public class ImagePreView : System.Windows.Forms.Form
 					string[] p = ZipOp.DecodeEntryName(f);
 					f = p[0];
 					if (!System.IO.File.Exists(f)) throw new Exception("File not found: " + f);
-					System.Diagnostics.Process.Start("explorer.exe","/e,/select,\"" + f + "\"");
+					System.Diagnostics.Process pr = System.Diagnostics.Process.Start("explorer.exe","/e,/select,\"" + f + "\"");
+					if (pr != null)pr.Close();
 				}
 				else
 				{
