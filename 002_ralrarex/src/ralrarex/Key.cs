@@ -905,6 +905,7 @@ namespace ralrarex
             // Clearing Carrier afterwards means the keyboard form no longer holds the password
             // text.
             form.Carrier = string.Empty;
+            form.Dispose();
         }
 
         /// <summary>
