@@ -40,6 +40,7 @@ namespace ralrarex
 		internal BELTERENKey GetKey(IWin32Window w, bool showEncrypt)
 		{
 			BELTERENKey kOld;
+			Key k = null;
 
 			try {
 				isKeyFromArKeyFile = false;
@@ -49,7 +50,7 @@ namespace ralrarex
 				if (!keep) key = new BELTERENKey();
 
 
-				Key k = new Key();
+				k = new Key();
 				Utils.FillCBox(k.cmbDType);
 
 				// if no user and now user files then fall back to std key selection
@@ -116,6 +117,7 @@ namespace ralrarex
 			}
 			finally {
 				processKeyFile = false;
+				if (k != null) k.Dispose();
 			}
 			return key;
 		}
