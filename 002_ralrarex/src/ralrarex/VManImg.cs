@@ -249,6 +249,8 @@ namespace ralrarex
                 // Any decode or scaling failure, for example an entry that is not an image, yields
                 // the placeholder image.
                 newImg = IMG_NOVIEW;
+                lastZoom = -9999;
+                lastWidth = null;
             }
 
             return newImg;
