@@ -62,8 +62,7 @@ namespace ralrarex
 
                 string msg = GetUpdateMessage(current, remote);
 
-                if (MessageBox.Show(Utils.mainForm, msg,
-                    "Check for Updates - " + brinotec.APP_NAME,
+                if (ShowOnUiThread(msg,
                     MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                 {
                     // Process.Start with a URL opens it in the default handler and may return null
@@ -89,8 +88,7 @@ namespace ralrarex
                 // "2.1" match.
                 if (current.Equals(remote))
                 {
-                    MessageBox.Show(Utils.mainForm, "You have the latest version!", 
-                        "Check for Updates - " + brinotec.APP_NAME,
+                    ShowOnUiThread("You have the latest version!",
                         MessageBoxButtons.OK, MessageBoxIcon.Information);
 
                     return;
@@ -98,8 +96,7 @@ namespace ralrarex
                         
                 string msg = GetUpdateMessage(current, remote);
                         
-                if (MessageBox.Show(Utils.mainForm, msg, 
-                    "Check for Updates - " + brinotec.APP_NAME,
+                if (ShowOnUiThread(msg,
                     MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                 {
                     Process p = Utils.ShellOpen(downUrl);
@@ -139,6 +136,19 @@ namespace ralrarex
                 "\nDo you want to go at http://privivia.com and get the new version?";
         
             return s;
+        }
+
+        private delegate DialogResult ShowHandler(string text, MessageBoxButtons buttons, MessageBoxIcon icon);
+
+        private static DialogResult ShowOnUiThread(string text, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            Control owner = Utils.mainForm;
+
+            if (owner != null && owner.InvokeRequired)
+                return (DialogResult)owner.Invoke(new ShowHandler(ShowOnUiThread), text, buttons, icon);
+
+            return MessageBox.Show(Utils.mainForm, text,
+                "Check for Updates - " + brinotec.APP_NAME, buttons, icon);
         }
 
         private static string GetVersion()
