@@ -168,6 +168,7 @@ namespace ralrarex
                     {
                         try
                         {
+                            this.ms = null;
                             this.ctx = new BELTERENReaderCtx(request.arFile, request.key);
                             this.ms = BELTERENReader.GetMemoryStream(this.ctx, 
                                 request.entry, new MemStreamThread.StopDelegate(this.ShouldStop));
