@@ -1511,7 +1511,7 @@ namespace ralrarex
             this.mnuEVRun.IconIndex = 18;
             this.mnuEVRun.Index = 3;
             this.mnuEVRun.OwnerDraw = true;
-            this.mnuEVRun.Shortcut = System.Windows.Forms.Shortcut.CtrlShiftP;
+            this.mnuEVRun.Shortcut = System.Windows.Forms.Shortcut.CtrlShiftR;
             this.mnuEVRun.Tag = "";
             this.mnuEVRun.Text = "Run / Open";
             this.mnuEVRun.Click += new System.EventHandler(this.mnuEVRun_Click);
