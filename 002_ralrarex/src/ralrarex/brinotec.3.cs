@@ -825,7 +825,10 @@ namespace ralrarex
 					{
 						try
 						{
-							verifyCRCThread.Resume();
+							if((verifyCRCThread.ThreadState & (ThreadState.Suspended | ThreadState.SuspendRequested)) != 0)
+							{
+								verifyCRCThread.Resume();
+							}
 							verifyCRCThread.Abort();
 							verifyCRCThread = null;
 						}
