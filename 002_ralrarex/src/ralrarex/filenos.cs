@@ -65,6 +65,7 @@ namespace ralrarex
 			if (key == null)
 				throw new Exception("cannot access registry");
 			
+			try {
 			object val = key.GetValue(SWAP_KEY);
 			if (val == null)
 				throw new Exception("cannot access registry");
@@ -74,7 +75,9 @@ namespace ralrarex
 			if (b != on)
 				key.SetValue(SWAP_KEY, on ? 1 : 0);
 				
-			key.Close();
+			} finally {
+				key.Close();
+			}
 		}
 
 		private static Microsoft.Win32.RegistryKey GetSwapKey(bool change)
@@ -125,9 +128,9 @@ namespace ralrarex
 			Microsoft.Win32.RegistryKey regkey = root.CreateSubKey(GetKey(key, true));
 			if (regkey == null)
 				return ;
-			// With the empty command from Integrate the line is the executable path, two spaces
-			// and the quoted item, e.g. C:\app.exe  "%1".
-			regkey.SetValue(string.Empty, Application.ExecutablePath + " " + command + " \"%1\"");
+			// With the empty command from Integrate the line is the quoted executable path, two
+			// spaces and the quoted item, e.g. "C:\app.exe"  "%1".
+			regkey.SetValue(string.Empty, "\"" + Application.ExecutablePath + "\" " + command + " \"%1\"");
 			regkey.Close();
 		}
 
@@ -294,6 +297,8 @@ namespace ralrarex
 				return nfile;
 
 			string suff = DirUtils.GetFileSuffix(nfile);
+			if (suff == null)
+				return nfile;
 			string root = Path.GetFileName(nfile) ;
 			string rval = (string) map[suff.ToLower()];
 			if (rval == null)
@@ -484,7 +489,8 @@ namespace ralrarex
 			} catch {
 			} finally {
 				// Also runs when Stop aborts the thread, so onStop is called off the UI thread.
-				th = null ;
+				if (th == Thread.CurrentThread)
+					th = null ;
 				if (onStop != null)
 					onStop();
 			}
