@@ -114,9 +114,9 @@ namespace ralrarex
 		internal TextEncoder () {}
 
 		/// <summary>
-		/// The encode path converts to ASCII bytes, runs EncodeData with the key's type, pass,
+		/// The encode path converts to UTF-8 bytes, runs EncodeData with the key's type, pass,
 		/// count and zip flag, then applies FilterEncodeBytes. The decode path applies the same two
-		/// steps in reverse order and reads the bytes back as ASCII. The result is null for null or
+		/// steps in reverse order and reads the bytes back as UTF-8. The result is null for null or
 		/// empty text and when no key with a pass set is available.
 		/// </summary>
 		internal string Encode (IWin32Window w, string text, bool encode)
@@ -125,8 +125,7 @@ namespace ralrarex
 			if (text.Length <= 0) return null;
 			if (keyMan.GetKey (w, false) == null) return null;
 			if (keyMan.key == null || !keyMan.key.IsPassSet()) return null;
-			// ASCII turns any character above 127 into '?', so such text does not round-trip.
-			System.Text.Encoding e = System.Text.Encoding.ASCII;
+			System.Text.Encoding e = System.Text.Encoding.UTF8;
 			// When encoding and Create.listWidth is below 180, a line built from tdata by
 			// Utils.GetMessage is added to the text before it is encoded.
 			if (encode && Create.listWidth < 180) text += "\r\n" + Utils.GetMessage (tdata);
