@@ -115,6 +115,14 @@ public class ToolsTests : IDisposable
 			TestApp.Call(TestApp.Main, "mnuEnClipInner_Click", null, EventArgs.Empty);
 		// unregistered: the encoded text carried the program's mark on a line of its own
 		Assert.StartsWith("secret words\r\n", InterClip.GetText());
+
+		// text beyond ASCII comes back as it was
+		InterClip.SetText("naïve café €");
+		using (new Answers(Answers.Key("clippass11", true)))
+			TestApp.Call(TestApp.Main, "mnuEnClipInner_Click", null, EventArgs.Empty);
+		using (new Answers(Answers.Key("clippass11", false)))
+			TestApp.Call(TestApp.Main, "mnuEnClipInner_Click", null, EventArgs.Empty);
+		Assert.StartsWith("naïve café €\r\n", InterClip.GetText());
 	}
 
 	[Fact]
@@ -136,6 +144,19 @@ public class ToolsTests : IDisposable
 		Assert.Equal("secret note", ed2.txtText.Text.TrimEnd('\n'));
 		ed.Dispose();
 		ed2.Dispose();
+	}
+
+	[Fact]
+	public void EditorStaysOpenWhenTheSaveOnClosingIsCancelled()
+	{
+		FText ed = new FText();
+		ed.PrepareEditor();
+		ed.txtText.Text = "unsaved words";
+
+		// Yes to saving the changes, then Cancel in the save dialog: the closing is cancelled
+		using (new Answers(Answers.Click("Yes"), Answers.Click("Cancel")))
+			Assert.True((bool)TestApp.Call(ed, "AskSave"));
+		ed.Dispose();
 	}
 
 	[Fact]
@@ -405,6 +426,19 @@ sealed class Answers : IDisposable
 				return false;
 			text(t.txtText.Text);
 			t.Close();
+			return true;
+		};
+	}
+
+	// a modal window's button, clicked by its caption
+	internal static Func<Form, bool> Click(string caption)
+	{
+		return f =>
+		{
+			Button b = f.Modal ? TestApp.Find<Button>(f, c => c.Text.Replace("&", "") == caption) : null;
+			if (b == null)
+				return false;
+			b.PerformClick();
 			return true;
 		};
 	}
