@@ -373,6 +373,26 @@ public class InsideArchiveTests : IDisposable
 	}
 
 	[Fact]
+	public void ThumbsShowTheFoldersImagesFilledOnTheWindowsThread()
+	{
+		brinotec m = Open(MakeArchive());
+		m.treeView.SelectedNode = m.treeView.Nodes[0].NextNode; // a.txt, beside pic.png
+		Control.CheckForIllegalCrossThreadCalls = true;
+		try
+		{
+			((TabControl)TestApp.Get(m, "tabControl")).SelectedIndex = 1;
+			Button[] buttons = (Button[])TestApp.Get(TestApp.Get(m, "thumbs"), "thumbs");
+			WaitFor(() => buttons[0].Image == VManImg.IMG_NOVIEW && buttons[1].Image != null && buttons[1].Image != VManImg.IMG_NOVIEW);
+			Assert.Equal(2, buttons.Length);
+		}
+		finally
+		{
+			Control.CheckForIllegalCrossThreadCalls = false;
+			m.ShowTreeView(true);
+		}
+	}
+
+	[Fact]
 	public void FullScreenLeavesTheWindowResizable()
 	{
 		brinotec m = TestApp.Main;
