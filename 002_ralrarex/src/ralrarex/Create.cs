@@ -1834,7 +1834,7 @@ namespace ralrarex
 		/// <summary>
 		/// Formats the time elapsed since startTime as hh:mm:ss with zero padding. For example,
 		/// 3723.5 seconds gives "01:02:03", plus ".500" when milliseconds are requested.
-		/// Milliseconds are not padded, so 45 ms prints as ".45".
+		/// Milliseconds are padded to three digits, so 45 ms prints as ".045".
 		/// </summary>
 		internal static string GetEndTime (long startTime, bool reportMilli)
 		{
@@ -1849,7 +1849,7 @@ namespace ralrarex
 			if (reportMilli)
 			{
 				st += ".";
-				st += sp.Milliseconds.ToString();
+				st += sp.Milliseconds.ToString("000");
 			}
 			return st;
 		}
