@@ -11,7 +11,7 @@ using belteren;
 using ralrarex;
 using Xunit;
 
-// Jobs inside an open archive (issue 7): extract, new archive from entries, delete, verify,
+// Jobs inside an open archive: extract, new archive from entries, delete, verify,
 // favorites, paths and the viewer, each through the program's own classes. DES keys only.
 public class InsideArchiveTests : IDisposable
 {

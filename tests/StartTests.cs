@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using ralrarex;
 using Xunit;
 
-// Start-up, settings, help, timer and exit of the main window (issue 5).
+// Start-up, settings, help, timer and exit of the main window.
 public class StartTests : IDisposable
 {
 	readonly string dir = TestApp.TempDir();
