@@ -81,13 +81,13 @@ public class StartTests : IDisposable
 		int listWidth = Create.listWidth;
 		try {
 			TestApp.Call(main, "brinotec_Load", main, EventArgs.Empty);
-			Assert.True(main.timmer.IsActive());
+			Assert.True(main.exitTimer.IsActive());
 			Assert.Equal(System.Drawing.Color.Red.ToArgb(), Field<Control>(main, "pictureBox").BackColor.ToArgb());
 			Assert.Equal(Utils.user.Value, Field<RData>(main, "register").txtPID.Text);
 			Assert.Equal(new byte[] {1, 2, 3}, main.data);
 		} finally {
 			// Later tests must not meet the nag window (modal) or a computed licence width.
-			main.StopTimmer();
+			main.StopTimer();
 			Field<RData>(main, "register").Dispose();
 			TestApp.Set(main, "register", null);
 			main.data = null;
@@ -142,8 +142,8 @@ public class StartTests : IDisposable
 		brinotec main = TestApp.Main;
 		IntPtr h = main.Handle;
 		Utils.config.SetBool(Config.CFM_EXIT, true);
-		Timmer.doNotAllowStop = false;
-		Timmer t = new Timmer(main.btnTime);
+		ExitTimer.doNotAllowStop = false;
+		ExitTimer t = new ExitTimer(main.btnTime);
 		Thread th = new Thread(delegate() { try { TestApp.Call(t, "DoWork"); } catch {} });
 		th.IsBackground = true;
 		TestApp.Set(t, "active", true);

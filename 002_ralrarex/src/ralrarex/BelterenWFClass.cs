@@ -3,7 +3,7 @@
  * and disk figures and formats a memory report. TextEncoder encodes text, or decodes it back, with
  * the key its KeyMan supplies. ThumbsPanel builds a grid of buttons on a panel and fills their
  * images from archive entries on a background thread, using ThumbData to link each button to its
- * tree node, index and image. Timmer runs a background loop that exits the application once the
+ * tree node, index and image. ExitTimer runs a background loop that exits the application once the
  * configured number of minutes has passed. ThumbsPanel needs _t set before any selection or focus
  * work, and SetEntries always stops a running fill before it starts a new one.
  */
@@ -702,7 +702,7 @@ namespace ralrarex
 	/// Start reads config for whether the timer is active and for its minutes, clamped to 5 to 240
 	/// with 60 as the default, and converts the limit to ticks.
 	/// </summary>
-	internal sealed class Timmer
+	internal sealed class ExitTimer
 	{
 		private bool active = false;
 		private long limitMilli = 5 * 1000;
@@ -711,7 +711,7 @@ namespace ralrarex
 		private long limitTicks = -1;
 		internal System.Windows.Forms.Button btn = null;
 
-		internal Timmer (System.Windows.Forms.Button btn)
+		internal ExitTimer (System.Windows.Forms.Button btn)
 		{
 			this.btn = btn;
 		}

@@ -1171,13 +1171,13 @@ namespace ralrarex
 			chkTimeActive.Checked = Utils.config.GetBool(Config.TIME_ACTIVE, false);
 			
 			// Minimum and Maximum are assigned before Value because NumericUpDown rejects a Value
-			// outside its current range. The label is built from the same Timmer constants, so the
+			// outside its current range. The label is built from the same ExitTimer constants, so the
 			// shown range always matches the limits.
-			int tt = Utils.config.GetInt(Config.TIME_TIME, Timmer.MIN_DEF);
-			this.numTime.Maximum = Timmer.MIN_MAX;
-			this.numTime.Minimum = Timmer.MIN_MIN;
-			this.lblTime.Text = "[" + Timmer.MIN_MIN + ", " + Timmer.MIN_MAX + "] minute(s)";
-			numTime.Value = Timmer.GetTimeMin(tt);
+			int tt = Utils.config.GetInt(Config.TIME_TIME, ExitTimer.MIN_DEF);
+			this.numTime.Maximum = ExitTimer.MIN_MAX;
+			this.numTime.Minimum = ExitTimer.MIN_MIN;
+			this.lblTime.Text = "[" + ExitTimer.MIN_MIN + ", " + ExitTimer.MIN_MAX + "] minute(s)";
+			numTime.Value = ExitTimer.GetTimeMin(tt);
 			
 			// The stored flag means the timer may not stop, so it is inverted for an "allow"
 			// checkbox and inverted back in Store.
@@ -1274,13 +1274,13 @@ namespace ralrarex
 
 			// timer
 			Utils.config.SetBool(Config.TIME_ACTIVE, chkTimeActive.Checked);
-			// The decimal is truncated to int; the control's range comes from Timmer.MIN_MIN and
+			// The decimal is truncated to int; the control's range comes from ExitTimer.MIN_MIN and
 			// MIN_MAX set in Init.
 			int t = (int)numTime.Value;
 
-			// Stored through Timmer.GetTimeMin, the same call Init uses when reading TIME_TIME
+			// Stored through ExitTimer.GetTimeMin, the same call Init uses when reading TIME_TIME
 			// back.
-			Utils.config.SetInt(Config.TIME_TIME, Timmer.GetTimeMin(t));
+			Utils.config.SetInt(Config.TIME_TIME, ExitTimer.GetTimeMin(t));
 			Utils.config.SetBool(Config.TIME_NOSTOP, !chkTimerCanStop.Checked);
 
 			// RUN at startup

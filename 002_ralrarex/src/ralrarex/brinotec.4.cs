@@ -100,9 +100,9 @@ internal bool ExitApp(){
   // archive. Otherwise the view is hidden first.
   bool doColspan = Create.listWidth < 185; 
   if(!doColspan) ShowView(false);	
-  // The exit question is asked only when CFM_EXIT is set and Timmer.doNotAllowStop is false, so
+  // The exit question is asked only when CFM_EXIT is set and ExitTimer.doNotAllowStop is false, so
   // with doNotAllowStop the app exits without asking.
-  if(Utils.config.GetBool(Config.CFM_EXIT,false) && ! Timmer.doNotAllowStop) {
+  if(Utils.config.GetBool(Config.CFM_EXIT,false) && ! ExitTimer.doNotAllowStop) {
     if(System.Windows.Forms.MessageBox.Show(this, "Do you really want to exit?", APP_NAME,
   	  MessageBoxButtons.YesNo,MessageBoxIcon.Exclamation) == DialogResult.No)
       return true;
@@ -293,9 +293,9 @@ private void InitConfig() {
 	  Utils.RunAtStartUp();
 	  // doNotAllowStop is read before the timer starts, so ApplyTimeConfig and ExitApp both honour
 	  // it from then on.
-	  Timmer.doNotAllowStop = Utils.config.GetBool(Config.TIME_NOSTOP,false);
+	  ExitTimer.doNotAllowStop = Utils.config.GetBool(Config.TIME_NOSTOP,false);
     // The timer is started here whatever TIME_ACTIVE holds.
-    StartTimmer();
+    StartTimer();
   }catch {}
 }
 
@@ -324,12 +324,12 @@ private void ApplyTimeConfig(bool oldActive) {
 	if(b == oldActive) // nothing changed
 	  return;
 	if(b) {
-	  if(timmer == null || !timmer.IsActive())
-		 StartTimmer();
+	  if(exitTimer == null || !exitTimer.IsActive())
+		 StartTimer();
 	  btnTime.Enabled = true;
 	}else{
-	  if(Timmer.doNotAllowStop) return;
-	  StopTimmer();
+	  if(ExitTimer.doNotAllowStop) return;
+	  StopTimer();
 	  btnTime.Enabled = false;
 	}
 }
@@ -351,18 +351,18 @@ private void SaveConfig() {
 }
 
 /// <summary>
-/// The Timmer is created once, bound to btnTime, and reused by later calls. Any error is swallowed.
+/// The ExitTimer is created once, bound to btnTime, and reused by later calls. Any error is swallowed.
 /// </summary>
-internal void StartTimmer() {
+internal void StartTimer() {
 	try{
-	  if(timmer == null) timmer = new Timmer(btnTime);
-    timmer.Start();
+	  if(exitTimer == null) exitTimer = new ExitTimer(btnTime);
+    exitTimer.Start();
 	}catch {}
  }
  
-internal void StopTimmer() {
+internal void StopTimer() {
 	try{
-	  if(timmer != null) timmer.Stop();
+	  if(exitTimer != null) exitTimer.Stop();
 	}catch {}
 }
 

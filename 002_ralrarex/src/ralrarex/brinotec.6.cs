@@ -367,20 +367,20 @@ namespace ralrarex
 				string msg = string.Empty;
 				// No timer, an inactive timer and a negative remaining time all lead to the offer
 				// to start one.
-				if (timmer == null) 
+				if (exitTimer == null) 
 				{
-					AskToStartTimmer();
+					AskToStartTimer();
 					return;
 				}
-				if (!timmer.IsActive()) 
+				if (!exitTimer.IsActive()) 
 				{
-					AskToStartTimmer();
+					AskToStartTimer();
 					return;
 				}
-				int remained = Utils.mainForm.timmer.GetRemained();
+				int remained = Utils.mainForm.exitTimer.GetRemained();
 				if (remained < 0)
 				{
-					AskToStartTimmer();
+					AskToStartTimer();
 					return;
 				}
 				// Zero is shown as 1, so the message never reads "0 minute(s)".
@@ -389,7 +389,7 @@ namespace ralrarex
 
 				// Once stopping has been disallowed, only an informational box is shown for the
 				// rest of the process.
-				if (Timmer.doNotAllowStop)
+				if (ExitTimer.doNotAllowStop)
 				{
 					MessageBox.Show(this, msg, APP_NAME + " - Exit Timer", MessageBoxButtons.OK,
 						MessageBoxIcon.Exclamation);
@@ -407,11 +407,11 @@ namespace ralrarex
 				if (dr.Equals(DialogResult.Cancel)) return;
 				if (dr.Equals(DialogResult.Yes))
 				{
-					StopTimmer();
+					StopTimer();
 					return;
 				}
 
-				Timmer.doNotAllowStop = true;
+				ExitTimer.doNotAllowStop = true;
 			}
 			catch(Exception exp)
 			{
@@ -419,7 +419,7 @@ namespace ralrarex
 			}
 		}
 
-		private void AskToStartTimmer()
+		private void AskToStartTimer()
 		{
 			string msg = string.Empty;
 			msg = "Exit timer is not active or is stopped!";
@@ -429,7 +429,7 @@ namespace ralrarex
 			DialogResult dr = MessageBox.Show(this, msg, APP_NAME + " - Exit Timer", MessageBoxButtons.YesNo, 
 				MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
 			if (dr.Equals(DialogResult.No)) return;
-			StartTimmer();
+			StartTimer();
 		}
 		
 		private void mnuFullScreen_Click(object sender, System.EventArgs e)

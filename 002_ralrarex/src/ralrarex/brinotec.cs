@@ -161,7 +161,7 @@ namespace ralrarex
 		internal byte[] data;
 		private RData register;
 		internal int rwidth;
-		internal Timmer timmer;
+		internal ExitTimer exitTimer;
 		private string lastGoto;
 		private KeyMan runFileKey;
 		private string lastFileRun;
