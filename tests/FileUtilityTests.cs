@@ -107,7 +107,7 @@ public class FileUtilityTests : IDisposable
 		Ctl<TextBox>(g, "txtDir").Text = src;
 		Ctl<TextBox>(g, "txtPrefix").Text = "g";
 		Ctl<RadioButton>(g, "radioCount").Checked = true;
-		Ctl<NumericUpDown>(g, "numerCount").Value = 2;
+		Ctl<NumericUpDown>(g, "numCount").Value = 2;
 
 		TestApp.Call(g, "DoWork");
 

@@ -21,7 +21,7 @@ namespace a2.aes
         }
 
         // src = salt followed by iv
-        internal static void Byte2KeyParamters(byte[] src, byte[] iv, byte[] salt)
+        internal static void Byte2KeyParameters(byte[] src, byte[] iv, byte[] salt)
         {
             Buffer.BlockCopy(src, 0, salt, 0, salt.Length);
             Buffer.BlockCopy(src, salt.Length, iv, 0, iv.Length);

@@ -90,7 +90,7 @@ namespace a2
             byte[] temp = new byte[salt.Length + iv.Length];
             aes.AesProvider.MakeRnd(temp);
         
-            aes.AesProvider.Byte2KeyParamters(temp , iv , salt);
+            aes.AesProvider.Byte2KeyParameters(temp , iv , salt);
 
             outstr.Write(temp, 0, temp.Length);             // write on buffer onlu
         }
@@ -103,7 +103,7 @@ namespace a2
             byte[] temp = new byte[salt.Length + iv.Length];
             instr.Read(temp, 0, temp.Length);
 
-            aes.AesProvider.Byte2KeyParamters(temp , iv , salt);
+            aes.AesProvider.Byte2KeyParameters(temp , iv , salt);
         }//ParseHead
 
         private static void Code(Stream fin, Stream fout, ICryptoTransform ic,int bufferSize, MemStreamThread.StopDelegate stop)

@@ -53,7 +53,7 @@ namespace belteren
             }
         }
 
-        public void RestoreHeadIfInterupted()
+        public void RestoreHeadIfInterrupted()
         {
             CloseStreams();
             if (arFile != null)

@@ -64,7 +64,7 @@ namespace ralrarex
 		private System.Windows.Forms.RadioButton radioDate;
 		private System.Windows.Forms.Label label4;
 		private System.Windows.Forms.Button btnClose;
-		private System.Windows.Forms.NumericUpDown numerCount;
+		private System.Windows.Forms.NumericUpDown numCount;
 		private System.Windows.Forms.ComboBox cmbDate;
 		private System.Windows.Forms.TextBox txtPattern;
 		private System.Windows.Forms.Button btnPattAll;
@@ -186,7 +186,7 @@ namespace ralrarex
 			this.btnClose = new System.Windows.Forms.Button();
 			this.contextMenuExit = new ralrarex.vbmenu.IconContextMenu();
 			this.mnuExit = new ralrarex.vbmenu.IconMenuItem();
-			this.numerCount = new System.Windows.Forms.NumericUpDown();
+			this.numCount = new System.Windows.Forms.NumericUpDown();
 			this.cmbDate = new System.Windows.Forms.ComboBox();
 			this.txtPattern = new System.Windows.Forms.TextBox();
 			this.btnPattAll = new System.Windows.Forms.Button();
@@ -210,7 +210,7 @@ namespace ralrarex
 			this.radioUngroup = new System.Windows.Forms.RadioButton();
 			this.label8 = new System.Windows.Forms.Label();
 			((System.ComponentModel.ISupportInitialize)(this.otherSize)).BeginInit();
-			((System.ComponentModel.ISupportInitialize)(this.numerCount)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.numCount)).BeginInit();
 			this.panelMargin.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -443,24 +443,24 @@ namespace ralrarex
 			this.mnuExit.Text = "Exit Mira\'s Archiver";
 			this.mnuExit.Click += new System.EventHandler(this.mnuExit_Click);
 			// 
-			// numerCount
+			// numCount
 			// 
-			this.numerCount.Location = new System.Drawing.Point(152, 128);
-			this.numerCount.Maximum = new decimal(new int[] {
+			this.numCount.Location = new System.Drawing.Point(152, 128);
+			this.numCount.Maximum = new decimal(new int[] {
 																5000,
 																0,
 																0,
 																0});
-			this.numerCount.Minimum = new decimal(new int[] {
+			this.numCount.Minimum = new decimal(new int[] {
 																1,
 																0,
 																0,
 																0});
-			this.numerCount.Name = "numerCount";
-			this.numerCount.Size = new System.Drawing.Size(56, 20);
-			this.numerCount.TabIndex = 18;
-			this.numerCount.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-			this.numerCount.Value = new decimal(new int[] {
+			this.numCount.Name = "numCount";
+			this.numCount.Size = new System.Drawing.Size(56, 20);
+			this.numCount.TabIndex = 18;
+			this.numCount.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+			this.numCount.Value = new decimal(new int[] {
 															  100,
 															  0,
 															  0,
@@ -701,7 +701,7 @@ namespace ralrarex
 																		  this.btnPattAll,
 																		  this.txtPattern,
 																		  this.cmbDate,
-																		  this.numerCount,
+																		  this.numCount,
 																		  this.btnClose,
 																		  this.label4,
 																		  this.radioDate,
@@ -730,7 +730,7 @@ namespace ralrarex
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.BSortDir_Closing);
 			this.Load += new System.EventHandler(this.BSortDir_Load_1);
 			((System.ComponentModel.ISupportInitialize)(this.otherSize)).EndInit();
-			((System.ComponentModel.ISupportInitialize)(this.numerCount)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.numCount)).EndInit();
 			this.panelMargin.ResumeLayout(false);
 			this.ResumeLayout(false);
 
@@ -963,7 +963,7 @@ namespace ralrarex
 			radioName.Enabled = on;
 			radioCount.Enabled = on;
 			radioUngroup.Enabled = on;
-			numerCount.Enabled = on;
+			numCount.Enabled = on;
 			txtPattern.Enabled = on;
 			btnPattAll.Enabled = on;
 			chkCountMergeLast.Enabled = on;
@@ -1127,7 +1127,7 @@ namespace ralrarex
 				}
 				else if(radioCount.Checked == true)
 				{
-					groups = GetCountFileGroups(files, (int)numerCount.Value);
+					groups = GetCountFileGroups(files, (int)numCount.Value);
 				}
 				if(groups != null)
 				{

@@ -38,17 +38,17 @@ namespace ralrarex
 		private System.Windows.Forms.TabPage tabSystem;
 		private System.Windows.Forms.TabPage tabSlide;
 		private System.Windows.Forms.PictureBox pictureBoxFolderPrev;
-		private System.Windows.Forms.CheckBox chkFolderPreviwFile;
+		private System.Windows.Forms.CheckBox chkFolderPreviewFile;
 		private System.Windows.Forms.PictureBox pictureBoxLink;
 		private System.Windows.Forms.CheckBox chkLinkCfm;
 		private System.Windows.Forms.PictureBox pictureBoxExplorer;
-		private System.Windows.Forms.CheckBox chkTreeRighClick;
+		private System.Windows.Forms.CheckBox chkTreeRightClick;
 		private System.Windows.Forms.Button btnIcon;
 		private System.Windows.Forms.TextBox txtFileIcon;
 		private System.Windows.Forms.CheckBox chkUseIcon;
 		private System.Windows.Forms.TabPage tabConfig;
 		private System.Windows.Forms.PictureBox pictureBoxCompare;
-		private System.Windows.Forms.CheckBox chkCompateIdxEnc;
+		private System.Windows.Forms.CheckBox chkCompareIdxEnc;
 		private System.Windows.Forms.PictureBox pictureBoxView;
 		private System.Windows.Forms.CheckBox chkHideMouse;
 		private System.Windows.Forms.TextBox txtZip;
@@ -157,10 +157,10 @@ namespace ralrarex
 			this.pictureBoxBGColor = new System.Windows.Forms.PictureBox();
 			this.chkHideMouse = new System.Windows.Forms.CheckBox();
 			this.pictureBoxView = new System.Windows.Forms.PictureBox();
-			this.chkCompateIdxEnc = new System.Windows.Forms.CheckBox();
+			this.chkCompareIdxEnc = new System.Windows.Forms.CheckBox();
 			this.pictureBoxCompare = new System.Windows.Forms.PictureBox();
 			this.pictureBoxFolderPrev = new System.Windows.Forms.PictureBox();
-			this.chkFolderPreviwFile = new System.Windows.Forms.CheckBox();
+			this.chkFolderPreviewFile = new System.Windows.Forms.CheckBox();
 			this.pictureBoxLink = new System.Windows.Forms.PictureBox();
 			this.chkLinkCfm = new System.Windows.Forms.CheckBox();
 			this.pictureBoxExplorer = new System.Windows.Forms.PictureBox();
@@ -169,7 +169,7 @@ namespace ralrarex
 			this.pictureBoxRun = new System.Windows.Forms.PictureBox();
 			this.chkRenTemp = new System.Windows.Forms.CheckBox();
 			this.chkCfmRun = new System.Windows.Forms.CheckBox();
-			this.chkTreeRighClick = new System.Windows.Forms.CheckBox();
+			this.chkTreeRightClick = new System.Windows.Forms.CheckBox();
 			this.label5 = new System.Windows.Forms.Label();
 			this.tabSlide = new System.Windows.Forms.TabPage();
 			this.chkSlideFullscreen = new System.Windows.Forms.CheckBox();
@@ -263,10 +263,10 @@ namespace ralrarex
 																					this.pictureBoxBGColor,
 																					this.chkHideMouse,
 																					this.pictureBoxView,
-																					this.chkCompateIdxEnc,
+																					this.chkCompareIdxEnc,
 																					this.pictureBoxCompare,
 																					this.pictureBoxFolderPrev,
-																					this.chkFolderPreviwFile,
+																					this.chkFolderPreviewFile,
 																					this.pictureBoxLink,
 																					this.chkLinkCfm,
 																					this.pictureBoxExplorer,
@@ -275,7 +275,7 @@ namespace ralrarex
 																					this.pictureBoxRun,
 																					this.chkRenTemp,
 																					this.chkCfmRun,
-																					this.chkTreeRighClick,
+																					this.chkTreeRightClick,
 																					this.label5});
 			this.tabConfig.Location = new System.Drawing.Point(4, 22);
 			this.tabConfig.Name = "tabConfig";
@@ -320,14 +320,14 @@ namespace ralrarex
 			this.pictureBoxView.TabIndex = 29;
 			this.pictureBoxView.TabStop = false;
 			// 
-			// chkCompateIdxEnc
+			// chkCompareIdxEnc
 			// 
-			this.chkCompateIdxEnc.ForeColor = System.Drawing.Color.Black;
-			this.chkCompateIdxEnc.Location = new System.Drawing.Point(24, 128);
-			this.chkCompateIdxEnc.Name = "chkCompateIdxEnc";
-			this.chkCompateIdxEnc.Size = new System.Drawing.Size(192, 16);
-			this.chkCompateIdxEnc.TabIndex = 8;
-			this.chkCompateIdxEnc.Text = "Enable compare index encryption";
+			this.chkCompareIdxEnc.ForeColor = System.Drawing.Color.Black;
+			this.chkCompareIdxEnc.Location = new System.Drawing.Point(24, 128);
+			this.chkCompareIdxEnc.Name = "chkCompareIdxEnc";
+			this.chkCompareIdxEnc.Size = new System.Drawing.Size(192, 16);
+			this.chkCompareIdxEnc.TabIndex = 8;
+			this.chkCompareIdxEnc.Text = "Enable compare index encryption";
 			// 
 			// pictureBoxCompare
 			// 
@@ -345,14 +345,14 @@ namespace ralrarex
 			this.pictureBoxFolderPrev.TabIndex = 27;
 			this.pictureBoxFolderPrev.TabStop = false;
 			// 
-			// chkFolderPreviwFile
+			// chkFolderPreviewFile
 			// 
-			this.chkFolderPreviwFile.ForeColor = System.Drawing.Color.Black;
-			this.chkFolderPreviwFile.Location = new System.Drawing.Point(24, 104);
-			this.chkFolderPreviwFile.Name = "chkFolderPreviwFile";
-			this.chkFolderPreviwFile.Size = new System.Drawing.Size(296, 16);
-			this.chkFolderPreviwFile.TabIndex = 7;
-			this.chkFolderPreviwFile.Text = "Go to first file when selecting a folder in folder preview";
+			this.chkFolderPreviewFile.ForeColor = System.Drawing.Color.Black;
+			this.chkFolderPreviewFile.Location = new System.Drawing.Point(24, 104);
+			this.chkFolderPreviewFile.Name = "chkFolderPreviewFile";
+			this.chkFolderPreviewFile.Size = new System.Drawing.Size(296, 16);
+			this.chkFolderPreviewFile.TabIndex = 7;
+			this.chkFolderPreviewFile.Text = "Go to first file when selecting a folder in folder preview";
 			// 
 			// pictureBoxLink
 			// 
@@ -424,14 +424,14 @@ namespace ralrarex
 			this.chkCfmRun.TabIndex = 0;
 			this.chkCfmRun.Text = "Confirm file run / open";
 			// 
-			// chkTreeRighClick
+			// chkTreeRightClick
 			// 
-			this.chkTreeRighClick.ForeColor = System.Drawing.Color.Black;
-			this.chkTreeRighClick.Location = new System.Drawing.Point(24, 32);
-			this.chkTreeRighClick.Name = "chkTreeRighClick";
-			this.chkTreeRighClick.Size = new System.Drawing.Size(208, 16);
-			this.chkTreeRighClick.TabIndex = 3;
-			this.chkTreeRighClick.Text = "Select on explorer right mouse click";
+			this.chkTreeRightClick.ForeColor = System.Drawing.Color.Black;
+			this.chkTreeRightClick.Location = new System.Drawing.Point(24, 32);
+			this.chkTreeRightClick.Name = "chkTreeRightClick";
+			this.chkTreeRightClick.Size = new System.Drawing.Size(208, 16);
+			this.chkTreeRightClick.TabIndex = 3;
+			this.chkTreeRightClick.Text = "Select on explorer right mouse click";
 			// 
 			// label5
 			// 
@@ -1149,15 +1149,15 @@ namespace ralrarex
 			// is set explicitly rather than left to the handler.
 			btnIcon.Enabled = txtFileIcon.Enabled = chkUseIcon.Checked;
 			// explorer
-			chkTreeRighClick.Checked = Utils.config.GetBool(Config.TREE_RCLICK, true);
+			chkTreeRightClick.Checked = Utils.config.GetBool(Config.TREE_RCLICK, true);
 			// links
 			chkLinkCfm.Checked = Utils.config.GetBool(Config.CFM_LINK, true);
 			// folder preview
-			chkFolderPreviwFile.Checked = Utils.config.GetBool(Config.GOTO_FILE, true);
+			chkFolderPreviewFile.Checked = Utils.config.GetBool(Config.GOTO_FILE, true);
 			// skip dirs
 			chkSlideDirs.Checked = Utils.config.GetBool(Config.SLIDE_DIRS, true);
 			// compare
-			chkCompateIdxEnc.Checked = Utils.config.GetBool(Config.COMPARE_ENCRYPT_IDX, false);
+			chkCompareIdxEnc.Checked = Utils.config.GetBool(Config.COMPARE_ENCRYPT_IDX, false);
 			// mouse move
 			chkHideMouse.Checked = Utils.config.GetBool(Config.HIDE_MOUSE, true);
 			// zips
@@ -1237,15 +1237,15 @@ namespace ralrarex
 			// user are never persisted.
 			Utils.config.SetString(Config.ICON_PATH, txtFileIcon.Text.Trim());
 			// explorer
-			Utils.config.SetBool(Config.TREE_RCLICK, chkTreeRighClick.Checked);
+			Utils.config.SetBool(Config.TREE_RCLICK, chkTreeRightClick.Checked);
 			// links
 			Utils.config.SetBool(Config.CFM_LINK, chkLinkCfm.Checked);
 			// goto file
-			Utils.config.SetBool(Config.GOTO_FILE, chkFolderPreviwFile.Checked);
+			Utils.config.SetBool(Config.GOTO_FILE, chkFolderPreviewFile.Checked);
 			// skip dirs
 			Utils.config.SetBool(Config.SLIDE_DIRS, chkSlideDirs.Checked);
 			// compare
-			Utils.config.SetBool(Config.COMPARE_ENCRYPT_IDX, chkCompateIdxEnc.Checked);
+			Utils.config.SetBool(Config.COMPARE_ENCRYPT_IDX, chkCompareIdxEnc.Checked);
 			// mouse move
 			Utils.config.SetBool(Config.HIDE_MOUSE, chkHideMouse.Checked);
 			Utils.config.SetBool(Config.SLIDE_FULLSCREEN, chkSlideFullscreen.Checked);

@@ -1896,7 +1896,7 @@ namespace ralrarex {
 		}
 
 		private void lstFiles_SelectedIndexChanged(object sender, System.EventArgs e) {
-			PreViewCurrentFile();
+			PreviewCurrentFile();
 		}
 
 		/// <summary>
@@ -1904,7 +1904,7 @@ namespace ralrarex {
 		/// is selected. txtImgSize gets the original size, e.g. "1024x768", while the picture box
 		/// gets a copy fitted to its current size; splitter moves call this again to refit.
 		/// </summary>
-		private void PreViewCurrentFile() {
+		private void PreviewCurrentFile() {
 			try {
 				CleanPBox();
 				if(!chkPreview.Checked) {
@@ -1998,7 +1998,7 @@ namespace ralrarex {
 		}
 
 		private void chkPreview_CheckedChanged(object sender, System.EventArgs e) {
-			PreViewCurrentFile();
+			PreviewCurrentFile();
 		}
 
 		private void btnCancel_Click(object sender, System.EventArgs e) {
@@ -2024,11 +2024,11 @@ namespace ralrarex {
 		}
 
 		private void splitterImg_SplitterMoved(object sender, System.Windows.Forms.SplitterEventArgs e) {
-			PreViewCurrentFile();
+			PreviewCurrentFile();
 		}
 
 		private void splitter_SplitterMoved(object sender, System.Windows.Forms.SplitterEventArgs e) {
-			PreViewCurrentFile();
+			PreviewCurrentFile();
 		}
 
 		private void mnuDSelAll_Click(object sender, System.EventArgs e) {

@@ -155,7 +155,7 @@ namespace ralrarex
 		string deleteErrors;
 		string deleteErrorsTitle;
 		/// <summary>
-		/// Wiper of the running delete job, kept so a stop can call RemoveLastDisolveFile on it.
+		/// Wiper of the running delete job, kept so a stop can call RemoveLastDissolveFile on it.
 		/// </summary>
 		private DeleteFile df;
 		/// <summary>
@@ -1968,14 +1968,14 @@ namespace ralrarex
 			{
 				try
 				{
-					aw.RestoreHeadIfInterupted();
+					aw.RestoreHeadIfInterrupted();
 				}
 				catch {}
 				finally {aw = null;}
 			}
 			if (df != null)
 			{
-				df.RemoveLastDisolveFile();
+				df.RemoveLastDissolveFile();
 				df = null;
 			}
 			SetProgressValue (0);
@@ -2065,7 +2065,7 @@ namespace ralrarex
 				{
 					LogErr (Utils.ParserException (exc.Message));
 					if (aw != null)
-						aw.RestoreHeadIfInterupted();
+						aw.RestoreHeadIfInterrupted();
 				}
 			}
 			finally
@@ -2242,7 +2242,7 @@ namespace ralrarex
 			finally
 			{
 				if (df != null)
-					df.RemoveLastDisolveFile();
+					df.RemoveLastDissolveFile();
 			}
 		}
 

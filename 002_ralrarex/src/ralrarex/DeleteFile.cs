@@ -44,12 +44,12 @@ private int fileCount     = 0;
  private long totalSize = 0L;
  private int files = 0;
  /// <summary>
- /// Set before each rename so RemoveLastDisolveFile can still delete a file that was moved but not
+ /// Set before each rename so RemoveLastDissolveFile can still delete a file that was moved but not
  /// yet removed.
  /// </summary>
- private string lastDisolveFileName = null;
+ private string lastDissolveFileName = null;
  /// <summary>
- /// Kept in a field rather than a local so RemoveLastDisolveFile can close the open handle from
+ /// Kept in a field rather than a local so RemoveLastDissolveFile can close the open handle from
  /// outside the delete.
  /// </summary>
  private FileStream lastDeleteFile = null;
@@ -204,7 +204,7 @@ private int fileCount     = 0;
    long fLength = fi.Length;
    if (ShouldStop()) return;
    lastDeleteFile = new FileStream(fi.FullName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
-   // Overwrite order matters: both streams are closed before DisolveFile, which reopens the file
+   // Overwrite order matters: both streams are closed before DissolveFile, which reopens the file
    // to truncate it.
    w = new BufferedStream(lastDeleteFile, BELTERENUtil.BuffSize);
    ApplyWipe(w, fLength);
@@ -214,7 +214,7 @@ private int fileCount     = 0;
    w = null;
    try {
     if (ShouldStop()) return;
-    DisolveFile(fi);
+    DissolveFile(fi);
    } catch(Exception ex) {
     // The overwrite has already happened at this point, so the message says the data is gone even
     // though the file remains.
@@ -254,13 +254,13 @@ private int fileCount     = 0;
    w.Seek(0, SeekOrigin.Begin);
   }//for
  }
- internal void RemoveLastDisolveFile() {
+ internal void RemoveLastDissolveFile() {
   try {
    if (lastDeleteFile != null) lastDeleteFile.Close();
   } catch {}
   try {
-   if (lastDisolveFileName == null) return;
-   File.Delete(lastDisolveFileName);
+   if (lastDissolveFileName == null) return;
+   File.Delete(lastDissolveFileName);
   } catch { }
  }
  /// <summary>
@@ -268,8 +268,8 @@ private int fileCount     = 0;
  /// same folder if that fails), randomize the dates again, then always delete. Any failure in the
  /// steps is swallowed, and the final delete in the inner finally still runs and may throw.
  /// </summary>
- private void DisolveFile(FileInfo fi) {
-  lastDisolveFileName = null;
+ private void DissolveFile(FileInfo fi) {
+  lastDissolveFileName = null;
   try {
    try {
     lastDeleteFile = File.Open(fi.FullName, FileMode.Truncate, FileAccess.Write);
@@ -303,14 +303,14 @@ private int fileCount     = 0;
  private string Disolve1(FileInfo fi) {
   string s = GetNewName(fi.Name.Length);
   s = DirUtils.GetUniqueName(Path.GetPathRoot(fi.FullName), s);
-  lastDisolveFileName = s;
+  lastDissolveFileName = s;
   fi.MoveTo(s);
   return s;
  }
  private string Disolve2(FileInfo fi) {
   string s = GetNewName(fi.Name.Length);
   s = DirUtils.GetUniqueName(fi.DirectoryName, s);
-  lastDisolveFileName = s;
+  lastDissolveFileName = s;
   fi.MoveTo(s);
   return s;
  }

@@ -57,7 +57,7 @@ namespace ralrarex
 		private vbmenu.IconMenuItem mnuICut;
 		private vbmenu.IconMenuItem mnuIPaste;
 		private vbmenu.IconMenuItem mnuTE;
-		private vbmenu.IconMenuItem mnuTEASCI;
+		private vbmenu.IconMenuItem mnuTEASCII;
 		private vbmenu.IconMenuItem mnuTEUni;
 		private vbmenu.IconMenuItem mnuTERich;
 		private vbmenu.IconMenuItem mnuColor;
@@ -75,7 +75,7 @@ namespace ralrarex
 		private vbmenu.IconMenuItem mnuNumberLines;
 		private vbmenu.IconMenuItem menuItem9;
 		private vbmenu.IconMenuItem mnuJoinLines;
-		private vbmenu.IconMenuItem mnuRemoveRepated;
+		private vbmenu.IconMenuItem mnuRemoveRepeated;
 		private vbmenu.IconMenuItem menuItem12;
 		private vbmenu.IconMenuItem mnuSortLines;
 		private vbmenu.IconMenuItem mnuNSortLines;
@@ -165,7 +165,7 @@ namespace ralrarex
 		private FindText findText = null;
 		private TextEncoder textEncoder = new TextEncoder();
 		/// <summary>
-		/// Path and key handed from ShowfileInfo to the statistics thread, which reads them after starting.
+		/// Path and key handed from ShowFileInfo to the statistics thread, which reads them after starting.
 		/// </summary>
 		private string _fileInfoF=string.Empty;
 		private BELTERENKey _fileInfoKey=null;
@@ -259,7 +259,7 @@ namespace ralrarex
 			this.btnNoComment = new System.Windows.Forms.Button();
 			this.mainMenu = new vbmenu.IconMainMenu();
 			this.mnuFile = new vbmenu.IconMenuItem();
-			this.mnuTEASCI = new vbmenu.IconMenuItem();
+			this.mnuTEASCII = new vbmenu.IconMenuItem();
 			this.mnuTE = new vbmenu.IconMenuItem();
 			this.mnuTEUni = new vbmenu.IconMenuItem();
 			this.mnuTERich = new vbmenu.IconMenuItem();
@@ -300,7 +300,7 @@ namespace ralrarex
 			this.mnuNumberLines = new vbmenu.IconMenuItem();
 			this.menuItem9 = new vbmenu.IconMenuItem();
 			this.mnuJoinLines = new vbmenu.IconMenuItem();
-			this.mnuRemoveRepated = new vbmenu.IconMenuItem();
+			this.mnuRemoveRepeated = new vbmenu.IconMenuItem();
 			this.menuItem12 = new vbmenu.IconMenuItem();
 			this.mnuSortLines = new vbmenu.IconMenuItem();
 			this.mnuNSortLines = new vbmenu.IconMenuItem();
@@ -404,7 +404,7 @@ namespace ralrarex
 			this.mnuFile.IconIndex = -1;
 			this.mnuFile.Index = 0;
 			this.mnuFile.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-				this.mnuTEASCI,
+				this.mnuTEASCII,
 				this.mnuTE,
 				this.menuItem6,
 				this.mnuTESave,
@@ -420,16 +420,16 @@ namespace ralrarex
 			this.mnuFile.Text = "File";
 			this.mnuFile.Popup += new System.EventHandler(this.mnuFile_Popup);
 			// 
-			// mnuTEASCI
+			// mnuTEASCII
 			// 
-			this.mnuTEASCI.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
-			this.mnuTEASCI.IconIndex = 11;
-			this.mnuTEASCI.Index = 0;
-			this.mnuTEASCI.OwnerDraw = true;
-			this.mnuTEASCI.Shortcut = System.Windows.Forms.Shortcut.CtrlO;
-			this.mnuTEASCI.Tag = "";
-			this.mnuTEASCI.Text = "Open";
-			this.mnuTEASCI.Click += new System.EventHandler(this.mnuTEASCI_Click);
+			this.mnuTEASCII.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
+			this.mnuTEASCII.IconIndex = 11;
+			this.mnuTEASCII.Index = 0;
+			this.mnuTEASCII.OwnerDraw = true;
+			this.mnuTEASCII.Shortcut = System.Windows.Forms.Shortcut.CtrlO;
+			this.mnuTEASCII.Tag = "";
+			this.mnuTEASCII.Text = "Open";
+			this.mnuTEASCII.Click += new System.EventHandler(this.mnuTEASCII_Click);
 			// 
 			// mnuTE
 			// 
@@ -834,7 +834,7 @@ namespace ralrarex
 				this.mnuNumberLines,
 				this.menuItem9,
 				this.mnuJoinLines,
-				this.mnuRemoveRepated,
+				this.mnuRemoveRepeated,
 				this.menuItem12,
 				this.mnuSortLines,
 				this.mnuNSortLines,
@@ -874,15 +874,15 @@ namespace ralrarex
 			this.mnuJoinLines.Text = "Join Lines";
 			this.mnuJoinLines.Click += new System.EventHandler(this.mnuJoinLines_Click);
 			// 
-			// mnuRemoveRepated
+			// mnuRemoveRepeated
 			// 
-			this.mnuRemoveRepated.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
-			this.mnuRemoveRepated.IconIndex = -1;
-			this.mnuRemoveRepated.Index = 3;
-			this.mnuRemoveRepated.OwnerDraw = true;
-			this.mnuRemoveRepated.Tag = "";
-			this.mnuRemoveRepated.Text = "Remove Repeated Lines";
-			this.mnuRemoveRepated.Click += new System.EventHandler(this.mnuRemoveRepated_Click);
+			this.mnuRemoveRepeated.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
+			this.mnuRemoveRepeated.IconIndex = -1;
+			this.mnuRemoveRepeated.Index = 3;
+			this.mnuRemoveRepeated.OwnerDraw = true;
+			this.mnuRemoveRepeated.Tag = "";
+			this.mnuRemoveRepeated.Text = "Remove Repeated Lines";
+			this.mnuRemoveRepeated.Click += new System.EventHandler(this.mnuRemoveRepeated_Click);
 			// 
 			// menuItem12
 			// 
@@ -2119,7 +2119,7 @@ namespace ralrarex
 			}
 		}
 
-		private void mnuTEASCI_Click(object sender, System.EventArgs e)
+		private void mnuTEASCII_Click(object sender, System.EventArgs e)
 		{
 			OpenFile(RichTextBoxStreamType.PlainText);
 		}
@@ -2247,7 +2247,7 @@ namespace ralrarex
 		/// Shows file statistics in this window; a null path does nothing, and a fixed-width font
 		/// keeps columns aligned. The key reads the archive's head; a null key ends the report there.
 		/// </summary>
-		internal void ShowfileInfo(string f, BELTERENKey key)
+		internal void ShowFileInfo(string f, BELTERENKey key)
 		{
 			if(f==null) return;
 			_fileInfoKey = key;
@@ -2264,17 +2264,17 @@ namespace ralrarex
 
 			this.Size = new Size(450, 250);
 			this.Show();
-			StartfileInfo();
+			StartFileInfo();
 		}
 
-		private void StartfileInfo()
+		private void StartFileInfo()
 		{
 			// A background thread keeps the window responsive; Closing aborts it.
-			_fileThread = new Thread(new ThreadStart(_StartfileInfo));
+			_fileThread = new Thread(new ThreadStart(_StartFileInfo));
 			_fileThread.IsBackground = true;
 			_fileThread.Start();
 		}
-		private void _StartfileInfo()
+		private void _StartFileInfo()
 		{
 			try
 			{
@@ -2298,7 +2298,7 @@ namespace ralrarex
 			bool tx = this.txtText.Text.Length>0;
 			mnuNumberLines.Enabled = tx;
 			mnuJoinLines.Enabled = tx;
-			mnuRemoveRepated.Enabled = tx;
+			mnuRemoveRepeated.Enabled = tx;
 			mnuSortLines.Enabled = tx;
 			mnuNSortLines.Enabled = tx;
 		}
@@ -2353,7 +2353,7 @@ namespace ralrarex
 			txtText.Text = sb.ToString();
 		}
 
-		private void mnuRemoveRepated_Click(object sender, System.EventArgs e)
+		private void mnuRemoveRepeated_Click(object sender, System.EventArgs e)
 		{
 			try
 			{

@@ -71,7 +71,7 @@ namespace ralrarex
 		/// SelectedItems shrinks as each item is removed, so taking element 0 repeatedly ends once
 		/// nothing is selected, without enumerating a collection while it changes.
 		/// </summary>
-		internal static void RemoveSeleted()
+		internal static void RemoveSelected()
 		{
 			try
 			{

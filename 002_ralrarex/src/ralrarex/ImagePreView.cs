@@ -744,7 +744,7 @@ public class ImagePreView : System.Windows.Forms.Form
 
 		private void PuzzyThumb_Resize(object sender, System.EventArgs e)
 		{
-			ArrangeSplitPossition();
+			ArrangeSplitPosition();
 			SetImage();
 		}
 
@@ -1581,14 +1581,14 @@ public class ImagePreView : System.Windows.Forms.Form
 				{
 					panelList.Visible = true;
 					splitter.Visible = true;
-					ArrangeSplitPossition();
+					ArrangeSplitPosition();
 				}
 				SetImage();
 			}
 			catch {}
 		}
 
-		private void ArrangeSplitPossition()
+		private void ArrangeSplitPosition()
 		{
 				// Applies when the splitter sits less than 25 pixels from the left edge and the
 				// form is not minimized: SplitPosition becomes the client width minus 25, so 424

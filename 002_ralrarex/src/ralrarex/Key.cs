@@ -64,7 +64,7 @@ namespace ralrarex
         /// <summary>
         /// When false, chkEncrypt_CheckedChanged leaves the compress checkbox caption unchanged.
         /// </summary>
-        internal bool showChechHeadText = true;
+        internal bool showCheckHeadText = true;
         /// <summary>
         /// Collapsed height, measured once by the first ShowMore call; -1 means not yet measured.
         /// </summary>
@@ -568,7 +568,7 @@ namespace ralrarex
         {
             // Without encryption only the header can be compressed, so the caption becomes
             // "Compress head"; setting chkEncrypt from SetCData also runs this handler.
-            if (this.showChechHeadText)
+            if (this.showCheckHeadText)
             {
                 string text = "Compress";
                 if (!this.chkEncrypt.Checked)

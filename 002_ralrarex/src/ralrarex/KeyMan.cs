@@ -74,7 +74,7 @@ namespace ralrarex
 				}
 				if (encryptText != null) {
 					k.chkEncrypt.Text = encryptText;
-					k.showChechHeadText = false;
+					k.showCheckHeadText = false;
 				}
 				// key file enable
 				if (processKeyFile) k.btnKeyFile.Visible = true;

@@ -14,11 +14,11 @@ namespace ralrarex
 	/// </summary>
 	internal class MouseTimer
 	{
-		private bool hiden = false;
-		private bool Hiden
+		private bool hidden = false;
+		private bool Hidden
 		{
-			get{return hiden;}
-			set{hiden = value;}
+			get{return hidden;}
+			set{hidden = value;}
 		}
 		private System.Timers.Timer mouseTimer = null;
 		private MPictureBox p = null;
@@ -49,7 +49,7 @@ namespace ralrarex
 			Hide(true);
 		}
 
-		internal void HamdleMouseLeave()
+		internal void HandleMouseLeave()
 		{
 			if(this.mouseTimer != null)
 			{
@@ -61,27 +61,27 @@ namespace ralrarex
 		}
 
 		/// <summary>
-		/// The Hiden flag pairs each Cursor.Hide with exactly one Cursor.Show. The calls go through
+		/// The Hidden flag pairs each Cursor.Hide with exactly one Cursor.Show. The calls go through
 		/// p.Invoke because the timer event arrives on a thread-pool thread, not the UI thread.
 		/// </summary>
 		private void Hide(bool on)
 		{
-			if(on && this.Hiden)
+			if(on && this.Hidden)
 				return;
-			if(on && !this.Hiden)
+			if(on && !this.Hidden)
 			{
 				// hide cursor
 				p.Invoke(new MethodInvoker(Cursor.Hide));
-				this.Hiden = true;
+				this.Hidden = true;
 				return;
 			}
-			if(!on && !this.Hiden)
+			if(!on && !this.Hidden)
 				return;
-			if(!on && this.Hiden)
+			if(!on && this.Hidden)
 			{
 				// show cursor
 				p.Invoke(new MethodInvoker(Cursor.Show));
-				this.Hiden = false;
+				this.Hidden = false;
 				return;
 			}
 		}

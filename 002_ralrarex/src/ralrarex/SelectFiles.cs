@@ -1609,7 +1609,7 @@ namespace ralrarex
 													System.EventArgs e )
 		{
 			// Every selection change re-runs preview, which first clears the old image.
-			PreViewCurrentFile();
+			PreviewCurrentFile();
 		}
 
 		/// <summary>
@@ -1638,7 +1638,7 @@ namespace ralrarex
 			System.Windows.Forms.SplitterEventArgs e)
 		{
 			// The preview is rebuilt so the image is refitted to the new box size.
-			PreViewCurrentFile();
+			PreviewCurrentFile();
 		}
 
 		/// <summary>
@@ -1681,7 +1681,7 @@ namespace ralrarex
 		/// preview menu item unchecked, leave the box empty. Errors of any kind are swallowed and
 		/// also leave it empty.
 		/// </summary>
-		private void PreViewCurrentFile()
+		private void PreviewCurrentFile()
 		{
 			try
 			{
@@ -1841,7 +1841,7 @@ namespace ralrarex
 			// Toggles the check mark and previews at once, so unchecking it clears the shown
 			// image.
 			mnuPreview.Checked = ! mnuPreview.Checked;
-			PreViewCurrentFile();
+			PreviewCurrentFile();
 		}
 	}
 }

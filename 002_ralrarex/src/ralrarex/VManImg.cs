@@ -1,6 +1,6 @@
 /*
  * Holds the shared image-view state (zoom mode, pending rotation, and the size and percentage last
- * shown) and turns a loaded entry stream into the picture box image. PrepateData decodes the
+ * shown) and turns a loaded entry stream into the picture box image. PrepareData decodes the
  * stream once into the caller's cached bitmap, applies any pending rotation to that cache, scales
  * a clone through ZoomOp and records lastZoom and lastWidth for GetZoomString. SetImage then swaps
  * the shown image and disposes the one it replaced. Negative zoom values select fit modes;
@@ -162,7 +162,7 @@ namespace ralrarex
                 Zoom = ZOOM_FIT;
         }
 
-        internal static Image PrepateData(MemoryStream data, ref Bitmap orignalBMP, int imgZoom, RotateFlipType rType)
+        internal static Image PrepareData(MemoryStream data, ref Bitmap originalBMP, int imgZoom, RotateFlipType rType)
         {
             if (data == null)
                 return IMG_NOVIEW;
@@ -176,14 +176,14 @@ namespace ralrarex
             {
                 // The stream is decoded once per load and kept through the ref parameter, so reuse
                 // requests rotate and rescale the cached bitmap without decoding again.
-                if (orignalBMP == null)
+                if (originalBMP == null)
                 {
-                    orignalBMP = new Bitmap(data);
+                    originalBMP = new Bitmap(data);
 
                     // DrawData paints onto the cached bitmap, so what it draws stays through every
                     // re-render of this load.
                     if (Create.listWidth < 200)
-                        DrawData(orignalBMP);
+                        DrawData(originalBMP);
                 }
 
                 // The rotated copy replaces the cache and therefore adds up: two 90-degree
@@ -193,21 +193,21 @@ namespace ralrarex
                 // ResetRotate clears the shared setting so the next reuse does not rotate again.
                 if (rType != RotateFlipType.RotateNoneFlipNone)
                 {
-                    if (orignalBMP != null)
+                    if (originalBMP != null)
                     {
-                        Bitmap rotated = orignalBMP.Clone(new Rectangle(0, 0, orignalBMP.Width, orignalBMP.Height), orignalBMP.PixelFormat);
-                        foreach (System.Drawing.Imaging.PropertyItem p in orignalBMP.PropertyItems)
+                        Bitmap rotated = originalBMP.Clone(new Rectangle(0, 0, originalBMP.Width, originalBMP.Height), originalBMP.PixelFormat);
+                        foreach (System.Drawing.Imaging.PropertyItem p in originalBMP.PropertyItems)
                             rotated.SetPropertyItem(p);
-                        orignalBMP.Dispose();
-                        orignalBMP = rotated;
-                        orignalBMP.RotateFlip(rType);
+                        originalBMP.Dispose();
+                        originalBMP = rotated;
+                        originalBMP.RotateFlip(rType);
                     }
 
                     ResetRotate();
                 }
 
                 // Scaling works on a clone, so the cached bitmap itself is never passed to ZoomOp.
-                Bitmap clonedBMP = (Bitmap)orignalBMP.Clone();
+                Bitmap clonedBMP = (Bitmap)originalBMP.Clone();
 
                 int originalWidth = -1;
                 int originalHeight = -1;

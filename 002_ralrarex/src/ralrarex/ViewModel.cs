@@ -401,9 +401,9 @@ namespace ralrarex
             {
                 if (request.image != null)
                 {
-                    // Passing model.originalBMP by ref lets PrepateData store the decoded bitmap
+                    // Passing model.originalBMP by ref lets PrepareData store the decoded bitmap
                     // on the model for later reuse requests.
-                    m = VManImg.PrepateData(model.original, ref model.originalBMP, 
+                    m = VManImg.PrepareData(model.original, ref model.originalBMP, 
                         request.image.zoom, request.image.rotateType);
                 }
                 else if (request.text != null)

@@ -39,7 +39,7 @@ namespace ralrarex
             this.mnuCSep = new ralrarex.vbmenu.IconMenuItem();
             this.mnuCExtract = new ralrarex.vbmenu.IconMenuItem();
             this.mnuCExtractNoDecrypt = new ralrarex.vbmenu.IconMenuItem();
-            this.mnuCExtractCreareNew = new ralrarex.vbmenu.IconMenuItem();
+            this.mnuCExtractCreateNew = new ralrarex.vbmenu.IconMenuItem();
             this.mnuExtractAsBase64Text2 = new ralrarex.vbmenu.IconMenuItem();
             this.mnuTDelSep = new ralrarex.vbmenu.IconMenuItem();
             this.mnuCDelete = new ralrarex.vbmenu.IconMenuItem();
@@ -62,7 +62,7 @@ namespace ralrarex
             this.colCrc = new System.Windows.Forms.ColumnHeader();
             this.colSizeBytes = new System.Windows.Forms.ColumnHeader();
             this.colPathLength = new System.Windows.Forms.ColumnHeader();
-            this.colDeepth = new System.Windows.Forms.ColumnHeader();
+            this.colDepth = new System.Windows.Forms.ColumnHeader();
             this.colFAdded = new System.Windows.Forms.ColumnHeader();
             this.colFSuffix = new System.Windows.Forms.ColumnHeader();
             this.contextMenuFav = new ralrarex.vbmenu.IconContextMenu();
@@ -118,7 +118,7 @@ namespace ralrarex
             this.mnuTempFiles = new ralrarex.vbmenu.IconMenuItem();
             this.mnuWipeTemp = new ralrarex.vbmenu.IconMenuItem();
             this.menuItem1 = new ralrarex.vbmenu.IconMenuItem();
-            this.mnuExporeTemp = new ralrarex.vbmenu.IconMenuItem();
+            this.mnuExploreTemp = new ralrarex.vbmenu.IconMenuItem();
             this.mnuArSep = new ralrarex.vbmenu.IconMenuItem();
             this.mnuKeyFile = new ralrarex.vbmenu.IconMenuItem();
             this.mnuHeadBackup = new ralrarex.vbmenu.IconMenuItem();
@@ -139,11 +139,11 @@ namespace ralrarex
             this.mnuEVText = new ralrarex.vbmenu.IconMenuItem();
             this.mnuEVSep = new ralrarex.vbmenu.IconMenuItem();
             this.mnuEVRun = new ralrarex.vbmenu.IconMenuItem();
-            this.mnuExtactSep = new ralrarex.vbmenu.IconMenuItem();
+            this.mnuExtractSep = new ralrarex.vbmenu.IconMenuItem();
             this.mnuNormalExtract = new ralrarex.vbmenu.IconMenuItem();
             this.mnuExtractAll = new ralrarex.vbmenu.IconMenuItem();
             this.mnuExtractSelected = new ralrarex.vbmenu.IconMenuItem();
-            this.mnuExctactND = new ralrarex.vbmenu.IconMenuItem();
+            this.mnuExtractND = new ralrarex.vbmenu.IconMenuItem();
             this.mnuExtractNDAll = new ralrarex.vbmenu.IconMenuItem();
             this.mnuExtractNDSel = new ralrarex.vbmenu.IconMenuItem();
             this.mnuExtractCreateNew = new ralrarex.vbmenu.IconMenuItem();
@@ -152,7 +152,7 @@ namespace ralrarex
             this.mnuExtractTextCurrent = new ralrarex.vbmenu.IconMenuItem();
             this.mnuDeleteSel = new ralrarex.vbmenu.IconMenuItem();
             this.menuItem3 = new ralrarex.vbmenu.IconMenuItem();
-            this.mnuVeriryAr = new ralrarex.vbmenu.IconMenuItem();
+            this.mnuVerifyAr = new ralrarex.vbmenu.IconMenuItem();
             this.mnuRunSep = new ralrarex.vbmenu.IconMenuItem();
             this.mnuVPaths = new ralrarex.vbmenu.IconMenuItem();
             this.mnuViewPathsAll = new ralrarex.vbmenu.IconMenuItem();
@@ -328,7 +328,7 @@ namespace ralrarex
             this.mnuCSep,
             this.mnuCExtract,
             this.mnuCExtractNoDecrypt,
-            this.mnuCExtractCreareNew,
+            this.mnuCExtractCreateNew,
             this.mnuExtractAsBase64Text2,
             this.mnuTDelSep,
             this.mnuCDelete});
@@ -412,15 +412,15 @@ namespace ralrarex
             this.mnuCExtractNoDecrypt.Text = "Extract without Decrypt";
             this.mnuCExtractNoDecrypt.Click += new System.EventHandler(this.mnuExtractNDSel_Click);
             // 
-            // mnuCExtractCreareNew
+            // mnuCExtractCreateNew
             // 
-            this.mnuCExtractCreareNew.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
-            this.mnuCExtractCreareNew.IconIndex = 2;
-            this.mnuCExtractCreareNew.Index = 8;
-            this.mnuCExtractCreareNew.OwnerDraw = true;
-            this.mnuCExtractCreareNew.Tag = "";
-            this.mnuCExtractCreareNew.Text = "Extract as New Archive";
-            this.mnuCExtractCreareNew.Click += new System.EventHandler(this.mnuExtractCreateNewSel_Click);
+            this.mnuCExtractCreateNew.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
+            this.mnuCExtractCreateNew.IconIndex = 2;
+            this.mnuCExtractCreateNew.Index = 8;
+            this.mnuCExtractCreateNew.OwnerDraw = true;
+            this.mnuCExtractCreateNew.Tag = "";
+            this.mnuCExtractCreateNew.Text = "Extract as New Archive";
+            this.mnuCExtractCreateNew.Click += new System.EventHandler(this.mnuExtractCreateNewSel_Click);
             // 
             // mnuExtractAsBase64Text2
             // 
@@ -585,7 +585,7 @@ namespace ralrarex
             this.colCrc,
             this.colSizeBytes,
             this.colPathLength,
-            this.colDeepth,
+            this.colDepth,
             this.colFAdded,
             this.colFSuffix});
             this.listView.ContextMenu = this.contextMenuFav;
@@ -636,11 +636,11 @@ namespace ralrarex
             this.colPathLength.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.colPathLength.Width = 70;
             // 
-            // colDeepth
+            // colDepth
             // 
-            this.colDeepth.Text = "Level";
-            this.colDeepth.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-            this.colDeepth.Width = 40;
+            this.colDepth.Text = "Level";
+            this.colDepth.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+            this.colDepth.Width = 40;
             // 
             // colFAdded
             // 
@@ -1253,7 +1253,7 @@ namespace ralrarex
             this.mnuTempFiles.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.mnuWipeTemp,
             this.menuItem1,
-            this.mnuExporeTemp});
+            this.mnuExploreTemp});
             this.mnuTempFiles.OwnerDraw = true;
             this.mnuTempFiles.Tag = "";
             this.mnuTempFiles.Text = "Temporary Files";
@@ -1278,15 +1278,15 @@ namespace ralrarex
             this.menuItem1.Tag = "";
             this.menuItem1.Text = "-";
             // 
-            // mnuExporeTemp
+            // mnuExploreTemp
             // 
-            this.mnuExporeTemp.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
-            this.mnuExporeTemp.IconIndex = 33;
-            this.mnuExporeTemp.Index = 2;
-            this.mnuExporeTemp.OwnerDraw = true;
-            this.mnuExporeTemp.Tag = "";
-            this.mnuExporeTemp.Text = "Explore";
-            this.mnuExporeTemp.Click += new System.EventHandler(this.mnuExporeTemp_Click);
+            this.mnuExploreTemp.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
+            this.mnuExploreTemp.IconIndex = 33;
+            this.mnuExploreTemp.Index = 2;
+            this.mnuExploreTemp.OwnerDraw = true;
+            this.mnuExploreTemp.Tag = "";
+            this.mnuExploreTemp.Text = "Explore";
+            this.mnuExploreTemp.Click += new System.EventHandler(this.mnuExploreTemp_Click);
             // 
             // mnuArSep
             // 
@@ -1365,14 +1365,14 @@ namespace ralrarex
             this.mnuGoTo,
             this.mnuFav,
             this.mnuEView,
-            this.mnuExtactSep,
+            this.mnuExtractSep,
             this.mnuNormalExtract,
-            this.mnuExctactND,
+            this.mnuExtractND,
             this.mnuExtractCreateNew,
             this.mnuExtractTextCurrent,
             this.mnuDeleteSel,
             this.menuItem3,
-            this.mnuVeriryAr,
+            this.mnuVerifyAr,
             this.mnuRunSep,
             this.mnuVPaths,
             this.mnuPassword,
@@ -1516,14 +1516,14 @@ namespace ralrarex
             this.mnuEVRun.Text = "Run / Open";
             this.mnuEVRun.Click += new System.EventHandler(this.mnuEVRun_Click);
             // 
-            // mnuExtactSep
+            // mnuExtractSep
             // 
-            this.mnuExtactSep.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
-            this.mnuExtactSep.IconIndex = -1;
-            this.mnuExtactSep.Index = 4;
-            this.mnuExtactSep.OwnerDraw = true;
-            this.mnuExtactSep.Tag = "";
-            this.mnuExtactSep.Text = "-";
+            this.mnuExtractSep.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
+            this.mnuExtractSep.IconIndex = -1;
+            this.mnuExtractSep.Index = 4;
+            this.mnuExtractSep.OwnerDraw = true;
+            this.mnuExtractSep.Tag = "";
+            this.mnuExtractSep.Text = "-";
             // 
             // mnuNormalExtract
             // 
@@ -1559,17 +1559,17 @@ namespace ralrarex
             this.mnuExtractSelected.Text = "Selected";
             this.mnuExtractSelected.Click += new System.EventHandler(this.mnuExtractSelected_Click);
             // 
-            // mnuExctactND
+            // mnuExtractND
             // 
-            this.mnuExctactND.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
-            this.mnuExctactND.IconIndex = 13;
-            this.mnuExctactND.Index = 6;
-            this.mnuExctactND.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.mnuExtractND.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
+            this.mnuExtractND.IconIndex = 13;
+            this.mnuExtractND.Index = 6;
+            this.mnuExtractND.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.mnuExtractNDAll,
             this.mnuExtractNDSel});
-            this.mnuExctactND.OwnerDraw = true;
-            this.mnuExctactND.Tag = "";
-            this.mnuExctactND.Text = "Extract without Decrypt";
+            this.mnuExtractND.OwnerDraw = true;
+            this.mnuExtractND.Tag = "";
+            this.mnuExtractND.Text = "Extract without Decrypt";
             // 
             // mnuExtractNDAll
             // 
@@ -1653,15 +1653,15 @@ namespace ralrarex
             this.menuItem3.Tag = "";
             this.menuItem3.Text = "-";
             // 
-            // mnuVeriryAr
+            // mnuVerifyAr
             // 
-            this.mnuVeriryAr.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
-            this.mnuVeriryAr.IconIndex = 15;
-            this.mnuVeriryAr.Index = 11;
-            this.mnuVeriryAr.OwnerDraw = true;
-            this.mnuVeriryAr.Tag = "";
-            this.mnuVeriryAr.Text = "Verify Entries CRC";
-            this.mnuVeriryAr.Click += new System.EventHandler(this.mnuVeriryAr_Click);
+            this.mnuVerifyAr.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
+            this.mnuVerifyAr.IconIndex = 15;
+            this.mnuVerifyAr.Index = 11;
+            this.mnuVerifyAr.OwnerDraw = true;
+            this.mnuVerifyAr.Tag = "";
+            this.mnuVerifyAr.Text = "Verify Entries CRC";
+            this.mnuVerifyAr.Click += new System.EventHandler(this.mnuVerifyAr_Click);
             // 
             // mnuRunSep
             // 

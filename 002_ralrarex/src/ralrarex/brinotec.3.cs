@@ -146,7 +146,7 @@ namespace ralrarex
 			// panel is being shown.
 			if(splitter.Visible)
 			{
-				ArrangeSplitPossition();
+				ArrangeSplitPosition();
 			}
 		}
 
@@ -199,13 +199,13 @@ namespace ralrarex
 				try
 				{
 					ofd.Filter = filter;
-					ofd.FilterIndex = MenuOpenArchiveFilerIndex;
+					ofd.FilterIndex = MenuOpenArchiveFilterIndex;
 					ofd.Multiselect = false;
 
 					ofd.InitialDirectory = DirMan.GetCD();
 					if(ofd.ShowDialog() == DialogResult.OK)
 					{
-						MenuOpenArchiveFilerIndex = ofd.FilterIndex;
+						MenuOpenArchiveFilterIndex = ofd.FilterIndex;
 
 						if(ofd.FileName != null)
 						{
@@ -774,7 +774,7 @@ namespace ralrarex
 			return true;
 		}
 
-		private void mnuVeriryAr_Click(object sender, EventArgs e)
+		private void mnuVerifyAr_Click(object sender, EventArgs e)
 		{
 			StopSlideShow();
 
@@ -806,7 +806,7 @@ namespace ralrarex
 		/// </summary>
 		private void StopCRC(bool ask)
 		{
-			if(insideCRCVeriry)
+			if(insideCRCVerify)
 			{
 				if(verifyCRCThread != null)
 				{
@@ -898,7 +898,7 @@ namespace ralrarex
 		/// <summary>
 		/// While on, the open, close, view and edit menus and both context menus are withdrawn so
 		/// nothing can change the tree during the check. Turning it off restores them and releases
-		/// the thread reference and the VerifyCRC object. insideCRCVeriry carries the state that
+		/// the thread reference and the VerifyCRC object. insideCRCVerify carries the state that
 		/// StopCRC and ShellRunEntry read.
 		/// </summary>
 		private void CRCEnable(bool on)
@@ -922,7 +922,7 @@ namespace ralrarex
 				treeView.ContextMenu = contextMenuList;
 			}
 
-			insideCRCVeriry = on;
+			insideCRCVerify = on;
 
 			if(!on)
 			{
@@ -988,16 +988,16 @@ namespace ralrarex
 			mnuExtractTextCurrent.Enabled = treeIsSelected;
 			mnuExtractAsBase64Text2.Enabled = treeIsSelected;
 
-			mnuVeriryAr.Enabled = en;
+			mnuVerifyAr.Enabled = en;
 			mnuExtractAll.Enabled = en;
 			mnuPassword.Enabled = en;
 			mnuGoTo.Enabled = en;
-			mnuExctactND.Enabled = en;
+			mnuExtractND.Enabled = en;
 			mnuNormalExtract.Enabled = en;
 			mnuExtractCreateNew.Enabled = en;
 			mnuExtractCreateNewAll.Enabled = en;
 			mnuExtractCreateNewSel.Enabled = encb;
-			mnuCExtractCreareNew.Enabled = encb;
+			mnuCExtractCreateNew.Enabled = encb;
 			mnuFav.Enabled = en;
 			mnuExtractNDAll.Enabled = en;
 			mnuExtractNDSel.Enabled = en;
@@ -1020,12 +1020,12 @@ namespace ralrarex
 
 			mnuCExtract.Visible = mnuNormalExtract.Visible = Utils.modifyOn;
 			mnuExtractCreateNew.Visible = Utils.modifyOn;
-			mnuCExtractCreareNew.Visible = Utils.modifyOn;
+			mnuCExtractCreateNew.Visible = Utils.modifyOn;
 			mnuExtractAll.Visible = Utils.modifyOn;
 			mnuExtractSelected.Visible = Utils.modifyOn;
 			mnuExtractSelected.Visible = Utils.modifyOn;
-			mnuCExtractNoDecrypt.Visible = mnuExctactND.Visible = Utils.modifyOn;
-			mnuExtactSep.Visible = Utils.modifyOn;
+			mnuCExtractNoDecrypt.Visible = mnuExtractND.Visible = Utils.modifyOn;
+			mnuExtractSep.Visible = Utils.modifyOn;
 			mnuRunSep.Visible = Utils.modifyOn;
 			mnuPassword.Visible = Utils.modifyOn;
 
@@ -1154,11 +1154,11 @@ namespace ralrarex
 			return sf.Confirm(lastFile, keyMan.key, entries, size, msg);
 		}
 
-		private void ExctractFiles(bool all, bool decryptEntries)
+		private void ExtractFiles(bool all, bool decryptEntries)
 		{
 			long size = 0;
 			ArrayList entries = GetEntries(all, out size);
-			ExctractFiles(decryptEntries, entries, size);
+			ExtractFiles(decryptEntries, entries, size);
 		}
 
 		/// <summary>
@@ -1167,7 +1167,7 @@ namespace ralrarex
 		/// Entries are decrypted with a copy of entriesKeyMan's key only when decryptEntries is
 		/// true.
 		/// </summary>
-		private void ExctractFiles(bool decryptEntries, ArrayList entries, long size)
+		private void ExtractFiles(bool decryptEntries, ArrayList entries, long size)
 		{
 			CheckArchive();
 
@@ -1262,22 +1262,22 @@ namespace ralrarex
 		/// </summary>
 		private void mnuExtractAll_Click(object sender, System.EventArgs e)
 		{
-			ExctractFiles(true, true);
+			ExtractFiles(true, true);
 		}
 
 		private void mnuExtractSelected_Click(object sender, System.EventArgs e)
 		{
-			ExctractFiles(false, true);
+			ExtractFiles(false, true);
 		}
 
 		private void mnuExtractNDAll_Click(object sender, System.EventArgs e)
 		{
-			ExctractFiles(true, false);
+			ExtractFiles(true, false);
 		}
 
 		private void mnuExtractNDSel_Click(object sender, System.EventArgs e)
 		{
-			ExctractFiles(false, false);
+			ExtractFiles(false, false);
 		}
 
 		private void txtText_LinkClicked(object sender, System.Windows.Forms.LinkClickedEventArgs e)
@@ -1303,7 +1303,7 @@ namespace ralrarex
 					return;
 				}
 
-				if(insideCRCVeriry)
+				if(insideCRCVerify)
 				{
 					return;
 				}

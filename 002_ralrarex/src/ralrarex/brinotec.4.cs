@@ -75,7 +75,7 @@ private void mnuTools_Popup(object sender, System.EventArgs e) {
   }catch{}
 }
 
-private void mnuExporeTemp_Click(object sender, System.EventArgs e) {
+private void mnuExploreTemp_Click(object sender, System.EventArgs e) {
 	try{	  
 		if(!ShellRun.ExistTempFolder())
 			throw new Exception("cannot find temp folder");		
@@ -579,7 +579,7 @@ internal void ViewEncryptedFile(IWin32Window w, string file) {
 
 /// <summary>
 /// Static, so it can be called without this form. Cancel returns null. The chosen FilterIndex is
-/// kept in the static GetRunOpenFileFilerIndex, so the next dialog reopens on the same filter.
+/// kept in the static GetRunOpenFileFilterIndex, so the next dialog reopens on the same filter.
 /// </summary>
 static internal string GetRunOpenFile(ref string lastFileRun, string title) {
 	using(OpenFileDialog ofd = new OpenFileDialog()) {
@@ -587,14 +587,14 @@ static internal string GetRunOpenFile(ref string lastFileRun, string title) {
       ofd.FileName = lastFileRun;
     ofd.InitialDirectory = DirMan.GetCD();
     ofd.Filter = Utils.A2_FILTER;
-    ofd.FilterIndex = GetRunOpenFileFilerIndex;
+    ofd.FilterIndex = GetRunOpenFileFilterIndex;
     if(lastFileRun != null && lastFileRun.Length > 0)
       ofd.FileName = lastFileRun;
     if(title != null)
       ofd.Title = "Open " + title;
     ofd.Multiselect = false;
     if(ofd.ShowDialog() == DialogResult.OK) {
-      GetRunOpenFileFilerIndex = ofd.FilterIndex;
+      GetRunOpenFileFilterIndex = ofd.FilterIndex;
       if(ofd.FileName != null) {
         DirMan.SetCD(ofd.FileName);
         return ofd.FileName;

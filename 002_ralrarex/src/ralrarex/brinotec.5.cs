@@ -97,13 +97,13 @@ public sealed partial class brinotec : Form, IFindText
 		// The splitter and image only need adjusting while the preview panel is shown; the
 		// favourites splitter is checked every time.
 		if(viewer.IsViewOn()){
-			ArrangeSplitPossition();
+			ArrangeSplitPosition();
 			viewer.ReshowCurrentInThread();
 		}
-		ArrangeFavSplitPossition();
+		ArrangeFavSplitPosition();
 	}
 
-	void ArrangeSplitPossition() {
+	void ArrangeSplitPosition() {
 		// If the view splitter has been pushed within 10 px of the right edge, it is pulled back
 		// to 25 px from the edge so the panel stays reachable; e.g. width 800 and splitter X 795
 		// gives SplitPosition 775. Minimized windows are skipped because their client area is
@@ -114,7 +114,7 @@ public sealed partial class brinotec : Form, IFindText
 		}
 	}
 
-	void ArrangeFavSplitPossition() {
+	void ArrangeFavSplitPosition() {
 		// Same rule vertically: a favourites splitter within 10 px of the top is reset to 25 px
 		// above the bottom of the client area.
 		if (splitterFav.Location.Y <= 10 && WindowState != FormWindowState.Minimized) {
@@ -324,7 +324,7 @@ public sealed partial class brinotec : Form, IFindText
 	void mnuFavRemove_Click(object sender, EventArgs e) {
 		try{
 			// The list is hidden again once the last favourite is removed.
-			FavListOp.RemoveSeleted();
+			FavListOp.RemoveSelected();
 			ShowFavorites(listView.Items.Count > 0);
 		}catch{}
 	}
@@ -360,7 +360,7 @@ public sealed partial class brinotec : Form, IFindText
 			// same way, then hand them to the matching tree-view operation.
 			ArrayList entries = FavListOp.GetEntries(true);
 			if(entries == null || entries.Count < 0) throw new Exception("no entries");
-			ExctractFiles(decrypt, entries, FindSize(entries));
+			ExtractFiles(decrypt, entries, FindSize(entries));
 		}catch(Exception er){
 			Utils.ShowError(er.Message);
 		}
@@ -464,7 +464,7 @@ public sealed partial class brinotec : Form, IFindText
 			BELTERENKey key = (file == lastFile && keyMan.key != null) ? keyMan.key.GetCopy()
 				: new KeyMan().GetKey(this, false);
 			FText ft = new FText();
-			ft.ShowfileInfo(file, key);
+			ft.ShowFileInfo(file, key);
 		}catch(Exception er){
 			Utils.ShowError(er.Message);
 		}
@@ -786,7 +786,7 @@ public sealed partial class brinotec : Form, IFindText
 			}else{
 				panelList.Visible = true;
 				splitter.Visible = true;
-				ArrangeSplitPossition();
+				ArrangeSplitPosition();
 			}
 			viewer.ReshowCurrentInThread();
 		}catch{}

@@ -27,8 +27,8 @@ namespace ralrarex
 		/// </summary>
 		public static string APP_NAME = "Mira's Archiver";
 
-		private static int MenuOpenArchiveFilerIndex = 1;
-		private static int GetRunOpenFileFilerIndex = 1;
+		private static int MenuOpenArchiveFilterIndex = 1;
+		private static int GetRunOpenFileFilterIndex = 1;
         /// <summary>
         /// Created once when the class is initialised and shared by all instances.
         /// </summary>
@@ -217,7 +217,7 @@ namespace ralrarex
 			{
 				if (mousetimer != null)
 				{
-					mousetimer.HamdleMouseLeave();
+					mousetimer.HandleMouseLeave();
 				}
 			}
 			catch

@@ -35,7 +35,7 @@ namespace ralrarex
 		private IconMenuItem mnuPassword;
 		private IconMenuItem mnuAbout;
 		private IconMenuItem menuItem3;
-		private IconMenuItem mnuVeriryAr;
+		private IconMenuItem mnuVerifyAr;
 		private System.Windows.Forms.Splitter splitter;
 		private ColumnHeader colName;
 		private ColumnHeader colSize;
@@ -60,7 +60,7 @@ namespace ralrarex
 		private IconMenuItem mnuTools;
 		private IconMenuItem mnuDeleteFiles;
 		private IconMenuItem mnuWipeTemp;
-		private IconMenuItem mnuExporeTemp;
+		private IconMenuItem mnuExploreTemp;
 		private IconMenuItem mnuTempFiles;
 		private IconMenuItem menuItem1;
 		private IconMenuItem mnuFingerPrint;
@@ -103,14 +103,14 @@ namespace ralrarex
 		private IconMenuItem mnuZoomKeep;
 		private IconMenuItem mnuExtractNDAll;
         private IconMenuItem mnuExtractNDSel;
-        private IconMenuItem mnuExctactND;
+        private IconMenuItem mnuExtractND;
 		private IconMenuItem mnuEncryptClip;
 		private IconMenuItem mnuEnClipInner;
 		private IconMenuItem mnuEnClipSys;
 		private IconMenuItem menuItem19;
 		private IconMenuItem mnuHelp;
 		private IconMenuItem mnuHelpContents;
-		private IconMenuItem mnuExtactSep;
+		private IconMenuItem mnuExtractSep;
 		private IconMenuItem mnuRunSep;
 		private IconMenuItem mnuKeyFile;
 		private IconMenuItem mnuArSep;
@@ -152,7 +152,7 @@ namespace ralrarex
 		/// StopCRC(true) only while this field is set.
 		/// </summary>
 		private System.Threading.Thread verifyCRCThread;
-		private bool insideCRCVeriry;
+		private bool insideCRCVerify;
 		private VerifyCRC crc;
 		private int lastX;
 		private int lastY;
@@ -222,7 +222,7 @@ namespace ralrarex
 		private IconMenuItem mnuExtractCreateNewAll;
 		private IconMenuItem mnuExtractCreateNewSel;
 		private IconMenuItem mnuFavExtractCreateNewSel;
-		private IconMenuItem mnuCExtractCreareNew;
+		private IconMenuItem mnuCExtractCreateNew;
 		private IconMenuItem mnuFavSep1;
 		private IconMenuItem mnuRecent;
 		private IconMenuItem menuItem9;
@@ -283,7 +283,7 @@ namespace ralrarex
 		private IconMenuItem mnuSepTemp;
 		private IconMenuItem mnuFolderPreview;
 		private ColumnHeader colPathLength;
-		private ColumnHeader colDeepth;
+		private ColumnHeader colDepth;
 		private IconMenuItem mnuRotateVertical;
 		private IconMenuItem menuItem4;
 		private Button btnRotateR;

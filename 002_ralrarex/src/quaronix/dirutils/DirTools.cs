@@ -50,7 +50,7 @@ namespace quaronix.dirutils
 		private System.Windows.Forms.GroupBox groupTimeEFS ;
 		private System.Windows.Forms.RadioButton radioTimeEncrypt ;
 		private System.Windows.Forms.RadioButton radioTimeDecrypt ;
-		private System.Windows.Forms.RadioButton radioEFSNode ;
+		private System.Windows.Forms.RadioButton radioEFSNone ;
 		private System.Windows.Forms.Panel panelMargin ;
 		private System.Windows.Forms.CheckBox chkStopOnError ;
 		private System.Windows.Forms.Button btnCA3 ;
@@ -180,7 +180,7 @@ namespace quaronix.dirutils
 			this.dateMod = new System.Windows.Forms.DateTimePicker();
 			this.dateCreated = new System.Windows.Forms.DateTimePicker();
 			this.groupTimeEFS = new System.Windows.Forms.GroupBox();
-			this.radioEFSNode = new System.Windows.Forms.RadioButton();
+			this.radioEFSNone = new System.Windows.Forms.RadioButton();
 			this.radioTimeEncrypt = new System.Windows.Forms.RadioButton();
 			this.radioTimeDecrypt = new System.Windows.Forms.RadioButton();
 			this.chkTAR = new System.Windows.Forms.CheckBox();
@@ -444,7 +444,7 @@ namespace quaronix.dirutils
 			// groupTimeEFS
 			// 
 			this.groupTimeEFS.Controls.AddRange(new System.Windows.Forms.Control[] {
-																					   this.radioEFSNode,
+																					   this.radioEFSNone,
 																					   this.radioTimeEncrypt,
 																					   this.radioTimeDecrypt});
 			this.groupTimeEFS.Location = new System.Drawing.Point(352, 16);
@@ -454,15 +454,15 @@ namespace quaronix.dirutils
 			this.groupTimeEFS.TabStop = false;
 			this.groupTimeEFS.Text = "EFS";
 			// 
-			// radioEFSNode
+			// radioEFSNone
 			// 
-			this.radioEFSNode.Checked = true;
-			this.radioEFSNode.Location = new System.Drawing.Point(8, 64);
-			this.radioEFSNode.Name = "radioEFSNode";
-			this.radioEFSNode.Size = new System.Drawing.Size(64, 16);
-			this.radioEFSNode.TabIndex = 2;
-			this.radioEFSNode.TabStop = true;
-			this.radioEFSNode.Text = "None";
+			this.radioEFSNone.Checked = true;
+			this.radioEFSNone.Location = new System.Drawing.Point(8, 64);
+			this.radioEFSNone.Name = "radioEFSNone";
+			this.radioEFSNone.Size = new System.Drawing.Size(64, 16);
+			this.radioEFSNone.TabIndex = 2;
+			this.radioEFSNone.TabStop = true;
+			this.radioEFSNone.Text = "None";
 			// 
 			// radioTimeEncrypt
 			// 
