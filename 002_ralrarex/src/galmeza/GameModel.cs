@@ -313,7 +313,7 @@ namespace galmeza
         {
             int h = bh * Zoom / 100;
             // The tile size sets only how many rows fit, not the exact part height. For 480 high
-            // at 100% with tile 70, this gives 6 rows, and BitmapSpliter then makes each part 480
+            // at 100% with tile 70, this gives 6 rows, and BitmapSplitter then makes each part 480
             // / 6 = 80 pixels tall.
             return h / PuzzleSize;
         }
@@ -390,7 +390,7 @@ namespace galmeza
 
         public int GetMarginBottom()
         {
-            // These are the pixels left below the last full row, the same remainder BitmapSpliter
+            // These are the pixels left below the last full row, the same remainder BitmapSplitter
             // drops. For 603 high with 6 rows, this gives 3, so GetPuzzleHeight is 600.
             return GetZHeight() % Rows;
         }

@@ -32,19 +32,19 @@ namespace galmeza
         /// <summary>
         /// These callbacks are passed unchanged to each PuzzlePanel that Draw creates.
         /// </summary>
-        private PuzzyForm.DelCloseThumb closeThumb = null;
-        private PuzzyForm.DelCtrlDown ctrlDown = null;
+        private PuzzleForm.DelCloseThumb closeThumb = null;
+        private PuzzleForm.DelCtrlDown ctrlDown = null;
 
         /// <summary>
         /// Draw hands the value stored at that moment to the new panel, so SetMoves must be called
         /// before Draw for the panel to report moves.
         /// </summary>
-        private PuzzyForm.DelUpdateMoves moves = null;
+        private PuzzleForm.DelUpdateMoves moves = null;
 
 
         /// <param name="closeThumb"></param>
         /// <param name="ctrlDown"></param>
-        public PuzzleGame(PuzzyForm.DelCloseThumb closeThumb, PuzzyForm.DelCtrlDown ctrlDown)
+        public PuzzleGame(PuzzleForm.DelCloseThumb closeThumb, PuzzleForm.DelCtrlDown ctrlDown)
         {
             // make a random generator
             random = new Random((int)DateTime.Now.Ticks);
@@ -53,7 +53,7 @@ namespace galmeza
             this.ctrlDown = ctrlDown;
         }
 
-        public void SetMoves(PuzzyForm.DelUpdateMoves moves)
+        public void SetMoves(PuzzleForm.DelUpdateMoves moves)
         {
             this.moves = moves;
         }
@@ -246,7 +246,7 @@ namespace galmeza
 
             // 4
             // divide the picture into parts
-            BitmapSpliter sptr = new BitmapSpliter(bitmap);
+            BitmapSplitter sptr = new BitmapSplitter(bitmap);
             // The tiles and the preview below use the same zoomed width and height, so they share
             // one scale.
             data = sptr.Split(rows, cols, model.GetZWidth(), model.GetZHeight());

@@ -31,7 +31,7 @@ namespace galmeza
         /// <param name="p"></param>
         /// <param name="closeThumb"></param>
         /// <param name="ctrlDown"></param>
-        public PuzzlePanel(Panel p, PuzzyForm.DelCloseThumb closeThumb, PuzzyForm.DelCtrlDown ctrlDown)
+        public PuzzlePanel(Panel p, PuzzleForm.DelCloseThumb closeThumb, PuzzleForm.DelCtrlDown ctrlDown)
         {
             panel = p;
             this.closeThumb = closeThumb;
@@ -41,11 +41,11 @@ namespace galmeza
             Data();
         }
 
-        private PuzzyForm.DelCloseThumb closeThumb = null;
-        private PuzzyForm.DelCtrlDown ctrlDown = null;
+        private PuzzleForm.DelCloseThumb closeThumb = null;
+        private PuzzleForm.DelCtrlDown ctrlDown = null;
 
-        private PuzzyForm.DelUpdateMoves moves = null;
-        public void SetMoves(PuzzyForm.DelUpdateMoves moves)
+        private PuzzleForm.DelUpdateMoves moves = null;
+        public void SetMoves(PuzzleForm.DelUpdateMoves moves)
         {
             this.moves = moves;
         }

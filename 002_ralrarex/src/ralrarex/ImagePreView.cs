@@ -682,9 +682,9 @@ public class ImagePreView : System.Windows.Forms.Form
 			this.MinimumSize = new System.Drawing.Size(100, 100);
 			this.Name = "ImagePreView";
 			this.Text = "Image Files Preview";
-			this.Resize += new System.EventHandler(this.PuzzyThumb_Resize);
-			this.Closing += new System.ComponentModel.CancelEventHandler(this.PuzzyThumb_Closing);
-			this.Load += new System.EventHandler(this.PuzzyThumb_Load);
+			this.Resize += new System.EventHandler(this.ImagePreView_Resize);
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.ImagePreView_Closing);
+			this.Load += new System.EventHandler(this.ImagePreView_Load);
 			this.panelBottom.ResumeLayout(false);
 			this.panelFill.ResumeLayout(false);
 			this.panelList.ResumeLayout(false);
@@ -730,7 +730,7 @@ public class ImagePreView : System.Windows.Forms.Form
 		}
 
 		//-----------------------------
-		private void PuzzyThumb_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		private void ImagePreView_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			// Errors while releasing bitmaps or the icon list are ignored so the form still
 			// closes.
@@ -742,7 +742,7 @@ public class ImagePreView : System.Windows.Forms.Form
 			catch (Exception ){}
 		}
 
-		private void PuzzyThumb_Resize(object sender, System.EventArgs e)
+		private void ImagePreView_Resize(object sender, System.EventArgs e)
 		{
 			ArrangeSplitPosition();
 			SetImage();
@@ -793,7 +793,7 @@ public class ImagePreView : System.Windows.Forms.Form
 			catch (Exception ){}
 		}
 
-		private void PuzzyThumb_Load(object sender, System.EventArgs e)
+		private void ImagePreView_Load(object sender, System.EventArgs e)
 		{
 			this.Refresh();
 			// Previews files that were set before the form was shown, for example through
@@ -1273,7 +1273,7 @@ public class ImagePreView : System.Windows.Forms.Form
 			dialog.InitialDirectory = DirMan.GetCD();
 			dialog.Multiselect = true;
 			dialog.Title = "Open Image Files";
-			dialog.Filter = PuzzyForm.FILTER_IMG + "|A2 Files (*.a2)|*.a2|Zip Files (*.zip;*.jar)|*.zip;*.jar|All files (*.*)|*.*";
+			dialog.Filter = PuzzleForm.FILTER_IMG + "|A2 Files (*.a2)|*.a2|Zip Files (*.zip;*.jar)|*.zip;*.jar|All files (*.*)|*.*";
 			dialog.FilterIndex = filterIndex;
 			if (dialog.ShowDialog (w) == DialogResult.Cancel) 
 			{

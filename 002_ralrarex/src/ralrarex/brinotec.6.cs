@@ -99,7 +99,7 @@ namespace ralrarex
 
 		private void mnuPuzzleGame_Click(object sender, System.EventArgs e)
 		{
-			PuzzyForm pf = new PuzzyForm();
+			PuzzleForm pf = new PuzzleForm();
 			pf.Show();
 		}
 

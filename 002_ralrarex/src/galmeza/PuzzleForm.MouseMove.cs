@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace galmeza
 {
-	public partial class PuzzyForm
+	public partial class PuzzleForm
 	{
 		private void panelPZ_MouseMove(object sender, MouseEventArgs e)
 		{

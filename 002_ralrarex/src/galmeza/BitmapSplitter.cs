@@ -20,7 +20,7 @@ namespace galmeza
     /// This will not modify the original bitmap.
     /// It should works with images having any pixel format.
     /// </summary>
-    public class BitmapSpliter : IDisposable
+    public class BitmapSplitter : IDisposable
     {
         /// <summary>
         /// The original bitmap to split
@@ -28,10 +28,10 @@ namespace galmeza
         private Bitmap bitmap = null; // original bitmap is never modified
 
         /// <summary>
-        /// Initializes a new instance of the BitmapSpliter class
+        /// Initializes a new instance of the BitmapSplitter class
         /// </summary>
         /// <param name="b">A valid bitmap object</param>
-        public BitmapSpliter(Bitmap b)
+        public BitmapSplitter(Bitmap b)
         {
             // cannot operate if null
             if (b == null)
@@ -57,7 +57,7 @@ namespace galmeza
         }
 
         /// <summary>
-        /// Closes the BitmapSpliter; the source bitmap is not owned here and is not disposed
+        /// Closes the BitmapSplitter; the source bitmap is not owned here and is not disposed
         /// </summary>
         public void Close()
         {

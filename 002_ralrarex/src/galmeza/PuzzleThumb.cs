@@ -1,5 +1,5 @@
 /*
- * Shows a fitted preview of a bitmap in a small top-most tool window beside a PuzzyForm. ShowThumb
+ * Shows a fitted preview of a bitmap in a small top-most tool window beside a PuzzleForm. ShowThumb
  * must run first, since it stores the bitmap and the owning form that later handlers read. Showing
  * the form fires Load, which draws the first preview, and every Resize redraws it at the new panel
  * size. Closing clears the preview, then calls the owner's OnThumbClose.
@@ -11,7 +11,7 @@ using System.Windows.Forms;
 
 namespace galmeza
 {
-	public class PuzzyThumb : Form
+	public class PuzzleThumb : Form
 	{
 		private Panel panelBottom;
 		private Panel panelFill;
@@ -20,10 +20,10 @@ namespace galmeza
 		private Button btnMLeft;
 		private Button btnMRight;
 		private System.ComponentModel.Container components = null;
-		private PuzzyForm w = null;
+		private PuzzleForm w = null;
 		private Bitmap thumb = null;
 
-		public PuzzyThumb()
+		public PuzzleThumb()
 		{
 			InitializeComponent();
 			this.Icon = ralrarex.Utils.mainForm.Icon;
@@ -123,20 +123,20 @@ namespace galmeza
 			this.MaximumSize = new System.Drawing.Size(640, 480);
 			this.MinimizeBox = false;
 			this.MinimumSize = new System.Drawing.Size(20, 20);
-			this.Name = "PuzzyThumb";
+			this.Name = "PuzzleThumb";
 			this.ShowInTaskbar = false;
 			this.StartPosition = FormStartPosition.Manual;
 			this.Text = "Puzzle Thumbnail";
 			this.TopMost = true;
-			this.Resize += new EventHandler(this.PuzzyThumb_Resize);
-			this.Closing += new System.ComponentModel.CancelEventHandler(this.PuzzyThumb_Closing);
-			this.Load += new EventHandler(this.PuzzyThumb_Load);
+			this.Resize += new EventHandler(this.PuzzleThumb_Resize);
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.PuzzleThumb_Closing);
+			this.Load += new EventHandler(this.PuzzleThumb_Load);
 			this.panelBottom.ResumeLayout(false);
 			this.panelFill.ResumeLayout(false);
 			this.ResumeLayout(false);
 		}
 
-		public void ShowThumb(PuzzyForm w, Bitmap thumb)
+		public void ShowThumb(PuzzleForm w, Bitmap thumb)
 		{
 			this.thumb = thumb;
 			this.w = w;
@@ -156,14 +156,14 @@ namespace galmeza
 		/// Cleanup runs before the owner is told, so the preview is already released when
 		/// OnThumbClose runs.
 		/// </summary>
-		private void PuzzyThumb_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		private void PuzzleThumb_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			this.CleanUp();
 			if (this.w != null)
 				this.w.OnThumbClose();
 		}
 
-		private void PuzzyThumb_Resize(object sender, EventArgs e)
+		private void PuzzleThumb_Resize(object sender, EventArgs e)
 		{
 			this.SetImage();
 		}
@@ -196,7 +196,7 @@ namespace galmeza
 			}
 		}
 
-		private void PuzzyThumb_Load(object sender, EventArgs e)
+		private void PuzzleThumb_Load(object sender, EventArgs e)
 		{
 			this.Refresh();
 			this.SetImage();

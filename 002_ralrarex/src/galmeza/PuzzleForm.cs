@@ -21,7 +21,7 @@ namespace galmeza
 	/// <summary>
 	/// Form hosting the picture puzzle game.
 	/// </summary>
-	public partial class PuzzyForm : System.Windows.Forms.Form
+	public partial class PuzzleForm : System.Windows.Forms.Form
 	{
 		private System.Windows.Forms.Panel panelPZ;
 		private ralrarex.vbmenu.IconMainMenu mainMenu1;
@@ -55,7 +55,7 @@ namespace galmeza
 		/// </summary>
 		private PuzzleGame game=null; // current game
 		// thumb form holding our little thumbnail image
-		private PuzzyThumb thumb=null;
+		private PuzzleThumb thumb=null;
 
 		// mask for file for dialog to use
 		internal static readonly string FILTER_IMG="Image files (*.png,*.gif,*.bmp,*.exif,*.jpg,*.jpeg,*.jpe,*.tiff,*.tif,*.ico)|"+ 
@@ -96,7 +96,7 @@ namespace galmeza
 		/// point.
 		/// </summary>
 		private Point lastPanelMovePoint=new Point(0,0);
-		public PuzzyForm()
+		public PuzzleForm()
 		{
 			//
 			// Required for Windows Form Designer support
@@ -396,7 +396,7 @@ namespace galmeza
 			this.txtTime.TabStop = false;
 			this.txtTime.Text = "Select an image file to start.";
 			// 
-			// PuzzyForm
+			// PuzzleForm
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(342, 303);
@@ -406,11 +406,11 @@ namespace galmeza
 			this.KeyPreview = true;
 			this.Menu = this.mainMenu1;
 			this.MinimumSize = new System.Drawing.Size(50, 50);
-			this.Name = "PuzzyForm";
+			this.Name = "PuzzleForm";
 			this.Text = "Puzzle Game ";
-			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.PuzzyForm_KeyDown);
-			this.Closing += new System.ComponentModel.CancelEventHandler(this.PuzzyForm_Closing);
-			this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.PuzzyForm_KeyUp);
+			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.PuzzleForm_KeyDown);
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.PuzzleForm_Closing);
+			this.KeyUp += new System.Windows.Forms.KeyEventHandler(this.PuzzleForm_KeyUp);
 			this.panelBottom.ResumeLayout(false);
 			this.ResumeLayout(false);
 
@@ -553,13 +553,13 @@ namespace galmeza
 			using(OpenFileDialog ofd=new OpenFileDialog())
 			{
 				ofd.InitialDirectory=DirMan.GetCD();
-				ofd.Filter=PuzzyForm.FILTER_IMG+"|All files (*.*)|*.*";
-				ofd.FilterIndex=PuzzyForm.GetFileFI;
+				ofd.Filter=PuzzleForm.FILTER_IMG+"|All files (*.*)|*.*";
+				ofd.FilterIndex=PuzzleForm.GetFileFI;
 				ofd.Multiselect=false;
 				if(DialogResult.Cancel==ofd.ShowDialog())
 					return null;
 				// set default, make changable by user
-				PuzzyForm.GetFileFI=ofd.FilterIndex;
+				PuzzleForm.GetFileFI=ofd.FilterIndex;
 
 				// set current directory
 				DirMan.SetCD(ofd.FileName);
@@ -595,7 +595,7 @@ namespace galmeza
 					thumb.Activate();
 				else
 				{
-					thumb=new PuzzyThumb();
+					thumb=new PuzzleThumb();
 					// set up thumbSize to remember size and location
 					thumb.Size=thumbSize;
 					// near the top right corner of puzzle form
@@ -631,7 +631,7 @@ namespace galmeza
 			this.thumb=null;
 		}
 
-		private void PuzzyForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		private void PuzzleForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			GameClose();
 		}
@@ -918,12 +918,12 @@ namespace galmeza
 		{
 			return this.isControlDown;
 		}
-		private void PuzzyForm_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+		private void PuzzleForm_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			this.isControlDown=e.Control;
 		}
 
-		private void PuzzyForm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
+		private void PuzzleForm_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			this.isControlDown=false;			
 		}
