@@ -286,7 +286,7 @@ public class InsideArchiveTests : IDisposable
 		WaitFor(() => Yellow(viewer) == "top left" && viewer.HasPreviewImage());
 
 		// each item adds to the last, clicked once the picture is shown: Right, Horizontal (flips X), Left, Vertical (180)
-		string[] items = { "mnuRotate90_Click", "mnuRotateVertical_Click", "mnuRotate270_Click", "mnuRotate180_Click" };
+		string[] items = { "mnuRotate90_Click", "mnuRotateHorizontal_Click", "mnuRotate270_Click", "mnuRotate180_Click" };
 		string[] corners = { "top right", "top left", "bottom left", "top right" };
 		string[] sizes = { "90x120", "90x120", "120x90", "120x90" };
 		for (int i = 0; i < items.Length; i++)

@@ -4,7 +4,7 @@
  * the key its KeyMan supplies. ThumbsPanel builds a grid of buttons on a panel and fills their
  * images from archive entries on a background thread, using ThumbData to link each button to its
  * tree node, index and image. ExitTimer runs a background loop that exits the application once the
- * configured number of minutes has passed. ThumbsPanel needs _t set before any selection or focus
+ * configured number of minutes has passed. ThumbsPanel needs treeView set before any selection or focus
  * work, and SetEntries always stops a running fill before it starts a new one.
  */
 using System;
@@ -150,8 +150,8 @@ namespace ralrarex
 	{
 		const int SPACE = 4;
 
-		System.Windows.Forms.Panel _this = null;
-		internal System.Windows.Forms.TreeView _t = null;
+		System.Windows.Forms.Panel panel = null;
+		internal System.Windows.Forms.TreeView treeView = null;
 		System.Windows.Forms.Button [] thumbs = null;
 		internal string dir = null;
 		ThumbData [] bthumbs = null;
@@ -177,9 +177,9 @@ namespace ralrarex
 		Thread workThread = null;
 		System.Windows.Forms.Button [] fillButtons = null;
 
-		internal ThumbsPanel (System.Windows.Forms.Panel _this)
+		internal ThumbsPanel (System.Windows.Forms.Panel panel)
 		{
-			this._this = _this;
+			this.panel = panel;
 			stop = new MemStreamThread.StopDelegate (ShouldStop);
 		}
 
@@ -234,9 +234,9 @@ namespace ralrarex
 		{
 			try {
 				if (thumbs == null) return;
-				System.Windows.Forms.TreeNode selected = _t.SelectedNode;
+				System.Windows.Forms.TreeNode selected = treeView.SelectedNode;
 				if (selected == null) return;
-				_this.Focus ();
+				panel.Focus ();
 				for (int i = 0; i < thumbs.Length; ++i) {
 					if (thumbs [i] != null) {
 						if (thumbs [i].Tag != null) {
@@ -283,7 +283,7 @@ namespace ralrarex
 						SetImageOnUI (i, tb [i].Tag, VManImg.IMG_NOVIEW);
 					}
 				}
-				_this.BeginInvoke (new MethodInvoker (FocusSelected));
+				panel.BeginInvoke (new MethodInvoker (FocusSelected));
 			} catch {
 			} finally {
 				if (ctx != null) ctx.Close ();
@@ -370,7 +370,7 @@ namespace ralrarex
 
 		private void SetImageOnUI (int i, object tag, System.Drawing.Image img)
 		{
-			_this.BeginInvoke (new MethodInvoker (delegate {
+			panel.BeginInvoke (new MethodInvoker (delegate {
 				if (thumbs != null && i >= 0 && i < thumbs.Length && thumbs [i] != null && thumbs [i].Tag == tag)
 					thumbs [i].Image = img;
 			}));
@@ -450,8 +450,8 @@ namespace ralrarex
 		private void ClearView ()
 		{
 			System.Windows.Forms.Button [] old = thumbs;
-			_this.Controls.Clear ();
-			_this.AutoScrollMinSize = new Size (0, 0);
+			panel.Controls.Clear ();
+			panel.AutoScrollMinSize = new Size (0, 0);
 			thumbs = null;
 			if (old != null) {
 				for (int i = 0; i < old.Length; ++i) {
@@ -516,7 +516,7 @@ namespace ralrarex
 			}
 
 			int bw = tw + SPACE, bh = th + SPACE;
-			int w = _this.Width;
+			int w = panel.Width;
 			// Raising the width to at least 98 gives nc at least 1, so the division and modulo
 			// below never divide by zero.
 			if (w < bw + SPACE) w = bw + SPACE; // ONE COL FOR EACH THUMB
@@ -527,7 +527,7 @@ namespace ralrarex
 			if (count % nc != 0) nr ++;
 
 			int h = nr * bh + SPACE*2;
-			_this.AutoScrollMinSize = new Size (w, h);
+			panel.AutoScrollMinSize = new Size (w, h);
 			thumbs = new System.Windows.Forms.Button [(uint) count];
 
 			int ni = 0;
@@ -550,7 +550,7 @@ namespace ralrarex
 			dimX = nc;
 			dimY = nr;
 			if (ni > 0)
-				_this.Controls.AddRange (thumbs);
+				panel.Controls.AddRange (thumbs);
 		}
 
 		private Button CreateButtonAtPoint (int bx, int by)
@@ -656,7 +656,7 @@ namespace ralrarex
 				ThumbData data = GetData (b);
 				if (data == null) return;
 				if (data.n == null) return;
-				_t.SelectedNode = data.n;
+				treeView.SelectedNode = data.n;
 			} catch {}
 		}
 	}
@@ -756,7 +756,7 @@ namespace ralrarex
 		/// Returns whole minutes left, truncated, so 2.5 minutes left gives 2. Returns -1 when the
 		/// timer is inactive or the limit has passed.
 		/// </summary>
-		internal int GetRemained ()
+		internal int GetMinutesLeft ()
 		{
 			long r = GetDelta ();
 			if (r < 0) return -1;
@@ -821,7 +821,7 @@ namespace ralrarex
 						this.startTime = DateTime.Now.Ticks; // reset
 					}
 					int interval = 10000;
-					int rem = GetRemained ();
+					int rem = GetMinutesLeft ();
 					if (rem >= 0 && rem <= 3) {
 						btn.BackColor = Color.Red;
 						interval = 2000;

@@ -1478,11 +1478,11 @@ namespace ralrarex
 		{
 			try
 			{
-				string IB = null;
-				string FI = Utils.GetFileOpen(Utils.EXE_FILTER, ref btnRESFileFI, ref IB);
-				if(FI != null)
+				string lastFile = null;
+				string file = Utils.GetFileOpen(Utils.EXE_FILTER, ref btnRESFileFI, ref lastFile);
+				if(file != null)
 				{
-					txtREProgPath.Text = FI;
+					txtREProgPath.Text = file;
 				}
 			}
 			catch(Exception ex)
@@ -1519,11 +1519,11 @@ namespace ralrarex
 		{
 			try
 			{
-				string IB = null;
-				string FI = Utils.GetFileOpen(Utils.EXE_FILTER, ref btnREEFileFI, ref IB);
-				if(FI != null)
+				string lastFile = null;
+				string file = Utils.GetFileOpen(Utils.EXE_FILTER, ref btnREEFileFI, ref lastFile);
+				if(file != null)
 				{
-					txtREP.Text = FI;
+					txtREP.Text = file;
 				}
 			}
 			catch(Exception ex)

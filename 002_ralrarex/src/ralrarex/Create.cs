@@ -195,7 +195,7 @@ namespace ralrarex
 		private ralrarex.vbmenu.IconContextMenu iconContextMenuFiles;
 		private ProcessorView pView;
 		private ralrarex.vbmenu.IconMenuItem mnuAJoin;
-		private ralrarex.vbmenu.IconMenuItem mnuAZip;
+		private ralrarex.vbmenu.IconMenuItem mnuAUnzip;
 		private ralrarex.vbmenu.IconMenuItem mnuAGroup;
 		private ralrarex.vbmenu.IconMenuItem mnuAInfo;
 		private ralrarex.vbmenu.IconMenuItem mnuAPreviewImgs;
@@ -358,7 +358,7 @@ namespace ralrarex
 			this.btnCAFiles = new System.Windows.Forms.Button();
 			this.iconContextMenuFiles = new ralrarex.vbmenu.IconContextMenu();
 			this.mnuAJoin = new ralrarex.vbmenu.IconMenuItem();
-			this.mnuAZip = new ralrarex.vbmenu.IconMenuItem();
+			this.mnuAUnzip = new ralrarex.vbmenu.IconMenuItem();
 			this.mnuAGroup = new ralrarex.vbmenu.IconMenuItem();
 			this.mnuAInfo = new ralrarex.vbmenu.IconMenuItem();
 			this.menuItem3 = new ralrarex.vbmenu.IconMenuItem();
@@ -1032,7 +1032,7 @@ namespace ralrarex
 			this.iconContextMenuFiles.IconImageList = null;
 			this.iconContextMenuFiles.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 			this.mnuAJoin,
-			this.mnuAZip,
+			this.mnuAUnzip,
 			this.mnuAGroup,
 			this.mnuAInfo,
 			this.menuItem3,
@@ -1048,15 +1048,15 @@ namespace ralrarex
 			this.mnuAJoin.Text = "Join";
 			this.mnuAJoin.Click += new System.EventHandler(this.mnuAJoin_Click);
 			// 
-			// mnuAZip
+			// mnuAUnzip
 			// 
-			this.mnuAZip.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
-			this.mnuAZip.IconIndex = 48;
-			this.mnuAZip.Index = 1;
-			this.mnuAZip.OwnerDraw = true;
-			this.mnuAZip.Tag = "";
-			this.mnuAZip.Text = "Unzip";
-			this.mnuAZip.Click += new System.EventHandler(this.mnuAUnzip_Click);
+			this.mnuAUnzip.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
+			this.mnuAUnzip.IconIndex = 48;
+			this.mnuAUnzip.Index = 1;
+			this.mnuAUnzip.OwnerDraw = true;
+			this.mnuAUnzip.Tag = "";
+			this.mnuAUnzip.Text = "Unzip";
+			this.mnuAUnzip.Click += new System.EventHandler(this.mnuAUnzip_Click);
 			// 
 			// mnuAGroup
 			// 
@@ -1714,7 +1714,7 @@ namespace ralrarex
 		/// outside dir, or when dir does not exist, and throws when subdir equals or lies inside
 		/// dir.
 		/// </summary>
-		internal static void IsSubDir (string dir, string subdir)
+		internal static void EnsureNotSubDir (string dir, string subdir)
 		{
 			string od = Path.GetFullPath (subdir).ToLower().Replace ('/', '\\');
 			string[] d1 = od.Split (new char[]{'\\'});

@@ -278,10 +278,10 @@ private int fileCount     = 0;
     ResetFileDate(fi.FullName);
     string newFullname = fi.FullName;
     try {
-     newFullname = Disolve1(fi);
+     newFullname = DissolveToRoot(fi);
     } catch {
      try {
-      newFullname = Disolve2(fi);
+      newFullname = DissolveInFolder(fi);
      } catch { }
     }
     ResetFileDate(newFullname);
@@ -300,14 +300,14 @@ private int fileCount     = 0;
    if (fi != null) fi.Delete();
   }
  }
- private string Disolve1(FileInfo fi) {
+ private string DissolveToRoot(FileInfo fi) {
   string s = GetNewName(fi.Name.Length);
   s = DirUtils.GetUniqueName(Path.GetPathRoot(fi.FullName), s);
   lastDissolveFileName = s;
   fi.MoveTo(s);
   return s;
  }
- private string Disolve2(FileInfo fi) {
+ private string DissolveInFolder(FileInfo fi) {
   string s = GetNewName(fi.Name.Length);
   s = DirUtils.GetUniqueName(fi.DirectoryName, s);
   lastDissolveFileName = s;

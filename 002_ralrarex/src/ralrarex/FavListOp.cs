@@ -77,9 +77,9 @@ namespace ralrarex
 			{
 				if(null == listView.Items || listView.Items.Count <= 0)
 					return;
-				ListView.SelectedListViewItemCollection svomc = listView.SelectedItems;
-				while(null != svomc && svomc.Count > 0)
-					listView.Items.Remove(svomc[0]);
+				ListView.SelectedListViewItemCollection selectedItems = listView.SelectedItems;
+				while(null != selectedItems && selectedItems.Count > 0)
+					listView.Items.Remove(selectedItems[0]);
 			}
 			catch
 			{

@@ -835,7 +835,7 @@ namespace ralrarex
 
 			System.IO.FileInfo fi = null;
 
-			ArrayList son = new ArrayList( files.Count );
+			ArrayList fileEntries = new ArrayList( files.Count );
 
 			bool selected = false;
 
@@ -853,19 +853,19 @@ namespace ralrarex
 					selected    = true;
 				}
 
-				son.Add( fe );
+				fileEntries.Add( fe );
 			}
 
 			// Without a placeholder, selected is set to false on the first file of the group.
-			if( !selected  &&  son.Count > 0 )
+			if( !selected  &&  fileEntries.Count > 0 )
 			{
-				CompareGroups.FileEntry fe = ( CompareGroups.FileEntry )son[0];
+				CompareGroups.FileEntry fe = ( CompareGroups.FileEntry )fileEntries[0];
 				fe.selected = false;
 			}
 
-			for( i = 0; i < son.Count; i++ )
+			for( i = 0; i < fileEntries.Count; i++ )
 			{
-				CompareGroups.FileEntry fe = ( CompareGroups.FileEntry )son[i];
+				CompareGroups.FileEntry fe = ( CompareGroups.FileEntry )fileEntries[i];
 				string f = fe.file;
 				// The folder file count is looked up before "-" is renamed, so the placeholder is
 				// looked up under its raw name; a null result shows as "?".

@@ -35,7 +35,7 @@ namespace ralrarex
             this.mnuTSep2 = new ralrarex.vbmenu.IconMenuItem();
             this.mnuCOpen = new ralrarex.vbmenu.IconMenuItem();
             this.mnuCViewPath = new ralrarex.vbmenu.IconMenuItem();
-            this.mnuAddToHistory = new ralrarex.vbmenu.IconMenuItem();
+            this.mnuAddToFavorites = new ralrarex.vbmenu.IconMenuItem();
             this.mnuCSep = new ralrarex.vbmenu.IconMenuItem();
             this.mnuCExtract = new ralrarex.vbmenu.IconMenuItem();
             this.mnuCExtractNoDecrypt = new ralrarex.vbmenu.IconMenuItem();
@@ -189,7 +189,7 @@ namespace ralrarex
             this.mnuRotate90 = new ralrarex.vbmenu.IconMenuItem();
             this.mnuRotate270 = new ralrarex.vbmenu.IconMenuItem();
             this.menuItem4 = new ralrarex.vbmenu.IconMenuItem();
-            this.mnuRotateVertical = new ralrarex.vbmenu.IconMenuItem();
+            this.mnuRotateHorizontal = new ralrarex.vbmenu.IconMenuItem();
             this.mnuRotate180 = new ralrarex.vbmenu.IconMenuItem();
             this.menuItem13 = new ralrarex.vbmenu.IconMenuItem();
             this.mnuRotateKeep = new ralrarex.vbmenu.IconMenuItem();
@@ -324,7 +324,7 @@ namespace ralrarex
             this.mnuTSep2,
             this.mnuCOpen,
             this.mnuCViewPath,
-            this.mnuAddToHistory,
+            this.mnuAddToFavorites,
             this.mnuCSep,
             this.mnuCExtract,
             this.mnuCExtractNoDecrypt,
@@ -373,15 +373,15 @@ namespace ralrarex
             this.mnuCViewPath.Text = "View Paths";
             this.mnuCViewPath.Click += new System.EventHandler(this.mnuViewPaths_Click);
             // 
-            // mnuAddToHistory
+            // mnuAddToFavorites
             // 
-            this.mnuAddToHistory.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
-            this.mnuAddToHistory.IconIndex = 42;
-            this.mnuAddToHistory.Index = 4;
-            this.mnuAddToHistory.OwnerDraw = true;
-            this.mnuAddToHistory.Tag = "";
-            this.mnuAddToHistory.Text = "Add to Favorites";
-            this.mnuAddToHistory.Click += new System.EventHandler(this.mnuAddToHistory_Click);
+            this.mnuAddToFavorites.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
+            this.mnuAddToFavorites.IconIndex = 42;
+            this.mnuAddToFavorites.Index = 4;
+            this.mnuAddToFavorites.OwnerDraw = true;
+            this.mnuAddToFavorites.Tag = "";
+            this.mnuAddToFavorites.Text = "Add to Favorites";
+            this.mnuAddToFavorites.Click += new System.EventHandler(this.mnuAddToFavorites_Click);
             // 
             // mnuCSep
             // 
@@ -2042,7 +2042,7 @@ namespace ralrarex
             this.mnuRotate90,
             this.mnuRotate270,
             this.menuItem4,
-            this.mnuRotateVertical,
+            this.mnuRotateHorizontal,
             this.mnuRotate180,
             this.menuItem13,
             this.mnuRotateKeep});
@@ -2079,15 +2079,15 @@ namespace ralrarex
             this.menuItem4.Tag = "";
             this.menuItem4.Text = "-";
             // 
-            // mnuRotateVertical
+            // mnuRotateHorizontal
             // 
-            this.mnuRotateVertical.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
-            this.mnuRotateVertical.IconIndex = 47;
-            this.mnuRotateVertical.Index = 3;
-            this.mnuRotateVertical.OwnerDraw = true;
-            this.mnuRotateVertical.Tag = "";
-            this.mnuRotateVertical.Text = "Horizontal";
-            this.mnuRotateVertical.Click += new System.EventHandler(this.mnuRotateVertical_Click);
+            this.mnuRotateHorizontal.Font = new System.Drawing.Font("Tahoma", 11F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
+            this.mnuRotateHorizontal.IconIndex = 47;
+            this.mnuRotateHorizontal.Index = 3;
+            this.mnuRotateHorizontal.OwnerDraw = true;
+            this.mnuRotateHorizontal.Tag = "";
+            this.mnuRotateHorizontal.Text = "Horizontal";
+            this.mnuRotateHorizontal.Click += new System.EventHandler(this.mnuRotateHorizontal_Click);
             // 
             // mnuRotate180
             // 

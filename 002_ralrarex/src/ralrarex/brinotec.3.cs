@@ -1016,7 +1016,7 @@ namespace ralrarex
 			mnuCopyPaths.Enabled = encb;
 			mnuCDelete.Enabled = mnuDeleteSel.Enabled = encb;
 
-			mnuAddToHistory.Enabled = encb;
+			mnuAddToFavorites.Enabled = encb;
 
 			mnuCExtract.Visible = mnuNormalExtract.Visible = Utils.modifyOn;
 			mnuExtractCreateNew.Visible = Utils.modifyOn;

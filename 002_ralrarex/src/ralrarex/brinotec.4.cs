@@ -460,7 +460,7 @@ private void mnuRotate180_Click(object sender, System.EventArgs e) {
 	RotateImage(RotateFlipType.Rotate180FlipNone);
 }
 
-private void mnuRotateVertical_Click(object sender, System.EventArgs e) {
+private void mnuRotateHorizontal_Click(object sender, System.EventArgs e) {
 	RotateImage(RotateFlipType.RotateNoneFlipX);
 }
 

@@ -126,7 +126,7 @@ public sealed partial class brinotec : Form, IFindText
 	// -----------------------------------
 	// Favories
 	
-	void mnuAddToHistory_Click(object sender, EventArgs e) {
+	void mnuAddToFavorites_Click(object sender, EventArgs e) {
 		AddToFavorites();
 	}
 

@@ -377,7 +377,7 @@ namespace ralrarex
 					AskToStartTimer();
 					return;
 				}
-				int remained = Utils.mainForm.exitTimer.GetRemained();
+				int remained = Utils.mainForm.exitTimer.GetMinutesLeft();
 				if (remained < 0)
 				{
 					AskToStartTimer();

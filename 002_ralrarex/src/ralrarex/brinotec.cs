@@ -139,7 +139,7 @@ namespace ralrarex
 		private	IconMenuItem menuItem2;
 		private IconMenuItem mnuNext;
 		private IconMenuItem mnuPrev;
-		private IconMenuItem mnuAddToHistory;
+		private IconMenuItem mnuAddToFavorites;
         private string lastComment = "";
         internal DirMan dirMan;
 		private string lastFile;
@@ -284,7 +284,7 @@ namespace ralrarex
 		private IconMenuItem mnuFolderPreview;
 		private ColumnHeader colPathLength;
 		private ColumnHeader colDepth;
-		private IconMenuItem mnuRotateVertical;
+		private IconMenuItem mnuRotateHorizontal;
 		private IconMenuItem menuItem4;
 		private Button btnRotateR;
 		private Button btnRotateL;
@@ -333,7 +333,7 @@ namespace ralrarex
 			VManImg.IMG_NOVIEW = imageListMenu.Images[0];
 			viewer = new VMan();
 			thumbs = new ThumbsPanel(panelThumbs);
-			thumbs._t = treeView;
+			thumbs.treeView = treeView;
 			dirMan = new DirMan(this);
 			FavListOp.listView = listView;
             // The sorter has to be set after InitializeComponent, because treeView is first used

@@ -48,7 +48,7 @@ namespace quaronix.dirutils
 			Log("Output directory: " + outDir);
 
 			// if output dir is a subdir of input dir abort
-			try{ralrarex.Create.IsSubDir(inDir, outDir);}
+			try{ralrarex.Create.EnsureNotSubDir(inDir, outDir);}
 			catch
 			{
 				if (outDir.EndsWith(Path.DirectorySeparatorChar.ToString())) outDir = outDir.Substring(0, outDir.Length-1);
