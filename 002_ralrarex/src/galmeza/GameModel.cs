@@ -80,7 +80,7 @@ namespace galmeza
             // is 90 / 50 = 1 < 2, so this throws and reports 100 x 100 as the minimum.
             if (bw <= 0 || bh <= 0 || GetMaxRows() < GetMinRows() || GetMaxCols() < GetMinCols())
             {
-                int x = 2 * GetMinPuzzleSize();
+                int x = MIN_ROWCOLS * GetMinPuzzleSize();
                 throw new Exception(
                     "Image is too small for a puzzle!" + "\r\n\r\n" +
                     "Image size is " + bw + " x " + bh + " pixels." + "\r\n\r\n" +

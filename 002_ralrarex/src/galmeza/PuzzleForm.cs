@@ -69,7 +69,7 @@ namespace galmeza
 		/// Both values are saved by OnThumbClose; a location of (-1,-1) means none is saved yet, so
 		/// ShowThumb computes a default position.
 		/// </summary>
-		private System.Drawing.Size thumbSize=new System.Drawing.Size(100,100);
+		private System.Drawing.Size thumbSize=DEFAULT_THUMB_SIZE;
 		private System.Drawing.Point thumbLocation=new System.Drawing.Point(-1,-1);
 		private Thread timeThread=null;
 		/// <summary>

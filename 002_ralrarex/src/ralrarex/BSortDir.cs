@@ -114,10 +114,10 @@ namespace ralrarex
 
 			btnGo.Image = Utils.GetMenuImage(52);
 			pictureBoxCA.Image = Utils.GetMenuImage(52);
-			btnCA1.Image = Utils.GetMenuImage(2);
-			btnCA2.Image = Utils.GetMenuImage(3);
-			btnCA3.Image = Utils.GetMenuImage(4);
-			btnExit.Image = Utils.GetMenuImage(31);
+			btnCA1.Image = Utils.GetMenuImage((int)Utils.MenuItems.add);
+			btnCA2.Image = Utils.GetMenuImage((int)Utils.MenuItems.delete);
+			btnCA3.Image = Utils.GetMenuImage((int)Utils.MenuItems.encrypt);
+			btnExit.Image = Utils.GetMenuImage((int)Utils.MenuItems.exit_);
 
 			try
 			{

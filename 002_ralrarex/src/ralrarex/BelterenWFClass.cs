@@ -334,7 +334,7 @@ namespace ralrarex
 			belteren.BELTERENEntry e = (belteren.BELTERENEntry) o.n.Tag;
 			// Entries over 5,242,880 bytes (5 × 1024 × 1024) get the no-view image without being
 			// read.
-			if (e.Length > 5242880L) {
+			if (e.Length > FavForm.THUMB_MAX_FILE_SIZE) {
 				o.b = VManImg.IMG_NOVIEW;
 			} else {
 				MemoryStream ms = null;

@@ -138,8 +138,8 @@ namespace ralrarex {
 			contextMenuFiles.IconImageList = Utils.mainForm.imageListMenu;
 			contextMenuExit.IconImageList = Utils.mainForm.imageListMenu;
 			pictureBoxCA.Image = Utils.GetMenuImage(50);
-			btnCA2.Image = Utils.GetMenuImage(3);
-			btnExit.Image = Utils.GetMenuImage(31);
+			btnCA2.Image = Utils.GetMenuImage((int)Utils.MenuItems.delete);
+			btnExit.Image = Utils.GetMenuImage((int)Utils.MenuItems.exit_);
 		}
 
 		protected override void Dispose( bool disposing ) {

@@ -1476,7 +1476,7 @@ namespace ralrarex
 			btnComment.Visible = false;
 			chkCreateStopError.Visible = false;
 			btnCreate.Text = "Delete";
-			btnCreate.Image = Utils.GetMenuImage (3);
+			btnCreate.Image = Utils.GetMenuImage ((int)Utils.MenuItems.delete);
 			this.Text = deleteTitle + brinotec.APP_NAME;
 			chkExpandZip.Visible = true;
 			chkExpandZip.Text = "Fast wipe mode (one random pass)";
@@ -1496,7 +1496,7 @@ namespace ralrarex
 			btnComment.Visible = false;
 			chkDecrypt.Visible = true;
 			btnCreate.Text = "Code";
-			btnCreate.Image = Utils.GetMenuImage (4);
+			btnCreate.Image = Utils.GetMenuImage ((int)Utils.MenuItems.encrypt);
 			this.Text = encryptTitle + brinotec.APP_NAME;
 			chkCreateStopError.Text = "Stop on error";
 			Point p = chkCreateStopError.Location;
@@ -2947,28 +2947,28 @@ namespace ralrarex
 		}
 
 		/// <summary>
-		/// The image numbers are the icon indexes of the Archive, Delete and Encrypt menu items: 2,
-		/// 3 and 4. The large picture shows the current mode.
+		/// The images are the icons of the Archive, Delete and Encrypt menu items (Utils.MenuItems
+		/// add, delete and encrypt). The large picture shows the current mode.
 		/// </summary>
 		private void SetCAIcons()
 		{
 			if (mode == MODE_CREATE)
 			{
-				pictureBoxCA.Image = Utils.GetMenuImage (2);
-				btnCA1.Image = Utils.GetMenuImage (3);
-				btnCA2.Image = Utils.GetMenuImage (4);
+				pictureBoxCA.Image = Utils.GetMenuImage ((int)Utils.MenuItems.add);
+				btnCA1.Image = Utils.GetMenuImage ((int)Utils.MenuItems.delete);
+				btnCA2.Image = Utils.GetMenuImage ((int)Utils.MenuItems.encrypt);
 			}
 			else if (mode == MODE_DELETE)
 			{
-				pictureBoxCA.Image = Utils.GetMenuImage (3);
-				btnCA1.Image = Utils.GetMenuImage (2);
-				btnCA2.Image = Utils.GetMenuImage (4);
+				pictureBoxCA.Image = Utils.GetMenuImage ((int)Utils.MenuItems.delete);
+				btnCA1.Image = Utils.GetMenuImage ((int)Utils.MenuItems.add);
+				btnCA2.Image = Utils.GetMenuImage ((int)Utils.MenuItems.encrypt);
 			}
 			else if (mode == MODE_ENCRYPT)
 			{
-				pictureBoxCA.Image = Utils.GetMenuImage (4);
-				btnCA1.Image = Utils.GetMenuImage (2);
-				btnCA2.Image = Utils.GetMenuImage (3);
+				pictureBoxCA.Image = Utils.GetMenuImage ((int)Utils.MenuItems.encrypt);
+				btnCA1.Image = Utils.GetMenuImage ((int)Utils.MenuItems.add);
+				btnCA2.Image = Utils.GetMenuImage ((int)Utils.MenuItems.delete);
 			}
 		}
 

@@ -15,7 +15,7 @@ internal sealed class DirInfo {
   long perc = (c * 100) / total;
   int star  = 50;
   int nrOf  = (int)((perc * star)/100);
-  return " -> (" + Padd((long)perc,2) + "%) "
+  return " -> (" + Padd(perc,2) + "%) "
    + new string('*',nrOf);
  }
  internal static double Round(double d, int how) {

@@ -194,7 +194,7 @@ namespace ralrarex
 			contextMenuExit.IconImageList = Utils.mainForm.imageListMenu;
 			this.Text = brinotec.APP_NAME;
 			this.Icon = Utils.mainForm.Icon;
-			this.btnExit.Image = Utils.GetMenuImage(31);
+			this.btnExit.Image = Utils.GetMenuImage((int)Utils.MenuItems.exit_);
 			this.btnCopyAll.Image = Utils.GetMenuImage(9);
 			this.btnSave.Image = Utils.GetMenuImage(27);
 			this.Menu = null;

@@ -196,10 +196,10 @@ namespace ralrarex
 			iconContextMenuDir.IconImageList		= Utils.mainForm.imageListMenu;
 			
 			this.pictureBoxCA.Image					= Utils.GetMenuImage(50);
-			this.btnCA1.Image						= Utils.GetMenuImage(2);
-			this.btnCA2.Image						= Utils.GetMenuImage(3);
-			this.btnCA3.Image						= Utils.GetMenuImage(4);
-			this.btnExit.Image						= Utils.GetMenuImage(31);
+			this.btnCA1.Image						= Utils.GetMenuImage((int)Utils.MenuItems.add);
+			this.btnCA2.Image						= Utils.GetMenuImage((int)Utils.MenuItems.delete);
+			this.btnCA3.Image						= Utils.GetMenuImage((int)Utils.MenuItems.encrypt);
+			this.btnExit.Image						= Utils.GetMenuImage((int)Utils.MenuItems.exit_);
 			
 			// The image manager supplies the file and folder icons that Add assigns to list rows,
 			// so it must exist before any item is added.

@@ -117,10 +117,10 @@ namespace ralrarex
 			lstFiles.SmallImageList = imgMan.images;
 
 			pictureBoxCA.Image = Utils.GetMenuImage(55);
-			btnCA1.Image = Utils.GetMenuImage(2);
-			btnCA2.Image = Utils.GetMenuImage(3);
-			btnCA3.Image = Utils.GetMenuImage(4);
-			btnExit.Image = Utils.GetMenuImage(31);
+			btnCA1.Image = Utils.GetMenuImage((int)Utils.MenuItems.add);
+			btnCA2.Image = Utils.GetMenuImage((int)Utils.MenuItems.delete);
+			btnCA3.Image = Utils.GetMenuImage((int)Utils.MenuItems.encrypt);
+			btnExit.Image = Utils.GetMenuImage((int)Utils.MenuItems.exit_);
 		} // end constructor
 
 		/// <summary>

@@ -425,7 +425,7 @@ namespace ralrarex
 			msg = "Exit timer is not active or is stopped!";
 			msg += "\r\n\r\nDo you want to start the timer?";
 			// The interval defaults to 60 minutes, and No is the default answer.
-			msg += "\r\nInterval: " + Utils.config.GetInt(Config.TIME_TIME, 60) +  " minutes";
+			msg += "\r\nInterval: " + Utils.config.GetInt(Config.TIME_TIME, ExitTimer.MIN_DEF) +  " minutes";
 			DialogResult dr = MessageBox.Show(this, msg, APP_NAME + " - Exit Timer", MessageBoxButtons.YesNo, 
 				MessageBoxIcon.Question, MessageBoxDefaultButton.Button2);
 			if (dr.Equals(DialogResult.No)) return;

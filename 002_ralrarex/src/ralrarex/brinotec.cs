@@ -380,7 +380,7 @@ namespace ralrarex
 			// list keep their normal behaviour there. Up and Left go to the previous node, while
 			// Right, Down and Space go to the next, so Space steps forward through entries like a
 			// page turn.
-			if (((Control)panelView).Focused) switch (e.KeyCode) {
+			if (panelView.Focused) switch (e.KeyCode) {
 				case Keys.Up:
 					TreeOp.GoToPrev (treeView); break;
 				case Keys.Right:

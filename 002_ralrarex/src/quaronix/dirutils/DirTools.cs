@@ -127,10 +127,10 @@ namespace quaronix.dirutils
 			iconContextMenuDir.IconImageList = Utils.mainForm.imageListMenu ;
 
 			pictureBoxCA.Image = Utils.GetMenuImage(85);
-			btnCA1.Image = Utils.GetMenuImage(2);
-			btnCA2.Image = Utils.GetMenuImage(3);
-			btnCA3.Image = Utils.GetMenuImage(4);
-			btnExit.Image = Utils.GetMenuImage(31);
+			btnCA1.Image = Utils.GetMenuImage((int)Utils.MenuItems.add);
+			btnCA2.Image = Utils.GetMenuImage((int)Utils.MenuItems.delete);
+			btnCA3.Image = Utils.GetMenuImage((int)Utils.MenuItems.encrypt);
+			btnExit.Image = Utils.GetMenuImage((int)Utils.MenuItems.exit_);
 			btnCABSort.Image = Utils.GetMenuImage(52);
 			btnCACompare.Image = Utils.GetMenuImage(50);
 			// Any failure from this setup call is swallowed, so it can never stop the form from
@@ -1476,7 +1476,7 @@ namespace quaronix.dirutils
 			try
 				{				
 				// A null result leaves the path unchanged.
-				string sel = (string) DirSelect.GetDir(null, null, this);
+				string sel = DirSelect.GetDir(null, null, this);
 				if(sel != null)
 					txtDir.Text = sel;
 				}
@@ -1660,7 +1660,7 @@ namespace quaronix.dirutils
 			{
 			try
 				{				
-				string sel = (string) DirSelect.GetDir(null, null, this);
+				string sel = DirSelect.GetDir(null, null, this);
 				if(sel != null)
 					txtResOutDir.Text = sel;
 				}
@@ -1692,7 +1692,7 @@ namespace quaronix.dirutils
 				{
 				// Any error from the history lookup is ignored, and a null result leaves the path
 				// as it is.
-				string dir = (string) DirMan.GetHistoryDir(this);
+				string dir = DirMan.GetHistoryDir(this);
 				if(dir != null)
 					txtDir.Text = dir ;
 				}
