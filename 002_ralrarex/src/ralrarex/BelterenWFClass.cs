@@ -644,8 +644,7 @@ namespace ralrarex
 		{
 			if (b == null) return null;
 			if (b.Tag == null) return null;
-			ThumbData data = (ThumbData) b.Tag;
-			return data;
+			return (ThumbData) b.Tag;
 		}
 
 		private void b_Click (object sender, EventArgs e)
@@ -747,9 +746,7 @@ namespace ralrarex
 		{
 			if (!active) return -1;
 			if (thread == null) return -1;
-			long b = DateTime.Now.Ticks;
-			long delta = b - startTime;
-			return delta;
+			return DateTime.Now.Ticks - startTime;
 		}
 
 		/// <summary>

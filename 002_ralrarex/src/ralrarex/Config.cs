@@ -51,8 +51,7 @@ namespace ralrarex
 
 		internal void SetBool(string id, bool val)
 		{
-			string sval = val ? "true" : "false";
-			SetString(id, sval);
+			SetString(id, val ? "true" : "false");
 		}
 
 		internal int GetInt(string id, int defVal)
@@ -62,8 +61,7 @@ namespace ralrarex
 			// A stored value such as "12abc", or one beyond the Int32 range, makes Convert throw.
 			// The exception is swallowed and defVal is returned.
 			try {
-				int i = Convert.ToInt32(val);
-				return i;
+				return Convert.ToInt32(val);
 			} catch(Exception) {
 			}
 
@@ -72,8 +70,7 @@ namespace ralrarex
 
 		internal void SetInt(string id, int val)
 		{
-			string sval = val.ToString();
-			SetString(id, sval);
+			SetString(id, val.ToString());
 		}
 
 		internal string GetString(string id, string defVal)

@@ -97,14 +97,12 @@ namespace ralrarex
 
 		internal static string Compute(Stream s, HashAlgorithm ha)
 		{
-			byte[] b = ha.ComputeHash(s);
-			return B2S(b);
+			return B2S(ha.ComputeHash(s));
 		}
 
 		internal static string Compute(string file, HashAlgorithm ha)
 		{
-			byte[] b = ComputeHash(file, ha);
-			return B2S(b);
+			return B2S(ComputeHash(file, ha));
 		}
 
 		/// <summary>

@@ -34,8 +34,7 @@ namespace ralrarex
 				ListView.SelectedIndexCollection selIdxCol = listView.SelectedIndices;
 				if(null == selIdxCol || selIdxCol.Count <= 0)
 					return null;
-				BELTERENEntry entry = (BELTERENEntry)listView.Items[selIdxCol[0]].Tag;
-				return entry;
+				return (BELTERENEntry)listView.Items[selIdxCol[0]].Tag;
 			}
 			catch
 			{

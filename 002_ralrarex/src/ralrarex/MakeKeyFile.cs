@@ -342,8 +342,7 @@ namespace ralrarex
 				suffix = pass.Substring(length, pass.Length-length);
 				prefix = pass.Substring(0, length) + secret;
 			}
-			string[] ret = {suffix, prefix};
-			return ret;
+			return new string[] {suffix, prefix};
 		}
 
 		private void btnKey_Click(object sender, System.EventArgs e)

@@ -690,8 +690,7 @@ namespace ralrarex
 			if( ShowDialog( Utils.mainForm ) == DialogResult.Cancel )
 				return null;
 
-			ArrayList sel = GetCheckedListEntries( entries );
-			return sel;
+			return GetCheckedListEntries( entries );
 		}
 
 		/// <summary>
@@ -737,9 +736,7 @@ namespace ralrarex
 
 			// GetSelected rebuilds the result from the rows, not from the Hashtable, so it holds
 			// only checked real files.
-			ArrayList sel = GetSelected();
-
-			return sel;
+			return GetSelected();
 		}
 
 		/// <summary>

@@ -59,8 +59,7 @@ namespace ralrarex
 		/// </summary>
 		static void SetExceptionHandler()
 		{
-			AppDomain currentDomain = AppDomain.CurrentDomain;
-			currentDomain.UnhandledException += new UnhandledExceptionEventHandler(UnhandledException);
+			AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(UnhandledException);
 		}
 
 		static void UnhandledException(object sender, UnhandledExceptionEventArgs e)

@@ -313,8 +313,7 @@ public sealed partial class brinotec : Form, IFindText
 		// Tag (folders) give null.
 		ListViewItem item = listView.GetItemAt(favListLast.X, favListLast.Y);
 		if(item == null || item.Tag == null) return null;
-		BELTERENEntry en = (BELTERENEntry)item.Tag;
-		return en;
+		return (BELTERENEntry)item.Tag;
 	}
 
 	void mnuFavOpen_Click(object sender, EventArgs e) {

@@ -82,8 +82,7 @@ namespace ralrarex
 
 		private static Microsoft.Win32.RegistryKey GetSwapKey(bool change)
 		{
-			Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine;
-			return key.OpenSubKey(@"System\CurrentControlSet\Control\Session Manager\Memory Management", change) ;
+			return Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"System\CurrentControlSet\Control\Session Manager\Memory Management", change) ;
 		}
 
 	}//cls

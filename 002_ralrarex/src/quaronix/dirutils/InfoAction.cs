@@ -180,8 +180,7 @@ namespace quaronix.dirutils
 
 		public override string GetReport(string dir)
 		{
-			string s = Report(dir);
-			return s;
+			return Report(dir);
 		}
 
 		/// <summary>
