@@ -74,6 +74,13 @@ public class FileUtilityTests : IDisposable
 		JoinUnzip ju = JoinUnzipFor(false, outDir, pieces);
 		TestApp.Call(ju, "DoWork");
 		Assert.Equal(data, File.ReadAllBytes(Path.Combine(outDir, "data.bin")));
+
+		// between one and two part sizes: two parts
+		File.WriteAllBytes(f, new byte[1536]);
+		string two = Path.Combine(dir, "two");
+		Directory.CreateDirectory(two);
+		TestApp.Call(new SplitFile(), "Split", f, two, 1);
+		Assert.Equal(2, Directory.GetFiles(two).Length);
 	}
 
 	[Fact]

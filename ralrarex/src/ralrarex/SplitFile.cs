@@ -644,15 +644,14 @@ namespace ralrarex
 				if( fs.Length <= len )
 					throw new Exception( "one piece only" ); 
 
-				// At least two whole parts are needed: a 1.5 MB file with 1 MB parts gives cnt 1
-				// and is refused. Otherwise a remainder adds one part, so 3,000,000 bytes with
-				// 1,048,576-byte parts gives 2 + 1 = 3.
+				// A remainder adds one part, so 3,000,000 bytes with 1,048,576-byte parts gives
+				// 2 + 1 = 3, and a 1.5 MB file with 1 MB parts gives 1 + 1 = 2.
 				int cnt = (int)(fs.Length / len); 
-				if( cnt < 2 )
-					throw new Exception( "Number of parts must be greater than one!" ); 
-
 				if( fs.Length % len > 0 )
 					cnt++; 
+
+				if( cnt < 2 )
+					throw new Exception( "Number of parts must be greater than one!" ); 
 				
 				// Split
 				while( pos < fs.Length )
@@ -798,8 +797,8 @@ namespace ralrarex
 				// * 1024 = 1,467,392 bytes.
 				long length = (long)partKb * 1024; 
 				FileInfo fi = new FileInfo( file ); 
-				// Rounds up as Split does but without its two-part rule, so a file within one part
-				// size reports 1 here even though Split refuses it.
+				// Rounds up as Split does, so a file within one part size reports 1 here even
+				// though Split refuses it.
 				int cnt = (int)(fi.Length / length); 
 				if( fi.Length % length > 0 )
 					cnt++; 
