@@ -2575,6 +2575,8 @@ namespace ralrarex
 					Log("! Preparing clipboard copy data! Please wait ...");
 					Thread t=new Thread(new ThreadStart(this.DoCopy));
 					t.IsBackground=true;
+					// the clipboard takes data only from a single-threaded apartment
+					t.SetApartmentState(ApartmentState.STA);
 					t.Start();
 				}
 			} 
