@@ -1922,13 +1922,15 @@ namespace ralrarex {
 				if(b != null) {
 					txtImgSize.Text = b.Width.ToString() +"x"+ b.Height.ToString();
 					pictureBox.Image = ResizeBMP.Fit(b, pictureBox.Width, pictureBox.Height);
+					b.Dispose();
 				}
 			} catch {}
 		}
 		/// <summary>
 		/// Loads disk files or zip entries of up to 5242880 bytes (5 MB) as bitmaps; anything
 		/// larger, missing or unreadable as an image gives null. Zip entries are first copied into
-		/// a MemoryStream, which is rewound before Bitmap reads it.
+		/// a MemoryStream, which is rewound before Bitmap reads it and then left open for it, as a
+		/// bitmap reads its stream for as long as it lives.
 		/// </summary>
 		internal static Bitmap GetFileZipBmp(string file) {
 			Bitmap b = null;
@@ -1960,6 +1962,7 @@ namespace ralrarex {
 							stIn.Close();
 							stIn = null;
 							b = new Bitmap(stOut);
+							stOut = null;
 						} catch {
 						} finally {
 							if (stIn != null) { try { stIn.Close(); } catch {} }

@@ -1758,6 +1758,7 @@ namespace ralrarex
 					pictureBox.Image = ResizeBMP.Fit( bmp,
 													  pictureBox.Width,
 													  pictureBox.Height );
+					bmp.Dispose();
 				}
 			}
 			catch{}
