@@ -111,6 +111,7 @@ public class FileUtilityTests : IDisposable
 		foreach (string n in new[] { "p10.txt", "p2.txt", "p1.txt", "p3.txt" })
 			Put(Path.Combine("src", n), n);
 		BSortDir g = new BSortDir();
+		IntPtr handle = g.Handle; // the worker posts its status to the window
 		Ctl<TextBox>(g, "txtDir").Text = src;
 		Ctl<TextBox>(g, "txtPrefix").Text = "g";
 		Ctl<RadioButton>(g, "radioCount").Checked = true;

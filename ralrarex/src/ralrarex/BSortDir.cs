@@ -928,6 +928,12 @@ namespace ralrarex
 		{
 			try
 			{
+				// the worker posts this to the window's thread; StopThread joins the worker there
+				if(InvokeRequired)
+				{
+					BeginInvoke(new MethodInvoker(OnEndWork));
+					return;
+				}
 				EnableAll(true, isPreview);
 			}
 			catch{}
@@ -1299,7 +1305,8 @@ namespace ralrarex
 				throw new Exception(Utils.GetMessage(null));
 			}
 
-			txtStatus.Text = "Groups: " + totDirCount.ToString();
+			string status = "Groups: " + totDirCount.ToString();
+			BeginInvoke(new MethodInvoker(delegate { txtStatus.Text = status; }));
 			
 			string newDir = null;
 			if(dirName == null)
