@@ -210,10 +210,10 @@ namespace ralrarex
 		private System.Windows.Forms.Label txtPView;
 
 		/// <summary>
-		/// Static and shared by all windows; DoCreateWork sets it before each top-level folder is
-		/// walked.
+		/// One per window, so create jobs of two windows keep their own; DoCreateWork sets it
+		/// before each top-level folder is walked.
 		/// </summary>
-		private static string baseDir = null;
+		private string baseDir = null;
 		private ralrarex.vbmenu.IconMenuItem mnuCount;
 		private ralrarex.vbmenu.IconMenuItem menuItem7;
 
@@ -226,7 +226,7 @@ namespace ralrarex
 		/// example, "C:\data\photos\" loses its last "\", the last separator is at index 7, and the
 		/// result is "C:\data\". As a result, archive names keep the top folder's own name.
 		/// </summary>
-		private static string BaseDir
+		private string BaseDir
 		{
 			get {return baseDir;}
 			set
@@ -245,7 +245,7 @@ namespace ralrarex
 		/// "C:\data\photos\a.jpg" becomes "photos\a.jpg". It requires that the path starts with
 		/// baseDir.
 		/// </summary>
-		private static string GetName (string file)
+		private string GetName (string file)
 		{
 			return file.Substring (baseDir.Length, file.Length - baseDir.Length);
 		}
