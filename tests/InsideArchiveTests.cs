@@ -73,7 +73,7 @@ public class InsideArchiveTests : IDisposable
 		return FText.ShowThread("test", true, true);
 	}
 
-	static void WaitFor(Func<bool> done)
+	internal static void WaitFor(Func<bool> done)
 	{
 		for (int i = 0; i < 200 && !done(); i++)
 		{
@@ -241,6 +241,12 @@ public class InsideArchiveTests : IDisposable
 		WaitFor(() => pb.Image != null && pb.Image != VManImg.IMG_NOVIEW);
 		Assert.True(pb.Visible);
 		Assert.Equal("120x90", VManImg.lastWidth);
+		// zooms in quick succession: the view ends on the last one
+		viewer.Zoom(200);
+		viewer.Zoom(250);
+		viewer.Zoom(300);
+		WaitFor(() => pb.Image != null && pb.Image.Width == 360);
+		VManImg.Zoom = VManImg.ZOOM_FIT;
 
 		TestApp.Call(m, "SwitchView", false);
 		viewer.ShowCurrent(ar, Key("pw"), Find(entries, "a.txt"));

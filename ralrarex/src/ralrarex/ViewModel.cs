@@ -53,9 +53,16 @@ namespace ralrarex
             }
 
             /// <summary>
+            /// The last reuse request dropped as too fast, started by lateTimer once a burst is
+            /// over, so the view ends on the latest zoom, rotation or size.
+            /// </summary>
+            private ViewRequest lateRequest = null;
+            private System.Windows.Forms.Timer lateTimer = null;
+
+            /// <summary>
             /// Only reuse and null requests are throttled: 300000 ticks of 100 ns each is 30 ms.
             /// Because now is updated even when a request is dropped, a steady burst is dropped
-            /// until a 30 ms gap occurs.
+            /// until a 30 ms gap occurs; the last one dropped is started after it.
             /// </summary>
             internal bool IgnoreIsFastReuse(ViewRequest vr)
             {
@@ -77,7 +84,11 @@ namespace ralrarex
             internal void Start(ViewRequest vr)
             {
                 if (IgnoreIsFastReuse(vr))
+                {
+                    StartLate(vr);
                     return;
+                }
+                lateRequest = null;
 
                 this.Stop();
 
@@ -121,6 +132,29 @@ namespace ralrarex
             internal bool ShouldStop()
             {
                 return this.shouldStop;
+            }
+
+            /// <summary>
+            /// Each dropped request restarts the 30 ms wait, and the tick starts the last one
+            /// unthrottled.
+            /// </summary>
+            private void StartLate(ViewRequest vr)
+            {
+                lateRequest = vr;
+                if (lateTimer == null)
+                {
+                    lateTimer = new System.Windows.Forms.Timer();
+                    lateTimer.Interval = 30;
+                    lateTimer.Tick += delegate
+                    {
+                        lateTimer.Stop();
+                        this.now = 0;
+                        if (lateRequest != null)
+                            Start(lateRequest);
+                    };
+                }
+                lateTimer.Stop();
+                lateTimer.Start();
             }
 
             /// <summary>
