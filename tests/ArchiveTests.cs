@@ -293,6 +293,25 @@ public class ArchiveTests : IDisposable
 		Assert.Equal(new[] { "a.txt", "docs/b.txt", "docs/pic.png", "docs/sub/c.txt" }, d.Keys);
 		Assert.Equal(File.ReadAllBytes(Src("a.txt")), d["a.txt"]);
 		Assert.Equal("first", comment);
+
+		// the window closed, and the stop confirmed, while an append writes: the old head comes back
+		string big = Path.Combine(dir, "big.bin");
+		File.WriteAllBytes(big, new byte[64 << 20]);
+		long length = new FileInfo(ar).Length;
+		ralrarex.Create c = new ralrarex.Create();
+		c.PrepareCreateMode();
+		c.Add(big);
+		((KeyMan)TestApp.Get(c, "keyMan")).key = key;
+		TestApp.Set(c, "arFile", ar);
+		((CheckBox)TestApp.Get(c, "chkDecrypt")).Checked = true;
+		c.Show();
+		Thread worker = new Thread(() => TestApp.Call(c, "DoWork"));
+		TestApp.Set(c, "workThread", worker);
+		worker.Start();
+		InsideArchiveTests.WaitFor(() => new FileInfo(ar).Length > length + (1 << 20));
+		WithDialogs(() => c.Close(), f => f.DialogResult = DialogResult.Yes);
+		InsideArchiveTests.WaitFor(() => !worker.IsAlive);
+		Assert.Equal(new[] { "a.txt", "docs/b.txt", "docs/pic.png", "docs/sub/c.txt" }, Read(ar, key, out comment).Keys);
 	}
 
 	[Fact]

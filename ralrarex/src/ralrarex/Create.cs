@@ -2317,8 +2317,9 @@ namespace ralrarex
 		}
 
 		/// <summary>
-		/// If a job runs and the user declines to stop it, the close is cancelled. Otherwise the
-		/// icon manager is released and the processor usage view is stopped.
+		/// If a job runs and the user declines to stop it, the close is cancelled. Otherwise a
+		/// stopped create is cleaned up as the Stop button does, the icon manager is released and
+		/// the processor usage view is stopped.
 		/// </summary>
 		private void Create_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
@@ -2330,6 +2331,8 @@ namespace ralrarex
 					e.Cancel = true;
 					return;
 				}
+				if (isStop && mode == MODE_CREATE)
+					DoCreateAbortThread();
 				if (!e.Cancel && imgMan != null)
 				{
 					imgMan.Dispose();
