@@ -876,9 +876,11 @@ namespace ralrarex
 					{
 						// The thread must be resumed before setting the flag and joining; a
 						// suspended thread would never see the flag, and Join would block forever.
+						// The join lets this thread take the log lines the worker waits to hand it.
 						workThread.Resume();
 						Stop();
-						workThread.Join();
+						while(!workThread.Join(100))
+							Application.DoEvents();
 					}
 					catch{}
 
