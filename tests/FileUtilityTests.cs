@@ -81,6 +81,12 @@ public class FileUtilityTests : IDisposable
 		Directory.CreateDirectory(two);
 		TestApp.Call(new SplitFile(), "Split", f, two, 1);
 		Assert.Equal(2, Directory.GetFiles(two).Length);
+
+		// the listed part sizes read the same under any number format: 1.4 MB
+		System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+		System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try { Assert.Equal(1.4 * 1024, (double)TestApp.Call(new SplitFile(), "GetSizeKb"), 3); }
+		finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
 	}
 
 	[Fact]

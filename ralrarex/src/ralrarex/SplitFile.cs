@@ -758,7 +758,8 @@ namespace ralrarex
 
 		/// <summary>
 		/// Returns kilobytes. The "Other" value is used as a whole number, and MB multiplies by
-		/// 1024, so 5 MB gives 5120.
+		/// 1024, so 5 MB gives 5120. The listed sizes are written with a '.', whatever the
+		/// system's number format.
 		/// </summary>
 		private double GetSizeKb()
 		{
@@ -766,7 +767,7 @@ namespace ralrarex
 			if( cmbSize.Text.Equals("Other") )
 				ret = (int)numSize.Value; 
 			else
-				ret = Convert.ToDouble(cmbSize.Text.Trim()); 
+				ret = Convert.ToDouble(cmbSize.Text.Trim(), System.Globalization.CultureInfo.InvariantCulture); 
 			
 			if( radioMB.Checked )
 				ret *= 1024; 
