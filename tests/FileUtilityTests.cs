@@ -235,6 +235,16 @@ public class FileUtilityTests : IDisposable
 		Assert.Matches(@"\| Empty files\s+:\s+1\b", log);
 		Assert.Matches(@"\.txt\s+=\s+2", log);
 		Assert.Contains("END", log);
+		Assert.Contains("Smallest non-empty", log);
+
+		// only empty files: no smallest non-empty file
+		Put("empty/e.txt", "");
+		DirTools de = new DirTools();
+		handle = de.Handle;
+		Ctl<CheckBox>(de, "chkInfoList").Checked = false;
+		Ctl<TextBox>(de, "txtDir").Text = Path.Combine(dir, "empty");
+		Run(de);
+		Assert.DoesNotContain("Smallest non-empty", Ctl<RichTextBox>(de, "txtLog").Text);
 	}
 
 	[Fact]

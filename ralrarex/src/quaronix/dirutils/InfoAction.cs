@@ -392,7 +392,7 @@ namespace quaronix.dirutils
 			sb = AddN(sb, string.Empty);
 			sb = AddR(sb, PaddR("| Biggest file (first)"), FileSize(bSize));
 			sb = AddN(sb, "  "+bName);
-			if (sSize > 0)
+			if (sSize != long.MaxValue)
 			{
 				sb = AddR(sb, PaddR("| Smallest non-empty file (first)"), FileSize(sSize));
 				sb = AddN(sb, "  "+sName);
