@@ -1909,11 +1909,12 @@ namespace ralrarex
 					LogErr ("No data to process!");
 					return;
 				}
-				// The space check is skipped when wiping is on. Otherwise 16 MiB is kept back: for
-				// example, 100 MiB free leaves 84 MiB, so 90 MiB of input is refused.
+				// The space check, on the output folder's own volume, is skipped when wiping is on.
+				// Otherwise 16 MiB is kept back: for example, 100 MiB free leaves 84 MiB, so 90 MiB
+				// of input is refused.
 				if (!chkEncWipe.Checked)
 				{
-					ulong free = SysMemoryInfo.FreeDiskSpace (Path.GetDirectoryName (arFile));
+					ulong free = SysMemoryInfo.FreeDiskSpace (arFile);
 					if (free > 16 * 1024 * 1024)
 						free -= 16 * 1024 * 1024;
 					if ((ulong) p.fileLen >= free)
