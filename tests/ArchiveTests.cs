@@ -305,10 +305,15 @@ public class ArchiveTests : IDisposable
 		TestApp.Set(c, "arFile", ar);
 		((CheckBox)TestApp.Get(c, "chkDecrypt")).Checked = true;
 		c.Show();
+		TestApp.Call(c, "EnableAll", false);
 		Thread worker = new Thread(() => TestApp.Call(c, "DoWork"));
 		TestApp.Set(c, "workThread", worker);
 		worker.Start();
 		InsideArchiveTests.WaitFor(() => new FileInfo(ar).Length > length + (1 << 20));
+		// a drop while the job runs adds nothing to the list it reads
+		DataObject drop = new DataObject(DataFormats.FileDrop, new[] { Src("a.txt") });
+		TestApp.Call(c, "lstFiles_DragDrop", null, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+		Assert.Single(((ListView)TestApp.Get(c, "lstFiles")).Items);
 		WithDialogs(() => c.Close(), f => f.DialogResult = DialogResult.Yes);
 		InsideArchiveTests.WaitFor(() => !worker.IsAlive);
 		Assert.Equal(new[] { "a.txt", "docs/b.txt", "docs/pic.png", "docs/sub/c.txt" }, Read(ar, key, out comment).Keys);

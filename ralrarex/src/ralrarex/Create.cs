@@ -2745,6 +2745,9 @@ namespace ralrarex
 
 		private void lstFiles_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
 		{
+			// as the list's menu, only while idle: a running job reads the list as it goes
+			if (!btnAddFiles.Enabled)
+				return;
 			IDataObject dataObj = e.Data;
 			if (dataObj.GetDataPresent (DataFormats.FileDrop))
 			{
