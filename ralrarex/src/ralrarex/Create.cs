@@ -2060,14 +2060,13 @@ namespace ralrarex
 			}
 			catch (Exception exc)
 			{
-				// An abort from a user stop is not logged; DoCreateAbortThread has already
-				// restored the header in that case.
+				// An abort from a user stop, by the Stop button or by closing the window, is not
+				// logged; the header is restored here in every case, before the finally below drops
+				// its backup.
 				if (!Utils.IsAbortMsg (exc.Message))
-				{
 					LogErr (Utils.ParserException (exc.Message));
-					if (aw != null)
-						aw.RestoreHeadIfInterrupted();
-				}
+				if (aw != null)
+					aw.RestoreHeadIfInterrupted();
 			}
 			finally
 			{
@@ -2318,9 +2317,8 @@ namespace ralrarex
 		}
 
 		/// <summary>
-		/// If a job runs and the user declines to stop it, the close is cancelled. Otherwise a
-		/// stopped create is cleaned up as the Stop button does, the icon manager is released and
-		/// the processor usage view is stopped.
+		/// If a job runs and the user declines to stop it, the close is cancelled. Otherwise the
+		/// icon manager is released and the processor usage view is stopped.
 		/// </summary>
 		private void Create_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
@@ -2332,8 +2330,6 @@ namespace ralrarex
 					e.Cancel = true;
 					return;
 				}
-				if (isStop && mode == MODE_CREATE)
-					DoCreateAbortThread();
 				if (!e.Cancel && imgMan != null)
 				{
 					imgMan.Dispose();
